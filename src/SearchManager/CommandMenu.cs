@@ -156,15 +156,15 @@ namespace SearchManager
                     if (data == null)
                         return;
 
-                    data.OpenFolder(MainForm.SystemSetting.AppMode == eAppMode.e5);
+                    data.OpenFolder(MainForm.SystemSetting.AppMode == eAppMode.SearchOnly);
                 }
-                else if (MainForm.Instance.FileListViewManager.SearchMode == FileListViewManager.eSearchMode.eFolder)
+                else if (MainForm.Instance.FileListViewManager.SearchMode == FileListViewManager.eSearchMode.eNone)
                 {
                     Data data = MainForm.ManageData.GetDataEx(FileListViewMgr.Current);
                     if (data == null)
                         return;
 
-                    data.Open(MainForm.SystemSetting.AppMode == eAppMode.e5);
+                    data.Open(MainForm.SystemSetting.AppMode == eAppMode.SearchOnly);
                 }
             }
 
@@ -371,7 +371,7 @@ namespace SearchManager
             /// </summary>
             public override void Paste()
             {
-                if (FileListViewMgr.SearchMode != FileListViewManager.eSearchMode.eFolder)
+                if (FileListViewMgr.SearchMode != FileListViewManager.eSearchMode.eNone)
                     return;
 
                 string destFolder = FileListViewMgr.Current;
@@ -420,7 +420,7 @@ namespace SearchManager
                                 {
                                     // A folder's checkout state comes from its property data; a
                                     // folder without property data is not blocked.
-                                    if (data.DataType == Data.eType.eFile)
+                                    if (data.DataType == eDataType.eFile)
                                     {
                                         if (data.IsCheckout)
                                         {

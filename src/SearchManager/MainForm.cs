@@ -1736,7 +1736,7 @@ namespace SearchManager
 					// Index 0 is where CreateCurrentWindowsSearch places the quick-text condition.
 					// A where-condition on property "*" there is read back into the quick box
 					// instead of becoming a panel.
-					if (i == 0 && sc.Type == SearchCondition.eConditionType.eWhere &&
+					if (i == 0 && sc.Type == SearchCondition.eConditionType.eQuick &&
 						sc.Property == "*")
 					{
 						toolStripTextBox_Quick.Text = sc.Value;
@@ -1945,7 +1945,7 @@ namespace SearchManager
 		public void ChangeEnableMenuControl()
 		{
 			// Check-in and check-out commands are shown only in premium mode.
-			bool enable = (SystemSetting.AppMode == SearchManager.ManageData.eAppMode.ePremiumMode);
+			bool enable = (SystemSetting.AppMode == SearchManager.ManageData.eAppMode.Manage);
 			toolStripSeparator_ToolManage.Visible	= enable;
 			toolStripButton_Download.Visible		= enable;
 			toolStripButton_Checkout.Visible		= enable;
@@ -2478,7 +2478,7 @@ namespace SearchManager
 					if (debug != null)
 					{
 						string logpath = Utility.GetLogFilePath();
-						File.Delete(logpath);
+						System.IO.File.Delete(logpath);
 						(debug as DefaultTraceListener).LogFileName = logpath;
 					}
 				}
@@ -3789,7 +3789,7 @@ namespace SearchManager
 
                 foreach (SearchCondition s in ws.WhereList)
                 {
-                    if (s.Type == SearchCondition.eConditionType.eWhere)
+                    if (s.Type == SearchCondition.eConditionType.eQuick)
                     {
                         // Any where-value rejected by Checksqlword stops the search before it is
                         // run.
@@ -4022,7 +4022,7 @@ namespace SearchManager
 
 		private void MainListView_DoubleClick(object sender, EventArgs e)
 		{
-			if (SystemSetting.AppMode == SearchManager.ManageData.eAppMode.ePremiumMode)
+			if (SystemSetting.AppMode == SearchManager.ManageData.eAppMode.Manage)
 			{
 				// In premium mode, DoubleClickLaunch 1 opens the file for viewing, 2 for editing,
 				// and any other value uses direct edit.

@@ -642,7 +642,7 @@ namespace SearchManager.Control
                 return;
             }
 
-            if (fileListViewMgr.SearchMode != eSearchMode.eNone)
+            if (fileListViewMgr.SearchMode != FileListViewManager.eSearchMode.eNone)
             {
                 return;
             }
@@ -664,7 +664,7 @@ namespace SearchManager.Control
 
             // A file drop during a search is refused with a message instead of being ignored
             // silently.
-            if (fileListViewMgr.SearchMode != eSearchMode.eNone)
+            if (fileListViewMgr.SearchMode != FileListViewManager.eSearchMode.eNone)
             {
                 MessageTaskDialog.ShowErrorMessage(this, Resources.MESSAGE_NOTDRAGDROP_FILELIST);
                 return;
@@ -701,7 +701,7 @@ namespace SearchManager.Control
                 {
                     continue;
                 }
-                else if (data.DataType == eDataType.eFILE)
+                else if (data.DataType == eDataType.eFile)
                 {
                     if (data.IsCheckout)
                     {

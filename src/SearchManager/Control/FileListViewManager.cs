@@ -217,7 +217,7 @@ namespace SearchManager.Control
 						break;
 					}
 				}
-				if(Utility.IsSupported(t) == eType.eError && !hit)
+				if(Utility.IsSupported(t) == eExcludeType.eInclude && !hit)
 				{
 					fileList.Add(t);
 				}
@@ -658,7 +658,7 @@ namespace SearchManager.Control
 					return lvi;
 				}
 				
-				if(filedata.DataType == eType.eError)
+				if(filedata.DataType == eDataType.eFolder)
 				{
 					return lvi;
 				}

@@ -107,7 +107,7 @@ namespace SearchManager.Control
             }
             // In client mode the data is opened in its client form. The flag is taken from the
             // current setting on every call.
-            data.Open(MainForm.SystemSetting.AppMode == eAppMode.Client);
+            data.Open(MainForm.SystemSetting.AppMode == eAppMode.SearchOnly);
         }
         public override void ClearData()
         {
@@ -384,7 +384,7 @@ namespace SearchManager.Control
                                 // Target data reports its own checkout state. Other data needs its
                                 // property file loaded, and if that load fails the item is not
                                 // treated as checked out.
-                                if (data.DataType == Data.eDataType.eTarget)
+                                if (data.DataType == eDataType.eFile)
                                 {
                                     if (data.IsCheckout)
                                     {

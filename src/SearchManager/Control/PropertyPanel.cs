@@ -423,7 +423,7 @@ namespace SearchManager.Control
 
                 ManageData.Data data = MainForm.ManageData.GetDataEx(Path);
                 if (data == null) return;
-                if (data.DataType == eDataType.eDATA_DIRECTORY) return;
+                if (data.DataType == eDataType.eFolder) return;
 
                 // Edits are allowed on a checked-out file only when it is checked out by this
                 // user. Otherwise the read-only flag decides.
@@ -521,7 +521,7 @@ namespace SearchManager.Control
 
             ManageData.Data data = MainForm.ManageData.GetDataEx(Path);
             if (data == null) return string.Empty;
-            if (data.DataType == eDataType.eDATA_DIRECTORY) return string.Empty;
+            if (data.DataType == eDataType.eFolder) return string.Empty;
 
             if (data.IsCheckoutMySelf && FileIO.IsExists(data.WorkPath))
             {

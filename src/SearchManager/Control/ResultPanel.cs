@@ -269,7 +269,7 @@ namespace SearchManager.Control
 
             // A work-folder width of 0 hides that column, so the width checks make each branch run
             // only once per mode switch.
-            if (BasePanel.MainForm.SystemSetting.AppMode == eAppMode.SearchOnly)
+            if (MainForm.SystemSetting.AppMode == eAppMode.SearchOnly)
             {
                 if (this.ColumnHeader_WorkFolder.Width > 0)
                 {

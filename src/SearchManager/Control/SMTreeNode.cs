@@ -251,7 +251,7 @@ namespace SearchManager.Control
                 return false;
             }
 
-            if (data.DataType != Data.eDataType.eFolder)
+            if (data.DataType != eDataType.eFolder)
             {
                 return false;
             }
@@ -319,7 +319,7 @@ namespace SearchManager.Control
                 return false;
             }
 
-            if (data.DataType != Data.eDataType.eFolder)
+            if (data.DataType != eDataType.eFolder)
             {
                 return false;
             }
@@ -465,7 +465,7 @@ namespace SearchManager.Control
             {
                 // A status condition whose value passes Checksqlword stops both grouping and
                 // listing with an error message.
-                if (condition.Type == SearchCondition.eConditionType.eStatus && Utility.Checksqlword(condition.Value))
+                if (condition.Type == SearchCondition.eConditionType.eQuick && Utility.Checksqlword(condition.Value))
                 {
                     MessageTaskDialog.ShowErrorMessage(MainForm.Instance, SearchManager.Properties.Resources.MESSAGE_CheckQuick);
                     return false;
@@ -614,7 +614,7 @@ namespace SearchManager.Control
             //ステータスの時にキャンセルして終了
             foreach (SearchCondition condition in ws.WhereList)
             {
-                if (condition.Type == SearchCondition.eConditionType.eStatus && Utility.Checksqlword(condition.Value))
+                if (condition.Type == SearchCondition.eConditionType.eQuick && Utility.Checksqlword(condition.Value))
                 {
                     MessageTaskDialog.ShowErrorMessage(MainForm.Instance, SearchManager.Properties.Resources.MESSAGE_CheckQuick);
                     return false;

@@ -600,7 +600,7 @@ namespace SearchManager.Control
                 {
                     // ファンクションのチェック
                     // Check function
-                    if( chkData.DataType == SearchManager.ManageData.SearchManagerData.eDATATYPE.EXEC_FUNCTION )
+                    if( chkData.DataType == eDataType.eFile )
                     {
                         if (chkData.IsCheckout)
                         {

@@ -8,7 +8,7 @@ using SearchManager.ManageData;
 using SearchManager.Form;
 using SearchManager.Common;
 using SearchManager.Dialog;
-using SearchManager.Common.FileIO;
+using static SearchManager.Common.FileIO;
 using SearchManager.Properties;
 
 namespace SearchManager.Control

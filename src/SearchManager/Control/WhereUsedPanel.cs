@@ -121,7 +121,7 @@ namespace SearchManager.Control
             MainForm.Instance.InitResultList();
             switch (MainForm.SystemSetting.AppMode)
             {
-                case eAppMode.eOfflineDirectEdit:
+                case eAppMode.SearchOnly:
                     foreach (var path in pathList)
                     {
                         var file = MainForm.ManageData.GetDataEx(path) as ManageData.File;

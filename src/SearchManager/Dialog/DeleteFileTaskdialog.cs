@@ -68,7 +68,7 @@ namespace SearchManager.Dialog
                 int percent = (++progress * 100) / _filelist.Count;
                 bw.ReportProgress(percent, ProgressStatus.CreateProgress(path));
 
-                if (data.DataType == eFileType.eFolder)
+                if (data.DataType == eDataType.eFolder)
                 {
                     FolderIO.GetFiles(path, true);
                     // The first failed delete stops the whole job and leaves e.Result false; items

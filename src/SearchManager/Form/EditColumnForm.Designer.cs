@@ -5,7 +5,7 @@ using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System.Collections.Generic;
 using SearchManager.Common;
-using SearchManager.Common.FileIO;
+using static SearchManager.Common.FileIO;
 
 namespace SearchManager.Form
 {

@@ -116,7 +116,7 @@ namespace SearchManager.Form
                 for (int i = 2; i < int.MaxValue; i++)
                 {
                     bool isSame = false;
-                    foreach (WindowsSearch search in BasePanel.MainForm.FilterSetting.FilterList)
+                    foreach (WindowsSearch search in MainForm.FilterSetting.FilterList)
                     {
                         if (name == search.Name)
                         {
@@ -155,7 +155,7 @@ namespace SearchManager.Form
             // A duplicate column-set name is refused outright.
             if (this.TextFormat == SearchManager.Properties.Resources.TEXT_NEW_COLUMNSETNAME)
             {
-                foreach (ColumnSetInfo columnSet in BasePanel.MainForm.ListViewSetting.ColumnSets)
+                foreach (ColumnSetInfo columnSet in MainForm.ListViewSetting.ColumnSets)
                 {
                     if (columnSet.Name == this.InputName)
                     {
@@ -167,7 +167,7 @@ namespace SearchManager.Form
             }
             else
             {
-                foreach (WindowsSearch search in BasePanel.MainForm.FilterSetting.FilterList)
+                foreach (WindowsSearch search in MainForm.FilterSetting.FilterList)
                 {
                     if (search.Name == this.InputName)
                     {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using SearchManager.Common;
-using SearchManager.Common.FileIO;
+using static SearchManager.Common.FileIO;
 using SearchManager.Control;
 using SearchManager.Dialog;
 using SearchManager.Properties;

@@ -1,4 +1,4 @@
-using SearchManager.Common.FileIO;
+using static SearchManager.Common.FileIO;
 using System;
 using System.Diagnostics;
 using System.Windows.Forms;
@@ -83,7 +83,7 @@ namespace SearchManager.Form {
                 // above. In other modes OK writes the loaded value back, with unknown values
                 // stored as 0.
                 groupBoxManageOpenMode.Visible = // マネージメント起動モードのグループボックスの表示
-                    (SearchManager.ManageData.eAppMode.eManage == MainForm.SystemSetting.AppMode) ?
+                    (SearchManager.ManageData.eAppMode.Manage == MainForm.SystemSetting.AppMode) ?
                         true : false;
                 RadioButton_DirectEdit.Visible =    // マネージメント起動モードのラジオボタンの表示
                 RadioButton_View.Visible =

@@ -407,7 +407,7 @@ namespace SearchManager.ManageData
                 String realpath = "";
 
                 /// 完全に指定されたパスで検索
-                if (DataType == eDataType.Folder)
+                if (DataType == eDataType.eFolder)
                 {
                     // The master path is checked first whatever src is, and the working copy is
                     // checked only when the master does not exist.

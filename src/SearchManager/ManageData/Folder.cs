@@ -184,7 +184,7 @@ namespace SearchManager.ManageData
             // created here, so a missing source folder fails in Process.Start.
             if (!src && !FolderIO.CreateFolder(realpath, out errormsg))
             {
-                result.Status = Data.eResultStatus.eError;
+                result.Status = eResultStatus.eError;
                 result.Text = errormsg;
                 return false;
             }
@@ -198,7 +198,7 @@ namespace SearchManager.ManageData
             catch (SystemException except)
             {
                 System.Diagnostics.Trace.WriteLine(except.ToString());
-                result.Status = Data.eResultStatus.eError;
+                result.Status = eResultStatus.eError;
                 result.Text = except.Message;
                 return false;
             }
@@ -221,14 +221,14 @@ namespace SearchManager.ManageData
             InitResult();
             if (newname.Length == 0)
             {
-                result.Status = Data.eResultStatus.eError;
+                result.Status = eResultStatus.eError;
                 result.Text = Properties.Resources.MESSAGE_FAILED_FOLDERNAME;
                 return false;
             }
             var newpath = Utility.CombinePath(Parent.SrcPath, newname);
             if (newpath.Length == 0)
             {
-                result.Status = Data.eResultStatus.eError;
+                result.Status = eResultStatus.eError;
                 result.Text = Properties.Resources.MESSAGE_FAILED_FOLDERPATH;
                 return false;
             }
@@ -236,7 +236,7 @@ namespace SearchManager.ManageData
             // as "already exists".
             if (string.Compare(SrcPath, newpath, true) == 0)
             {
-                result.Status = Data.eResultStatus.eError;
+                result.Status = eResultStatus.eError;
                 result.Text = string.Format(Properties.Resources.MESSAGE_EXISTS_FOLDER, Parent.SrcPath, "");
                 return false;
             }
@@ -257,7 +257,7 @@ namespace SearchManager.ManageData
                 string errormsg;
                 if (!FolderIO.Rename(SrcPath, newpath, out errormsg))
                 {
-                    result.Status = Data.eResultStatus.eError;
+                    result.Status = eResultStatus.eError;
                     result.Text = errormsg;
                     return false;
                 }

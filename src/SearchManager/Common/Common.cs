@@ -1,4 +1,4 @@
-namespace CsSearchManager.Common
+namespace SearchManager.Common
 {
     /// <summary>
     ///  파일 Command 형식
