@@ -563,7 +563,9 @@ namespace SearchManager
             // 
             // imageList_Main
             //
-            this.imageList_Main.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList_Main.ImageStream")));
+            this.imageList_Main.Images.AddRange(new System.Drawing.Image[] { Resources.generic_device16, Resources.folder_open16, Resources.folder_open16,
+                Resources.detail16, Resources.detail16, Resources.search24, Resources.search24, Resources.checkin16, Resources.checkout16,
+                Resources.generic_file16, Resources.copy_overlay16, Resources.cut_overlay16, Resources.copy_overlay16, Resources.cut_overlay16 });
             this.imageList_Main.TransparentColor = System.Drawing.Color.White;
             this.imageList_Main.Images.SetKeyName(0, "treeroot");
             this.imageList_Main.Images.SetKeyName(1, "folderclose");
@@ -914,7 +916,9 @@ namespace SearchManager
             // 
             // imageList_Bottom
             //
-            this.imageList_Bottom.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList_Bottom.ImageStream")));
+            this.imageList_Bottom.Images.AddRange(new System.Drawing.Image[] { Resources.extralarge16, Resources.large16, Resources.medium16,
+                Resources.small16, Resources.list16, Resources.detail16, Resources.infomation16, Resources.editinfo16, Resources.generic_file16,
+                Resources.search24, Resources.new16 });
             this.imageList_Bottom.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList_Bottom.Images.SetKeyName(0, "extralarge");
             this.imageList_Bottom.Images.SetKeyName(1, "large");

@@ -5,18 +5,19 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using CsSearchManager.ManageData;
-using CsSearchManager.Properties;
+using SearchManager.Core;
+using SearchManager.ManageData;
+using SearchManager.Properties;
 #endregion
 
-namespace CsSearchManager.Common
+namespace SearchManager.Common
 {
   public static class FileIO
   {
     //  システムプロパティ情報
-    public static CsSearchCoreEx.SystemProperty SystemProperty = new CsSearchCoreEx.SystemProperty();
-    public static CsSearchCoreEx.CustomProperty CustomProperty = new CsSearchCoreEx.CustomProperty();
-    public static CsSearchCoreEx.FileImage FileImage = new CsSearchCoreEx.FileImage();
+    public static SearchManagerDll.SystemProperty SystemProperty = new SearchManagerDll.SystemProperty();
+    public static SearchManagerDll.CustomProperty CustomProperty = new SearchManagerDll.CustomProperty();
+    public static SearchManagerDll.ShellImage FileImage = new SearchManagerDll.ShellImage();
 
     /// <summary>
     /// ファイルの存在
@@ -76,7 +77,7 @@ namespace CsSearchManager.Common
         if (!FileIO.IsExists(filepath))
           return false;
 
-        updatetime = File.GetLastWriteTime(filepath);
+        updatetime = System.IO.File.GetLastWriteTime(filepath);
         return true;
       }
       catch (Exception )
@@ -101,7 +102,7 @@ namespace CsSearchManager.Common
         if (!FileIO.IsExists(filepath))
           return false;
 
-        attribute = File.GetAttributes(filepath);
+        attribute = System.IO.File.GetAttributes(filepath);
         return true;
 
       }
@@ -127,7 +128,7 @@ namespace CsSearchManager.Common
         if (!FileIO.IsExists(filepath))
           return false;
 
-        File.SetAttributes(filepath, attribute);
+        System.IO.File.SetAttributes(filepath, attribute);
         return true;
       }
       catch (Exception e)
@@ -232,19 +233,19 @@ namespace CsSearchManager.Common
         if (retImage != null)
           return true;
 
-        string ext = CsSearchManager.Common.Utility.GetExtension(filepath).ToUpper();
+        string ext = Utility.GetExtension(filepath).ToUpper();
         switch (ext)
         {
           case ".SLDASM":
-            retImage = CsSearchManager.ManageData.FileImage.CreateOverlayImage(CsSearchManager.Properties.Resources.swassem48, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swassm_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           case ".SLDPRT":
-            retImage = CsSearchManager.ManageData.FileImage.CreateOverlayImage(CsSearchManager.Properties.Resources.swparts48, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swparts_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           case ".SLDDRW":
-            retImage = CsSearchManager.ManageData.FileImage.CreateOverlayImage(CsSearchManager.Properties.Resources.swdrw48, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swdrw_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           default:
@@ -258,7 +259,7 @@ namespace CsSearchManager.Common
           return true;
         }
 
-        retImage = CsSearchManager.Properties.Resources.generic_file64;
+        retImage = Resources.generic_file64;
         return false;
       }
       catch (Exception )
@@ -278,19 +279,19 @@ namespace CsSearchManager.Common
       retImage = null;
       try
       {
-        string ext = CsSearchManager.Common.Utility.GetExtension(filepath).ToUpper();
+        string ext = Utility.GetExtension(filepath).ToUpper();
         switch (ext)
         {
           case ".SLDASM":
-            retImage = CsSearchManager.Properties.Resources.swassem16;
+            retImage = Resources.generic_file16;
             return true;
 
           case ".SLDPRT":
-            retImage = CsSearchManager.Properties.Resources.swparts16;
+            retImage = Resources.generic_file16;
             return true;
 
           case ".SLDDRW":
-            retImage = CsSearchManager.Properties.Resources.swdrw16;
+            retImage = Resources.generic_file16;
             return true;
 
           default:
@@ -304,7 +305,7 @@ namespace CsSearchManager.Common
           return true;
         }
 
-        retImage = CsSearchManager.Properties.Resources.generic_file16;
+        retImage = Resources.generic_file16;
         return false;
       }
       catch (Exception )
@@ -313,72 +314,59 @@ namespace CsSearchManager.Common
       }
     }
 
-    /// <summary>  
-    /// 指定したファイルのプロパティ取得  
-    /// </summary>  
-    /// <param name="path"></param>  
-    /// <returns></returns>  
-    public static System.Collections.Hashtable GetSystemProperties(string path, bool force)
+    /// <summary>
+    /// CADファイルの種類
+    /// </summary>
+    public enum eFileExtType { eOther = 0, eSLDASM = 1, eSLDPRT = 2, eSLDDRW = 3 }
+
+    /// <summary>
+    /// 拡張子からCADファイルの種類を取得する（値はWhereUsedPanelのイメージ番号）
+    /// </summary>
+    public static eFileExtType GetFileExtType(string filepath)
     {
-      Cursor current_cursor = Utility.SetCursor(Cursors.WaitCursor);
-      try
+      switch (Utility.GetExtension(filepath).ToUpper())
       {
-        System.Collections.Hashtable retHash = new System.Collections.Hashtable();
-
-        string ext = Utility.GetExtension(path).ToLower();
-
-        try
-        {
-          if (!force && MainForm.ExtPropSetting.IsExist(ext))
-          {
-            System.Collections.Generic.List<string> columnnamelist = MainForm.ExtPropSetting.Get(ext);
-            if (columnnamelist != null)
-            {
-              foreach (string value in columnnamelist)
-              {
-                retHash.Add(value, null);
-              }
-            }
-
-            retHash = SystemProperty.GetPropertyValue(path, retHash);
-          }
-          else
-          {
-            int count = SystemProperty.GetCount();
-            for (int i = 0; i < count; i++)
-            {
-              string value = SystemProperty.GetCanonicalName(i);
-              if (!string.IsNullOrEmpty(value))
-              {
-                if (SystemProperty.IsEnableDisplayProperty(value))
-                  retHash.Add(value, null);
-              }
-            }
-
-            retHash = SystemProperty.GetPropertyValue(path, retHash);
-          }
-        }
-        catch (Exception )
-        {
-        }
-
-        if (force || !MainForm.ExtPropSetting.IsExist(ext))
-        {
-          if (retHash.Keys.Count > 0)
-          {
-            string[] values = new string[retHash.Keys.Count];
-            retHash.Keys.CopyTo(values, 0);
-
-            MainForm.ExtPropSetting.Set(ext, new System.Collections.Generic.List<string>(values));
-          }
-        }
-
-        return retHash;
+        case ".SLDASM": return eFileExtType.eSLDASM;
+        case ".SLDPRT": return eFileExtType.eSLDPRT;
+        case ".SLDDRW": return eFileExtType.eSLDDRW;
+        default: return eFileExtType.eOther;
       }
-      finally
-      {
-        Utility.SetCursor(current_cursor);
-      }
+    }
+
+    /// <summary>
+    /// CADファイルか
+    /// </summary>
+    public static bool IsSWFile(string filepath)
+    {
+      return GetFileExtType(filepath) != eFileExtType.eOther;
+    }
+
+    /// <summary>
+    /// ファイルが所属しているフォルダを開く（例外は呼び出し元へ）
+    /// </summary>
+    public static void OpenExplorer(string filepath)
+    {
+      if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+        System.Diagnostics.Process.Start("explorer.exe", string.Format("/select,\"{0}\"", filepath));
+      else
+        System.Diagnostics.Process.Start("xdg-open", string.Format("\"{0}\"", Utility.GetParentPath(filepath)));
+    }
+
+    /// <summary>
+    /// 画像を表示形式の枠（256/128/64）に縦横比を保って縮小・拡大する
+    /// </summary>
+    public static Image ResizeThumbnailImage(Image image, eFileListViewType viewtype)
+    {
+      int box = viewtype == eFileListViewType.eExtraLarge ? 256 : viewtype == eFileListViewType.eLarge ? 128 : viewtype == eFileListViewType.eMedium ? 64 : 0;
+      if (image == null || box == 0)
+        return image;
+
+      float scale = Math.Min((float)box / image.Width, (float)box / image.Height);
+      int w = Math.Max(1, (int)(image.Width * scale)), h = Math.Max(1, (int)(image.Height * scale));
+      Bitmap bmp = new Bitmap(box, box);
+      using (Graphics g = Graphics.FromImage(bmp))
+        g.DrawImage(image, (box - w) / 2, (box - h) / 2, w, h);
+      return bmp;
     }
 
     public static bool Move(string srcpath, string destpath, out string errormsg)
@@ -502,66 +490,6 @@ namespace CsSearchManager.Common
         }
       }
 
-      return string.IsNullOrEmpty(errormsg);
-    }
-
-    public static bool Load_ExtPropSetting(string filepath, ref ExtPropSetting extpropsettinghashtable, out string errormsg)
-    {
-      errormsg = "";
-
-      XmlSerializer xmlSerializer = new XmlSerializer(typeof(ExtPropSetting));
-      if (xmlSerializer == null)
-        return true;
-
-      if (!System.IO.File.Exists(filepath))
-        return true;
-
-      using (FileStream fs = new FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
-      {
-        try
-        {
-          extpropsettinghashtable = xmlSerializer.Deserialize(fs) as ExtPropSetting;
-        }
-        catch (Exception e)
-        {
-          errormsg = e.Message;
-        }
-        finally
-        {
-          fs.Close();
-        }
-      }
-
-      return string.IsNullOrEmpty(errormsg);
-    }
-
-    public static bool Save_ExtPropSetting(string filepath, ExtPropSetting extpropsettinghashtable, out string errormsg)
-    {
-      errormsg = "";
-      XmlSerializer xmlSerializer = new XmlSerializer(typeof(ExtPropSetting));
-
-      string path = Utility.GetParentPath(filepath);
-      if (!System.IO.Directory.Exists(path))
-        System.IO.Directory.CreateDirectory(path);
-
-      if (System.IO.File.Exists(filepath))
-        System.IO.File.Delete(filepath);
-
-      using (FileStream fs = new FileStream(filepath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read))
-      {
-        try
-        {
-          xmlSerializer.Serialize(fs, extpropsettinghashtable);
-        }
-        catch (Exception e)
-        {
-          errormsg = e.Message;
-        }
-        finally
-        {
-          fs.Close();
-        }
-      }
       return string.IsNullOrEmpty(errormsg);
     }
 
@@ -811,9 +739,11 @@ namespace CsSearchManager.Common
       return string.IsNullOrEmpty(errormsg);
     }
 
-    public static bool Load_ImageCache(string filepath, ref System.Collections.Generic.List<FileImage> cache_filedata, out string errormsg)
+    public static bool Load_LicenseURL(string filepath, ref SearchManagerInfo licurl, out string errormsg)
     {
       errormsg = "";
+
+      XmlSerializer xmlSerializer = new XmlSerializer(typeof(SearchManagerInfo));
       if (!System.IO.File.Exists(filepath))
         return true;
 
@@ -821,40 +751,7 @@ namespace CsSearchManager.Common
       {
         try
         {
-          System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-          cache_filedata = formatter.Deserialize(fs) as System.Collections.Generic.List<FileImage>;
-        }
-        catch (Exception e)
-        {
-          errormsg = e.Message;
-        }
-      }
-
-      return string.IsNullOrEmpty(errormsg) && cache_filedata != null;
-    }
-
-    /// <summary>
-    /// キャッシュの書き出し
-    /// </summary>
-    /// <param name="filepath"></param>
-    /// <returns></returns>
-    public static bool Save_ImageCache(string filepath, ref System.Collections.Generic.List<FileImage> cache_filedata, out string errormsg)
-    {
-      errormsg = "";
-
-      string path = Utility.GetParentPath(filepath);
-      if (!System.IO.Directory.Exists(path))
-        System.IO.Directory.CreateDirectory(path);
-
-      if (System.IO.File.Exists(filepath))
-        System.IO.File.Delete(filepath);
-
-      using (FileStream fs = new FileStream(filepath, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.Read))
-      {
-        try
-        {
-          System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-          formatter.Serialize(fs, cache_filedata);
+          licurl = xmlSerializer.Deserialize(fs) as SearchManagerInfo;
         }
         catch (Exception e)
         {

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Win32;
 using System.Web;
 
-namespace CsSearchManager.Common
+namespace SearchManager.Common
 {
 	/// <summary>
 	/// レジストリI/O

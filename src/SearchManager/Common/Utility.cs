@@ -274,6 +274,15 @@ namespace SearchManager.Common
 			return System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) +
 						@"\Andor\SearchManager\FilterSetting.xml";
 		}
+		/// <summary>
+		/// SystemSetting.xmlの既定の位置
+		/// </summary>
+		/// <returns></returns>
+		public static string GetDefaultSystemSettingPath()
+		{
+			return System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) +
+						@"\Andor\SearchManager\SystemSetting.xml";
+		}
 
 		#endregion
 

@@ -139,9 +139,11 @@ namespace SearchManager.Control
         public void Initialize()
         {
             // The virtual item count is reset first so the control stops asking
-            // RetrieveVirtualItem for indexes of the previous contents.
+            // RetrieveVirtualItem for indexes of the previous contents. In virtual mode that
+            // empties the list; Items.Clear is refused there (Mono throws).
             VirtualListSize = 0;
-            Items.Clear();
+            if (!VirtualMode)
+                Items.Clear();
             timeTable.Clear();
 
             switch (ViewType)

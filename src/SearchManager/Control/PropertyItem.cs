@@ -1,4 +1,4 @@
-namespace CsSearchManager.Control
+namespace SearchManager.Control
 {
     /// <summary>
     /// PropertyComboBoxに入れるためのクラスの纏め

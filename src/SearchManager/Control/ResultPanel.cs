@@ -111,7 +111,7 @@ namespace SearchManager.Control
             // 
             // ResultImageList
             // 
-            this.ResultImageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ResultImageList.ImageStream")));
+            this.ResultImageList.Images.AddRange(new System.Drawing.Image[] { global::SearchManager.Properties.Resources.error16, global::SearchManager.Properties.Resources.warning16, global::SearchManager.Properties.Resources.success16, global::SearchManager.Properties.Resources.infomation16 });
             this.ResultImageList.TransparentColor = System.Drawing.Color.Transparent;
             this.ResultImageList.Images.SetKeyName(0, "error");
             this.ResultImageList.Images.SetKeyName(1, "warning");

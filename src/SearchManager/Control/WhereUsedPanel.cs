@@ -253,7 +253,7 @@ namespace SearchManager.Control
             // 
             // imageList
             // 
-            imageList.ImageStream = (System.Windows.Forms.ImageListStreamer)resources.GetObject("imageList.ImageStream");
+            imageList.Images.AddRange(new System.Drawing.Image[] { Properties.Resources.generic_file16, Properties.Resources.swassm_overlay64, Properties.Resources.swparts_overlay64, Properties.Resources.swdrw_overlay64 });
             imageList.TransparentColor = System.Drawing.Color.Transparent;
             imageList.Images.SetKeyName(0, "generic_file.png");
             imageList.Images.SetKeyName(1, "swassem.png");

@@ -57,9 +57,9 @@ namespace SearchManager.Dialog
                 {
                     return;
                 }
-                // The loop only waits while the task is Running. A task that is still WaitingToRun
-                // or WaitingForActivation ends the wait at once.
-                while (task.Status == TaskStatus.Running)
+                // The loop waits until the task has finished, also while it is still waiting to
+                // start.
+                while (!task.IsCompleted)
                 {
                     // SearchTimeout is in seconds and is checked about every 500 ms. Reaching it
                     // only stops the waiting; the task itself keeps running.

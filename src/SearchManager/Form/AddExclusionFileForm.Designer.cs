@@ -1,4 +1,4 @@
-namespace CsSearchManager.Form
+namespace SearchManager.Form
 {
 	partial class AddExclusionFileForm
 	{

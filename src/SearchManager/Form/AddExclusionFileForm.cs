@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using CsSearchManager.Common;
+using SearchManager.Common;
 
-namespace CsSearchManager.Form
+namespace SearchManager.Form
 {
 	/// <summary>
 	/// 除外ファイル追加フォーム
@@ -31,7 +31,7 @@ namespace CsSearchManager.Form
 			// 要入力チェック
 			if (this.TextBox_ExcFilePattern.Text.Length == 0)
 			{
-				Utility.ShowWarningMessage(this, Properties.Resources.MESSAGE_NOTINPUT_TEXT);
+				Dialog.MessageTaskDialog.ShowWarningMessage(this, Properties.Resources.MESSAGE_NOTINPUT_TEXT);
 				// Setting None overrides the OK result the button carries from the designer, so
 				// the dialog stays open until a pattern is entered.
 				this.DialogResult = System.Windows.Forms.DialogResult.None;

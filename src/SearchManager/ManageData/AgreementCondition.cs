@@ -1,7 +1,7 @@
 using System;
-using CsSearchManager.Common;
+using SearchManager.Common;
 
-namespace CsSearchManager.ManageData
+namespace SearchManager.ManageData
 {
     /// <summary>
     /// 一致条件

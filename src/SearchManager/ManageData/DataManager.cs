@@ -6,7 +6,6 @@ using System.Diagnostics;
 
 using SearchManager.Common;
 using SearchManager.Dialog;
-using SearchManager.ShellUtility;
 
 
 namespace SearchManager.ManageData

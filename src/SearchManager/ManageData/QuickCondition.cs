@@ -1,9 +1,8 @@
 using System;
-using CsSearchManager.Common;
-using CsSearchManager.Properties;
-using CsSearchManager.ManageUnit;
+using SearchManager.Common;
+using SearchManager.Properties;
 
-namespace CsSearchManager.ManageData
+namespace SearchManager.ManageData
 {
     /// <summary>
     /// 簡易検索条件
@@ -41,6 +40,7 @@ namespace CsSearchManager.ManageData
 				if (string.IsNullOrEmpty(query) == false)
 				{
 					newquery += string.IsNullOrEmpty(newquery) == false ? "AND" : "";
+					int mark = newquery.Length;
 					switch (Utility.GetPropertyType(Property))
 					{
 						case ePropertyType.eOffice:
@@ -93,11 +93,11 @@ namespace CsSearchManager.ManageData
 									}
 
 									// When the property is "*", the file name is matched as well.
-									// This wraps everything built so far, earlier words included,
-									// in one OR.
+									// Only this word's CONTAINS is wrapped in the OR, so the words
+									// stay joined by AND.
 									if (Property == "*")
 									{
-										newquery = string.Format("({0} OR {1})", newquery.Trim(),
+										newquery = newquery.Substring(0, mark) + string.Format(" ({0} OR {1})", newquery.Substring(mark).Trim(),
 											new ContainCondition(
 											false, Resources.FILEPROP_FILENAME, query, true, ContainCondition.eOption.ePartial).GetSQLQuery(false));
 									}

@@ -1,8 +1,8 @@
 using System;
 using System.Windows.Forms;
-using CsSearchManager.Common;
+using SearchManager.Common;
 
-namespace CsSearchManager.ManageData
+namespace SearchManager.ManageData
 {
     /// <summary>
     /// 範囲検索条件

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
-using CsSearchCoreEx;
-using CsSearchManager.Properties;
+using SearchManagerDll;
+using SearchManager.Properties;
 
-namespace CsSearchManager.ManageData
+namespace SearchManager.ManageData
 {
     /// <summary>
     /// ディレクトリ条件

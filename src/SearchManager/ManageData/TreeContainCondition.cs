@@ -1,4 +1,4 @@
-namespace CsSearchManager.ManageData
+namespace SearchManager.ManageData
 {
     /// <summary>
     /// ツリー検索用包含検索条件
@@ -7,6 +7,8 @@ namespace CsSearchManager.ManageData
     {
         #region コンストラクタ
 
+        /// <summary>コンストラクタ</summary>
+        public TreeContainCondition() { }
         /// <summary>コンストラクタ</summary>
         public TreeContainCondition(bool andflg, string property, string value, bool sign)
             : base(andflg, property, value, sign, eOption.ePartial)
@@ -36,11 +38,11 @@ namespace CsSearchManager.ManageData
             }
 
             // This matches the value as a whole item among separator-joined items at the end,
-            // middle or start. With separators ";," and value "a", it gives LIKE '%[;,]a' OR
-            // '%[;,]a[;,]%' OR 'a[;,]%'. A field equal to just "a" is not matched.
+            // middle or start, or as the whole field. With separators ";," and value "a", it gives
+            // LIKE '%[;,]a' OR '%[;,]a[;,]%' OR 'a[;,]%' OR = 'a'.
             return (logical ? (AndFlg ? "AND " : "OR ") : "") +
-                string.Format("({0} LIKE '%[{1}]{2}' OR {0} LIKE '%[{1}]{2}[{1}]%' OR {0} LIKE '{2}[{1}]%' )",
-					Property, connecter, escapevalue);
+                string.Format("({0} LIKE '%[{1}]{2}' OR {0} LIKE '%[{1}]{2}[{1}]%' OR {0} LIKE '{2}[{1}]%' OR {0} = '{3}' )",
+					Property, connecter, escapevalue, EscapedValue);
         }
 
 		#endregion

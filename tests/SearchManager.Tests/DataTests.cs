@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Resources;
+using SearchManager.Common;
+using SearchManager.Core;
+using SearchManager.Manager;
+using SearchManager.ManageData;
+using Xunit;
+
+// The program keeps its settings and data cache in static fields of MainForm, which the tests set.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SearchManager.Tests
+{
+	/// <summary>
+	/// The file data model: listing a managed folder, lock files, CAD documents and the image cache.
+	/// </summary>
+	public class DataTests : IDisposable
+	{
+		private static readonly ResourceManager res = new ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
+		private readonly string root = Path.Combine(Path.GetTempPath(), "smdata" + Guid.NewGuid().ToString("N"));
+		private readonly string src;
+
+		public DataTests()
+		{
+			src = Path.Combine(root, "src");
+			Directory.CreateDirectory(src);
+			Directory.CreateDirectory(Path.Combine(root, "work"));
+			MainForm.SystemSetting = new SystemSetting();
+			MainForm.SystemSetting.Initialize();
+			MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "test", SrcFolder = src, WorkFolder = Path.Combine(root, "work") });
+			MainForm.UserSetting = new UserSetting();
+			MainForm.ManageData = new DataManager();
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(root, true);
+		}
+
+		private string write(string name, params string[] lines)
+		{
+			string path = Path.Combine(src, name);
+			System.IO.File.WriteAllLines(path, lines);
+			return path;
+		}
+
+		/// <summary>
+		/// Leaves a lock file as another user's check-out would.
+		/// </summary>
+		private static void lockBy(string path, string user, string comment)
+		{
+			SearchManagerPropertyMgr mgr = new SearchManagerPropertyMgr();
+			mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")).Value = user;
+			mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTPC")).Value = "PC-2";
+			mgr.GetProperty(res.GetString("SEARCHMGR_COMMENT")).Value = comment;
+			string error;
+			Assert.True(mgr.Save(path, out error), error);
+		}
+
+		private static ManageData.File load(string path)
+		{
+			ManageData.File file = MainForm.ManageData.GetDataEx(path) as ManageData.File;
+			Assert.True(file.Load());
+			return file;
+		}
+
+		private static FileImage image(string path, eFileListViewType type, string lastwritetime)
+		{
+			FileImage img = new FileImage(path, type) { LastWriteTime = lastwritetime };
+			using (MemoryStream ms = new MemoryStream())
+			using (Bitmap bmp = new Bitmap(4, 4))
+			{
+				bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+				img.FromStream(ms.ToArray());
+			}
+			return img;
+		}
+
+		private static bool cached(FileImage img)
+		{
+			using (ImageCache cache = new ImageCache())
+			{
+				Assert.True(cache.Open());
+				return img.Load(cache);
+			}
+		}
+
+		[Fact]
+		public void LoadingAFolderGivesNamesSizesDatesAndLockState()
+		{
+			string a = write("a.txt", "hello");
+			string b = write("b.txt", "some longer text");
+			lockBy(b, "alice", "editing");
+
+			Folder folder = MainForm.ManageData.GetDataEx(src) as Folder;
+			List<string> names = folder.SubFiles.ConvertAll(Path.GetFileName);
+			names.Sort();
+			Assert.Equal(new[] { "a.txt", "b.txt" }, names);
+			Assert.True(folder.IsCheckout);
+
+			foreach (string path in new[] { a, b })
+			{
+				ManageData.File file = load(path);
+				Assert.Equal(Path.GetFileName(path), file.Name);
+				Assert.Equal(new FileInfo(path).Length.ToString(), file.GetProperty(res.GetString("FILEPROP_SIZE")));
+				Assert.Equal(System.IO.File.GetLastWriteTime(path).ToString("yyyy/MM/dd HH:mm:ss"), file.LastWriteTime);
+				Assert.Equal(path == b, file.IsCheckout);
+			}
+		}
+
+		[Fact]
+		public void CheckoutLeavesALockWithUserPcAndComment()
+		{
+			string path = write("part.txt", "x");
+			MainForm.UserSetting.Copy = false;
+			MainForm.UserSetting.Comment_Checkout = "fixing the hole";
+
+			Assert.True(load(path).Checkout());
+
+			Assert.True(System.IO.File.Exists(path + ".smlock"));
+			ManageData.File file = new ManageData.File(path);
+			Assert.True(file.Load());
+			Assert.True(file.IsCheckoutMySelf);
+			Assert.Equal(Environment.UserName, file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")));
+			Assert.Equal(Environment.MachineName, file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTPC")));
+			Assert.Equal("fixing the hole", file.GetProperty(res.GetString("SEARCHMGR_COMMENT")));
+		}
+
+		[Fact]
+		public void AFileLockedByAnotherUserReportsThatUserAndComment()
+		{
+			string path = write("b.txt", "x");
+			lockBy(path, "alice", "editing");
+
+			ManageData.File file = load(path);
+			Assert.True(file.IsCheckout);
+			Assert.False(file.IsCheckoutMySelf);
+			Assert.Equal("alice", file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")));
+			Assert.Equal("editing", file.GetProperty(res.GetString("SEARCHMGR_COMMENT")));
+		}
+
+		[Fact]
+		public void CadDocumentReportsReferencesAndWritesCustomProperties()
+		{
+			string part = write("bolt.sldprt", "prop:Material=Steel");
+			string asm = write("frame.sldasm", "ref=bolt.sldprt", "prop:Material=Steel", "prop:Weight=12");
+
+			Data data = MainForm.ManageData.GetDataEx(asm);
+			Assert.Equal(eDataType.eSWFile, data.DataType);
+			Assert.Equal(new List<string> { part }, data.GetRelationalFileList(true));
+
+			using (SWDocumentManager doc = new SWDocumentManager())
+			{
+				Dictionary<string, string> values;
+				Dictionary<string, ePropertyValueType> types;
+				Assert.True(doc.GetCustomPropertyList(asm, out values, out types));
+				Assert.Equal("Steel", values["Material"]);
+				Assert.Equal("12", values["Weight"]);
+
+				values["Material"] = "Aluminium";
+				Assert.True(doc.SetCustomPropertyList(asm, ref values));
+			}
+			string[] lines = System.IO.File.ReadAllLines(asm);
+			Assert.Contains("prop:Material=Aluminium", lines);
+			Assert.DoesNotContain("prop:Material=Steel", lines);
+			Assert.Contains("ref=bolt.sldprt", lines);
+		}
+
+		[Fact]
+		public void WhereUsedListsTheDocumentsReferencingAPart()
+		{
+			string part = write("bolt.sldprt", "");
+			string asm = write("frame.sldasm", "ref=bolt.sldprt");
+			ReferenceDB.Add(asm, MainForm.ManageData.GetDataEx(asm).GetRelationalFileList(true));
+
+			SWFile swpart = MainForm.ManageData.GetDataEx(part) as SWFile;
+			Assert.Equal(new List<string> { asm }, swpart.GetWhereUsedList());
+			ReferenceDB.Add(asm, new List<string>());
+		}
+
+		[Fact]
+		public void CachedIconAndThumbnailComeBackUntilTheCacheIsCleared()
+		{
+			string ext = ".t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			image(Path.Combine(src, "a" + ext), eFileListViewType.eDetail, "2020/01/02 03:04:05").Save();
+			image(Path.Combine(src, "a" + ext), eFileListViewType.eLarge, "2020/01/02 03:04:05").Save();
+			SQLite.UpdateNow();
+
+			FileImage icon = new FileImage(Path.Combine(src, "other" + ext), eFileListViewType.eDetail);
+			FileImage thumbnail = new FileImage(Path.Combine(src, "a" + ext), eFileListViewType.eLarge) { LastWriteTime = "2020/01/02 03:04:05" };
+			Assert.True(cached(icon));
+			Assert.True(cached(thumbnail));
+
+			using (ImageCache cache = new ImageCache())
+			{
+				Assert.True(cache.Open());
+				cache.ClearIcon();
+				cache.ClearThumbnail();
+			}
+			Assert.False(cached(new FileImage(icon)));
+			Assert.False(cached(new FileImage(thumbnail) { LastWriteTime = "2020/01/02 03:04:05" }));
+		}
+
+		[Fact]
+		public void AChangedFileMissesTheThumbnailCache()
+		{
+			string path = Path.Combine(src, "a.png");
+			image(path, eFileListViewType.eMedium, "2020/01/02 03:04:05").Save();
+			SQLite.UpdateNow();
+
+			Assert.True(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2020/01/02 03:04:05" }));
+			Assert.False(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2021/01/02 03:04:05" }));
+			Assert.False(cached(new FileImage(path, eFileListViewType.eLarge) { LastWriteTime = "2020/01/02 03:04:05" }));
+		}
+
+		[Fact]
+		public void IsDifferenceSeesANewLockAndANewWriteTime()
+		{
+			string path = write("a.txt", "x");
+			ManageData.File file = load(path);
+			string lastwrite;
+			FileIO.GetLastWriteTime(path, out lastwrite);
+			Assert.False(file.IsDifference(lastwrite));
+			Assert.True(file.IsDifference(string.Empty));
+
+			lockBy(path, "alice", "");
+			Assert.True(file.IsDifference(lastwrite));
+			file.Load();
+			Assert.False(file.IsDifference(lastwrite));
+
+			System.IO.File.SetLastWriteTime(path, DateTime.Now.AddHours(1));
+			FileIO.GetLastWriteTime(path, out lastwrite);
+			Assert.True(file.IsDifference(lastwrite));
+		}
+	}
+}

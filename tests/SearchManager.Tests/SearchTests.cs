@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Resources;
+using SearchManager.Common;
+using SearchManager.Control;
+using SearchManager.ManageData;
+using Xunit;
+
+namespace SearchManager.Tests
+{
+    /// <summary>
+    /// Quick and detailed searches, grouping and saved filters, run as the program runs them: conditions
+    /// from the detail rows, then WindowsSearch.ExecuteWithProgress (with its wait dialog) over the managed folder.
+    /// </summary>
+    [Collection("WinForms")]
+    public class SearchTests : IDisposable
+    {
+        private static readonly ResourceManager res = new ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
+        private readonly string src = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "smsearch" + Guid.NewGuid().ToString("N"))).FullName;
+
+        public SearchTests()
+        {
+            MainForm.SystemSetting = new SystemSetting();
+            MainForm.SystemSetting.Initialize();
+            MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "test", SrcFolder = src, WorkFolder = src + "_work" });
+            MainForm.UserSetting = new UserSetting();
+            MainForm.ListViewSetting.Initialize();
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(src, true);
+        }
+
+        private string Write(string name, int size = 1, DateTime? modified = null)
+        {
+            string path = Path.Combine(src, name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, new string('x', size));
+            if (modified.HasValue) System.IO.File.SetLastWriteTime(path, modified.Value);
+            return path;
+        }
+
+        /// <summary>
+        /// One detail row as the user fills it: AND/OR, property, condition and value.
+        /// </summary>
+        private static SearchCondition Row(bool and, string property, string condition, object value)
+        {
+            SearchDetailPanel panel = new SearchDetailPanel();
+            panel.Initialize(2, true);
+            panel.ComboBox_AndOr.SelectedIndex = and ? 0 : 1;
+            int index = panel.GetIndexPropertyCombox(property);
+            if (index < 0)
+                panel.LoadSearchCondition(new AgreementCondition(and, property, "", true));
+            else
+                panel.ComboBox_Property.SelectedIndex = index;
+            panel.ComboBox_Condition.SelectedItem = res.GetString(condition);
+            if (value is DateTime) panel.DateTime_Value.Value = (DateTime)value;
+            else panel.TextBox_Value.Text = value as string;
+            return panel.CreateSearchCondition();
+        }
+
+        /// <summary>
+        /// The folder row, as MainForm adds it for the selected folder when "in folder" is on.
+        /// </summary>
+        private static SearchCondition InFolder(string folder, bool subfolders)
+        {
+            SearchDetailPanel panel = new SearchDetailPanel();
+            panel.Initialize(2, true);
+            panel.LoadSearchCondition(new SearchDirectory(true, folder, subfolders));
+            return panel.CreateSearchCondition();
+        }
+
+        private static WindowsSearch Search(params SearchCondition[] conditions)
+        {
+            WindowsSearch ws = new WindowsSearch();
+            foreach (SearchCondition c in conditions)
+            {
+                if (c.Type == SearchCondition.eConditionType.eGroup) ws.GroupList.Add((GroupCondition)c);
+                else ws.WhereList.Add(c);
+            }
+            Assert.False(ws.IsEmpty);
+            Assert.True(ws.IsCombination);
+            return ws;
+        }
+
+        private static List<string> Run(WindowsSearch ws, bool group = false)
+        {
+            List<string> list;
+            string error;
+            Assert.True(ws.ExecuteWithProgress(out list, group, out error), error);
+            return list;
+        }
+
+        private static string[] Names(IEnumerable<string> paths)
+        {
+            return paths.Select(Path.GetFileName).OrderBy(n => n).ToArray();
+        }
+
+        [Fact]
+        public void QuickSearchFindsNamesAndPropertiesAndHonoursInFolder()
+        {
+            Write("alpha_one.txt");
+            Write("beta.txt");
+            Write(Path.Combine("alphadir", "inside.txt"));
+            string sub = Path.Combine(src, "sub");
+            Write(Path.Combine("sub", "alpha_two.txt"));
+
+            SearchCondition quick = SearchDetailPanel.CreateSearchCondition(null, null, null, "alpha");
+            Assert.False(Utility.Checksqlword(quick.Value));
+            Assert.Equal(new[] { "alpha_one.txt", "alpha_two.txt", "inside.txt" }, Names(Run(Search(quick))));
+
+            // "In folder" adds the selected folder as a row of its own.
+            SearchCondition folder = InFolder(sub, true);
+            Assert.Equal(new[] { "alpha_two.txt" }, Names(Run(Search(quick, folder))));
+
+            Assert.True(Utility.Checksqlword("!!%"));
+        }
+
+        [Fact]
+        public void DetailedSearchWithTwoConditionsAndADateRange()
+        {
+            Write("report1.txt", 200, new DateTime(2020, 3, 1));
+            Write("report2.txt", 10, new DateTime(2020, 7, 1));
+            Write("other.txt", 500, new DateTime(2021, 2, 1));
+
+            Assert.Equal(new[] { "report1.txt" }, Names(Run(Search(
+                Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "rep"),
+                Row(true, "System.Size", "TEXT_CONDITION_OVER", "100")))));
+
+            Assert.Equal(new[] { "report2.txt" }, Names(Run(Search(
+                Row(true, "System.DateModified", "TEXT_CONDITION_OVER", new DateTime(2020, 6, 1)),
+                Row(true, "System.DateModified", "TEXT_CONDITION_UNDER", new DateTime(2020, 12, 31))))));
+        }
+
+        [Fact]
+        public void SearchByCheckoutUserFindsTheLockFile()
+        {
+            foreach (string user in new[] { "alice", "bob" })
+            {
+                SearchManagerPropertyMgr mgr = new SearchManagerPropertyMgr();
+                mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")).Value = user;
+                string error;
+                Assert.True(mgr.Save(Write(user + ".txt"), out error), error);
+            }
+
+            SearchCondition row = Row(true, res.GetString("SEARCHMGR_CHECKOUTUSER"), "TEXT_CONDITION_QUICK", "alice");
+            Assert.Equal(new[] { "alice.txt" + res.GetString("SEARCHMGR_EXTNAME") }, Names(Run(Search(row))));
+        }
+
+        [Fact]
+        public void GroupSearchGivesOneNodePerValueListingItsFiles()
+        {
+            Write("a.txt");
+            Write("b.txt");
+            Write("c.csv");
+            Write("d");
+
+            WindowsSearch ws = Search(Row(true, "System.FileExtension", "TEXT_CONDITION_CREATETREE", null));
+            Assert.True(ws.IsGroupSearch);
+            FilterTreeNode node = new FilterTreeNode(ws);
+            Assert.True(node.CreateChildNodes());
+
+            Dictionary<string, string[]> groups = node.Nodes.Cast<SearchTreeNode>()
+                .ToDictionary(n => n.Text, n => Names(Run((WindowsSearch)n.Tag)));
+            Assert.Equal(new[] { ".csv", ".txt", res.GetString("TEXT_NOTHING_NODENAME") }, groups.Keys.ToArray());
+            Assert.Equal(new[] { "c.csv" }, groups[".csv"]);
+            Assert.Equal(new[] { "a.txt", "b.txt" }, groups[".txt"]);
+            Assert.Equal(new[] { "d" }, groups[res.GetString("TEXT_NOTHING_NODENAME")]);
+        }
+
+        [Fact]
+        public void GroupSearchByYear()
+        {
+            Write("old.txt", 1, new DateTime(2019, 5, 1));
+            Write("new.txt", 1, new DateTime(2021, 5, 1));
+
+            WindowsSearch ws = Search(Row(true, "System.DateModified", "TEXT_CONDITION_CREATETREE", null));
+            Assert.Equal(new[] { "2019", "2021" }, Run(ws, true).OrderBy(y => y).ToArray());
+            Assert.Equal(new[] { "old.txt" }, Names(Run(ws.GetGroupSearch("2019", false))));
+        }
+
+        [Fact]
+        public void SavedFilterRoundTripsThroughFilterSettingXml()
+        {
+            Write("plan_a.txt", 300);
+            Write("plan_b.txt", 3);
+            Write(Path.Combine("sub", "plan_c.txt"), 300);
+
+            WindowsSearch ws = Search(SearchDetailPanel.CreateSearchCondition(null, null, null, "plan"),
+                InFolder(src, false),
+                Row(true, "System.Size", "TEXT_CONDITION_OVER", "100"),
+                Row(true, "System.FileName", "TEXT_CONDITION_NOTCONTAIN", "zzz"),
+                Row(true, "System.FileExtension", "TEXT_CONDITION_CREATETREE", null));
+            ws.Name = "plans";
+            List<string> before = Run(ws.GetGroupSearch(".txt", false));
+            Assert.Equal(new[] { "plan_a.txt" }, Names(before));
+
+            string path = Utility.GetDefaultFilterSettingPath();
+            string backup = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : null;
+            try
+            {
+                string error;
+                MainForm.FilterSetting = new FilterSetting();
+                MainForm.FilterSetting.FilterList.Add(ws);
+                Assert.True(FilterSetting.Save(MainForm.FilterSetting, out error), error);
+
+                FilterSetting loaded = new FilterSetting();
+                Assert.True(FilterSetting.Load(ref loaded, out error), error);
+                WindowsSearch filter = loaded.GetFilter("plans");
+                Assert.True(filter.Equal(ws));
+                Assert.Equal(before, Run(filter.GetGroupSearch(".txt", false)));
+            }
+            finally
+            {
+                if (backup != null) System.IO.File.WriteAllText(path, backup); else System.IO.File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void NotOrAndRowOrder()
+        {
+            Write("red.txt");
+            Write("green.csv");
+            Write("blue.txt");
+
+            Assert.Equal(new[] { "blue.txt", "green.csv" }, Names(Run(Search(
+                Row(true, "System.FileName", "TEXT_CONDITION_NOTCONTAIN", "red")))));
+
+            // Rows apply from the top: (red OR green) AND .txt
+            Assert.Equal(new[] { "red.txt" }, Names(Run(Search(
+                Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "red"),
+                Row(false, "System.FileName", "TEXT_CONDITION_CONTAIN", "green"),
+                Row(true, "System.FileExtension", "TEXT_CONDITION_AGREEMENT", ".txt")))));
+        }
+
+        [Fact]
+        public void LikeWildcardsInValuesAreLiteral()
+        {
+            Write("50%_off.txt");
+            Write("500 off.txt");
+            Write("a[1].txt");
+            Write("a1.txt");
+
+            Assert.Equal(new[] { "50%_off.txt" }, Names(Run(Search(Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "50%_")))));
+            Assert.Equal(new[] { "a[1].txt" }, Names(Run(Search(Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "a[1]")))));
+        }
+    }
+}

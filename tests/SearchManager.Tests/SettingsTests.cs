@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
+using SearchManager.Common;
+using SearchManager.ManageData;
+using Xunit;
+
+namespace SearchManager.Tests
+{
+    /// <summary>
+    /// Settings files, folder pairs, file operations and the licence/trial state.
+    /// Files at fixed places (user and list-view settings, registry values) are put back afterwards.
+    /// </summary>
+    public class SettingsTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "smset" + Guid.NewGuid().ToString("N"));
+
+        public SettingsTests()
+        {
+            Directory.CreateDirectory(root);
+        }
+
+        public void Dispose()
+        {
+            foreach (string f in Directory.GetFiles(root, "*", SearchOption.AllDirectories))
+                System.IO.File.SetAttributes(f, FileAttributes.Normal);
+            Directory.Delete(root, true);
+        }
+
+        private static FOLDERPAIR pair(string name, string src, string work)
+        {
+            return new FOLDERPAIR { Name = name, SrcFolder = src, WorkFolder = work };
+        }
+
+        /// <summary>Runs body and then restores the file at path as it was.</summary>
+        private static void keepFile(string path, Action body)
+        {
+            byte[] old = System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : null;
+            try { body(); }
+            finally
+            {
+                if (old != null) System.IO.File.WriteAllBytes(path, old);
+                else if (System.IO.File.Exists(path)) System.IO.File.Delete(path);
+            }
+        }
+
+        /// <summary>Runs body and then restores the registry value as it was.</summary>
+        private static void keepRegistry(string key, string name, Action body)
+        {
+            object old = Registry.GetValue(key, name, null);
+            try { body(); }
+            finally
+            {
+                if (old != null) Registry.SetValue(key, name, old);
+                else using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key.Substring(@"HKEY_CURRENT_USER\".Length), true)) k?.DeleteValue(name, false);
+            }
+        }
+
+        [Fact]
+        public void SystemSettingIsSavedAndLoadedAtTheRegisteredPath()
+        {
+            keepRegistry(@"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting", () =>
+            {
+                string error, path = Path.Combine(root, "shared", "SystemSetting.xml");
+                Assert.True(SystemSetting.SetSystemSettingFilePath(path, out error), error);
+
+                SystemSetting setting = new SystemSetting();
+                setting.Initialize();
+                setting.SearchManagerList.Add(pair("Drawings", Path.Combine(root, "src1"), Path.Combine(root, "work1")));
+                setting.SearchManagerList.Add(pair("Parts", Path.Combine(root, "src2"), ""));
+                setting.AppMode = eAppMode.SearchOnly;
+                setting.FileExcList.Add("*.bak");
+                setting.ExcludeHiddenFile = true;
+                string registered;
+                Assert.True(SystemSetting.GetSystemSettingFilePath(out registered, out error), error);
+                Assert.True(SystemSetting.Save(registered, setting, out error), error);
+                Assert.True(System.IO.File.Exists(path));
+
+                SystemSetting loaded = new SystemSetting();
+                Assert.True(SystemSetting.Load(ref loaded, out error), error);
+                Assert.True(loaded.IsEqualSearchManagerFolderList(setting.SearchManagerList));
+                Assert.Equal(eAppMode.SearchOnly, loaded.AppMode);
+                Assert.Equal(new[] { "*.bak" }, loaded.FileExcList);
+                Assert.True(loaded.ExcludeHiddenFile);
+                Assert.Equal(3, loaded.CsMgrPropList.Count);
+            });
+        }
+
+        [Fact]
+        public void UserSettingRoundTrip()
+        {
+            keepFile(Utility.GetDefaultUserSettingPath(), () =>
+            {
+                UserSetting setting = new UserSetting();
+                setting.MainListViewType = eFileListViewType.eLarge;
+                setting.MainFormLocation = new Point(40, 50);
+                setting.MainFormClientSize = new Size(900, 700);
+                setting.SearchTimeout = 120;
+                setting.Comment_Checkout = "editing";
+                setting.SortPropOrder = System.Windows.Forms.SortOrder.Descending;
+                string error;
+                Assert.True(UserSetting.Save(setting, out error), error);
+
+                UserSetting loaded = new UserSetting();
+                Assert.True(UserSetting.Load(ref loaded, out error), error);
+                Assert.Equal(eFileListViewType.eLarge, loaded.MainListViewType);
+                Assert.Equal(new Point(40, 50), loaded.MainFormLocation);
+                Assert.Equal(new Size(900, 700), loaded.MainFormClientSize);
+                Assert.Equal(120, loaded.SearchTimeout);
+                Assert.Equal("editing", loaded.Comment_Checkout);
+                Assert.Equal(System.Windows.Forms.SortOrder.Descending, loaded.SortPropOrder);
+            });
+        }
+
+        [Fact]
+        public void ListViewSettingRoundTrip()
+        {
+            keepFile(Utility.GetDefaultListViewSettingPath(), () =>
+            {
+                ListViewSetting setting = new ListViewSetting();
+                ColumnSetInfo columns = new ColumnSetInfo { Name = "Drawings" };
+                columns.ColumnList.Add(new ColumnInfo("System.Size", 90));
+                setting.ColumnSets.Add(columns);
+                setting.Set(Path.Combine(root, "Src"), new ListViewInfo("Drawings") { SortFileColumn = 2, SortFileOrder = System.Windows.Forms.SortOrder.Descending });
+                string error;
+                Assert.True(ListViewSetting.Save(setting, out error), error);
+
+                ListViewSetting loaded = new ListViewSetting();
+                Assert.True(ListViewSetting.Load(ref loaded, out error), error);
+                ListViewInfo info;
+                loaded.Get(Path.Combine(root, "SRC"), out info);
+                Assert.Equal("Drawings", info.ColumnSetName);
+                Assert.Equal(2, info.SortFileColumn);
+                Assert.Equal(System.Windows.Forms.SortOrder.Descending, info.SortFileOrder);
+                Assert.Equal(90, Assert.Single(Assert.Single(loaded.ColumnSets).ColumnList).Width);
+            });
+        }
+
+        [Fact]
+        public void GetFolderPathMapsSourceAndWorkCopies()
+        {
+            string src = Path.Combine(root, "src"), work = Path.Combine(root, "work");
+            SystemSetting setting = new SystemSetting();
+            setting.Initialize();
+            setting.SearchManagerList.Add(pair("A", src + Path.DirectorySeparatorChar, work + Path.DirectorySeparatorChar));
+            string s, w;
+
+            Assert.True(setting.GetFolderPath(Path.Combine(src, "sub", "a.txt"), out s, out w));
+            Assert.Equal(Path.Combine(work, "sub", "a.txt"), w);
+            Assert.Equal(Path.Combine(src, "sub", "a.txt"), s);
+            Assert.True(setting.GetFolderPath(Path.Combine(work, "sub", "a.txt"), out s, out w));
+            Assert.Equal(Path.Combine(src, "sub", "a.txt"), s);
+
+            Assert.False(setting.GetFolderPath(Path.Combine(root, "srcx", "a.txt"), out s, out w));
+            Assert.Equal("", s);
+        }
+
+        [Fact]
+        public void GetFolderPathAcceptsPathsJoinedWithBackslashes()
+        {
+            if (Path.DirectorySeparatorChar == '\\') return;
+            string src = Path.Combine(root, "src");
+            SystemSetting setting = new SystemSetting();
+            setting.SearchManagerList.Add(pair("A", src + "/", ""));
+            string s, w;
+
+            Assert.True(setting.GetFolderPath(Utility.CombinePath(src + "/", @"sub\a.txt"), out s, out w));
+            Assert.Equal(src + "/sub/a.txt", s);
+            Assert.Equal("", w);
+        }
+
+        [Fact]
+        public void LicenceIsRefusedWithoutAnyLicence()
+        {
+            string licfile = Path.Combine(root, "0000.lic");
+            System.IO.File.WriteAllText(licfile, "ExpDate=2099/12/31");
+            License license = new License();
+
+            Assert.True(license.Initialize());
+            Assert.Equal(eLicenseType.eNone, license.Type);
+            Assert.False(license.HasSearchManagerLicense());
+            Assert.False(license.HasCSWLicense());
+            Assert.Equal(eLicenseStatus.eNone, license.IDBOX_ExpDateStatus);
+            Assert.Equal(eLicenseStatus.eNone, license.KeyCode_ExpDateStatus);
+            Assert.False(license.ValidateLicenseCode("ABCD-EFGH-IJKL"));
+            Assert.False(license.Load(licfile));
+            Assert.Equal("", license.LicExpDate.ExpDate);
+        }
+
+        [Fact]
+        public void TrialDateStoredAtFirstStartDecidesTrialStatus()
+        {
+            System.Reflection.Assembly program = typeof(MainForm).Assembly;
+            string key = string.Format(@"HKEY_CURRENT_USER\Software\Classes\CLSID\{{{0}}}", ((GuidAttribute)Attribute.GetCustomAttribute(program, typeof(GuidAttribute))).Value);
+            Version ver = program.GetName().Version;
+            string name = string.Format("init{0}{1}", ver.Major, ver.Minor);
+            keepRegistry(key, name, () =>
+            {
+                Registry.SetValue(key, name, "");
+                License license = new License();
+                license.Initialize();
+                Assert.Equal(eLicenseStatus.eNone, license.Trial_ExpDateStatus);
+
+                Utility.SetFirstBootDate();
+                license.Initialize();
+                Assert.Equal(eLicenseStatus.eAlive, license.Trial_ExpDateStatus);
+                Assert.Equal(DateTime.Now.AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd"), license.Trial_ExpDate);
+
+                Registry.SetValue(key, name, LicExpDateFile.Ecrypt(DateTime.Now.AddMonths(-2).ToOADate().ToString()));
+                license.Initialize();
+                Assert.Equal(eLicenseStatus.eDead, license.Trial_ExpDateStatus);
+            });
+        }
+
+        [Fact]
+        public void DecryptOfMissingOrForeignTextIsEmpty()
+        {
+            Assert.Equal("", LicExpDateFile.Decrypt(null));
+            Assert.Equal("", LicExpDateFile.Decrypt("not base64!"));
+            Assert.Equal("", LicExpDateFile.Decrypt(Convert.ToBase64String(new byte[] { 1, 2, 3, 4, 5, 6 })));
+            Assert.Equal("45000.5", LicExpDateFile.Decrypt(LicExpDateFile.Ecrypt("45000.5")));
+        }
+
+        [Fact]
+        public void FolderPathConflictsWithOtherPairs()
+        {
+            string sep = Path.DirectorySeparatorChar.ToString();
+            List<FOLDERPAIR> others = new List<FOLDERPAIR> { pair("A", Path.Combine(root, "src") + sep, Path.Combine(root, "work") + sep) };
+
+            Assert.False(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "src") + sep, others));
+            Assert.False(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "work", "sub") + sep, others));
+            Assert.False(SystemSetting.CheckSearchManagerFolderPath(root + sep, others));
+            Assert.True(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "srcx") + sep, others));
+            Assert.True(SystemSetting.CheckSearchManagerFolderPath("", others));
+        }
+
+        [Fact]
+        public void FolderListComparesByValue()
+        {
+            SystemSetting setting = new SystemSetting();
+            setting.SearchManagerList.Add(pair("A", "/s/", "/w/"));
+
+            Assert.True(setting.IsEqualSearchManagerFolderList(new List<FOLDERPAIR> { pair("A", "/s/", "/w/") }));
+            Assert.False(setting.IsEqualSearchManagerFolderList(new List<FOLDERPAIR> { pair("A", "/s/", "/w2/") }));
+            Assert.False(setting.IsEqualSearchManagerFolderList(new List<FOLDERPAIR>()));
+        }
+
+        [Fact]
+        public void CopyCreatesTheFolderAndReplacesAReadOnlyCopy()
+        {
+            string src = Path.Combine(root, "a.txt"), dst = Path.Combine(root, "new", "a.txt");
+            System.IO.File.WriteAllText(src, "second");
+            string error;
+            Assert.True(FileIO.Copy(src, dst, out error), error);
+            System.IO.File.WriteAllText(src, "third");
+            Assert.True(FileIO.SetReadOnly(dst, true, out error), error);
+            Assert.True(FileIO.IsReadOnly(dst));
+
+            Assert.True(FileIO.Copy(src, dst, out error), error);
+            Assert.Equal("third", System.IO.File.ReadAllText(dst));
+            Assert.False(FileIO.IsReadOnly(dst));
+        }
+
+        [Fact]
+        public void FileExtTypeGivesTheWhereUsedImageIndex()
+        {
+            Assert.Equal(0, (int)FileIO.GetFileExtType("/d/readme.txt"));
+            Assert.Equal(1, (int)FileIO.GetFileExtType("/d/box.SLDASM"));
+            Assert.Equal(2, (int)FileIO.GetFileExtType("/d/lid.sldprt"));
+            Assert.Equal(3, (int)FileIO.GetFileExtType("/d/box.slddrw"));
+            Assert.False(FileIO.IsSWFile("/d/box.sldasm.bak"));
+        }
+    }
+}
