@@ -25,7 +25,8 @@ namespace SearchManagerDll
             Hashtable values = new Hashtable();
             try
             {
-                using (ZipArchive zip = new ZipArchive(File.OpenRead(path), ZipArchiveMode.Read))
+                using (FileStream fs = File.OpenRead(path))
+                using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
                     ZipArchiveEntry entry = zip.GetEntry(PartName);
                     if (entry == null) return values;
@@ -57,7 +58,8 @@ namespace SearchManagerDll
         {
             try
             {
-                using (ZipArchive zip = new ZipArchive(File.Open(path, FileMode.Open, FileAccess.ReadWrite), ZipArchiveMode.Update))
+                using (FileStream fs = File.Open(path, FileMode.Open, FileAccess.ReadWrite))
+                using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Update))
                 {
                     ZipArchiveEntry types = zip.GetEntry("[Content_Types].xml");
                     if (types == null) return false;

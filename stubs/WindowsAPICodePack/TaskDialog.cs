@@ -70,7 +70,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         public TaskDialogResult Show()
         {
             using (form = new Form { Text = Caption, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false,
-                ShowInTaskbar = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, StartPosition = FormStartPosition.CenterParent,
+                ShowInTaskbar = false, StartPosition = FormStartPosition.Manual,
                 ControlBox = (StandardButtons & TaskDialogStandardButtons.Cancel) != 0 })
             {
                 var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(10), MaximumSize = new Size(520, 0) };
@@ -100,8 +100,11 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
                     form.CancelButton = cancel;
                 }
                 form.Controls.Add(panel);
+                form.ClientSize = panel.GetPreferredSize(Size.Empty);
                 form.Shown += (s, e) => Opened?.Invoke(this, EventArgs.Empty);
                 Control owner = Control.FromHandle(OwnerWindowHandle);
+                Rectangle area = owner == null ? Screen.PrimaryScreen.WorkingArea : owner.RectangleToScreen(owner.ClientRectangle);
+                form.Location = new Point(Math.Max(0, area.Left + (area.Width - form.Width) / 2), Math.Max(0, area.Top + (area.Height - form.Height) / 2));
                 form.ShowDialog(owner);
                 if (footer != null) FooterCheckBoxChecked = footer.Checked;
                 if (progressBar != null) progressBar.Bar = null;

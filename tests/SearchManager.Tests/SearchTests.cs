@@ -52,10 +52,9 @@ namespace SearchManager.Tests
             panel.Initialize(2, true);
             panel.ComboBox_AndOr.SelectedIndex = and ? 0 : 1;
             int index = panel.GetIndexPropertyCombox(property);
-            if (index < 0)
-                panel.LoadSearchCondition(new AgreementCondition(and, property, "", true));
-            else
-                panel.ComboBox_Property.SelectedIndex = index;
+            // A property not in the list is added as the "Other" picker adds it.
+            panel.ComboBox_Property.SelectedIndex = index >= 0 ? index
+                : panel.ComboBox_Property.Items.Add(new PropertyItem(Utility.GetDisplayPropertyName(property), property));
             panel.ComboBox_Condition.SelectedItem = res.GetString(condition);
             if (value is DateTime) panel.DateTime_Value.Value = (DateTime)value;
             else panel.TextBox_Value.Text = value as string;

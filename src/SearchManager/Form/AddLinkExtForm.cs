@@ -17,8 +17,8 @@ namespace SearchManager.Form
 			Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(156, 76), Size = new Size(75, 23) };
 			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(237, 76), Size = new Size(75, 23) };
 			ok.Click += new EventHandler(this.OK_Button_Click);
-			this.TextBox_Ext.SetBounds(112, 12, 200, 20);
-			this.TextBox_LinkExt.SetBounds(112, 42, 200, 20);
+			this.TextBox_Ext.SetBounds(124, 12, 188, 20);
+			this.TextBox_LinkExt.SetBounds(124, 42, 188, 20);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				new Label() { Text = "Extension:", Location = new Point(12, 15), AutoSize = true }, this.TextBox_Ext,
 				new Label() { Text = "Linked extension:", Location = new Point(12, 45), AutoSize = true }, this.TextBox_LinkExt, ok, cancel });

@@ -16,7 +16,7 @@ namespace SearchManager.Form
 			Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(156, 46), Size = new Size(75, 23) };
 			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(237, 46), Size = new Size(75, 23) };
 			ok.Click += new EventHandler(this.OK_Button_Click);
-			this.TextBox_STR.SetBounds(112, 12, 200, 20);
+			this.TextBox_STR.SetBounds(124, 12, 188, 20);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				new Label() { Text = "Separator:", Location = new Point(12, 15), AutoSize = true }, this.TextBox_STR, ok, cancel });
 			this.Text = "Value Separator";
