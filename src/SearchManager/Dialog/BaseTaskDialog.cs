@@ -49,7 +49,7 @@ namespace SearchManager.Dialog
             using (_dialog = new TaskDialog())
             using (_bgWorker = new BackgroundWorker())
             {
-                _dialog.OwnerWindowHandle = owner.Handle;
+                _dialog.OwnerWindowHandle = owner != null ? owner.Handle : IntPtr.Zero;
                 _dialog.Caption = Application.ProductName;
                 _dialog.InstructionText = InstructionText;
                 _dialog.ProgressBar.State = ProgressBarState;

@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using SearchManager.Common;
+using SearchManager.Control;
+using SearchManager.Form;
+using SearchManager.ManageData;
+using Xunit;
+
+namespace SearchManager.Tests
+{
+	/// <summary>
+	/// The main window's start, view and layout jobs and the licence check at start. Settings files and
+	/// registry values at fixed places are put back afterwards.
+	/// </summary>
+	[Collection("WinForms")]
+	public class ScreensTests : IDisposable
+	{
+		private static readonly System.Resources.ResourceManager res = new System.Resources.ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
+		private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sm_screens_" + Guid.NewGuid().ToString("N"))).FullName;
+		private static readonly string trialKey = string.Format(@"HKEY_CURRENT_USER\Software\Classes\CLSID\{{{0}}}",
+			((GuidAttribute)Attribute.GetCustomAttribute(typeof(MainForm).Assembly, typeof(GuidAttribute))).Value);
+		private static readonly string firstBoot = "init" + typeof(MainForm).Assembly.GetName().Version.Major + typeof(MainForm).Assembly.GetName().Version.Minor;
+
+		public void Dispose()
+		{
+			Directory.Delete(dir, true);
+		}
+
+		private static object Member(object o, string name)
+		{
+			return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+		}
+
+		private static void Call(object o, string method, params object[] args)
+		{
+			o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+		}
+
+		/// <summary>Runs body with the files and registry values the start reads and writes kept as they were.</summary>
+		private static void Keep(Action body)
+		{
+			string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() };
+			byte[][] oldFiles = files.Select(f => System.IO.File.Exists(f) ? System.IO.File.ReadAllBytes(f) : null).ToArray();
+			string[][] values = { new[] { @"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting" }, new[] { trialKey, firstBoot }, new[] { trialKey, "date" } };
+			object[] oldValues = values.Select(v => Registry.GetValue(v[0], v[1], null)).ToArray();
+			try { body(); }
+			finally
+			{
+				for (int i = 0; i < files.Length; i++)
+				{
+					if (oldFiles[i] != null) System.IO.File.WriteAllBytes(files[i], oldFiles[i]);
+					else if (System.IO.File.Exists(files[i])) System.IO.File.Delete(files[i]);
+				}
+				for (int i = 0; i < values.Length; i++)
+				{
+					if (oldValues[i] != null) Registry.SetValue(values[i][0], values[i][1], oldValues[i]);
+					else using (RegistryKey k = Registry.CurrentUser.OpenSubKey(values[i][0].Substring(@"HKEY_CURRENT_USER\".Length), true)) k?.DeleteValue(values[i][1], false);
+				}
+			}
+		}
+
+		/// <summary>Registers the named folder pairs (folders made under the test folder) as the system settings file.</summary>
+		private void RegisterPairs(params string[] names)
+		{
+			string error;
+			SystemSetting setting = new SystemSetting();
+			setting.Initialize();
+			foreach (string name in names)
+				setting.SearchManagerList.Add(new FOLDERPAIR { Name = name, SrcFolder = Directory.CreateDirectory(Path.Combine(dir, name, "src")).FullName + Path.DirectorySeparatorChar,
+					WorkFolder = Directory.CreateDirectory(Path.Combine(dir, name, "work")).FullName + Path.DirectorySeparatorChar });
+			string path = Path.Combine(dir, "SystemSetting.xml");
+			Assert.True(SystemSetting.Save(path, setting, out error), error);
+			Assert.True(SystemSetting.SetSystemSettingFilePath(path, out error), error);
+		}
+
+		/// <summary>
+		/// Starts the program as Program.Main does (Application.Run of a new MainForm); every other window
+		/// it opens is answered OK, or closed. Returns the windows seen with their texts, or null when the
+		/// program did not end by itself within a minute.
+		/// </summary>
+		private static List<string> RunStart()
+		{
+			List<string> seen = new List<string>();
+			HashSet<System.Windows.Forms.Form> answered = new HashSet<System.Windows.Forms.Form>();
+			MainForm form = new MainForm();
+			DateTime end = DateTime.Now.AddMinutes(1);
+			bool ended = true;
+			using (Timer timer = new Timer() { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					if (DateTime.Now > end) { ended = false; timer.Stop(); form.Close(); return; }
+					foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+					{
+						if (f == form || !f.Visible || !answered.Add(f)) continue;
+						seen.Add(f.GetType().Name + ": " + string.Join(" ", f.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Text)));
+						Button ok = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK");
+						if (ok != null) ok.PerformClick(); else f.Close();
+					}
+				};
+				timer.Start();
+				Application.Run(form);
+			}
+			return ended ? seen : null;
+		}
+
+		[Fact]
+		public void StartShowsOneTreeNodePerFolderPairAndPerSavedFilter()
+		{
+			Keep(() =>
+			{
+				string error;
+				RegisterPairs("Drawings", "Documents");
+				FilterSetting filters = new FilterSetting();
+				filters.FilterList.Add(new WindowsSearch { Name = "Saved search" });
+				Assert.True(FilterSetting.Save(filters, out error), error);
+
+				MainForm form = new MainForm();
+				Call(form, "MainForm_Load", form, EventArgs.Empty);
+
+				Assert.Equal(new[] { "Drawings", "Documents", "Saved search" }, form.SMTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+			});
+		}
+
+		[Fact]
+		public void FirstStartOpensTheSystemSettingsAtOnce()
+		{
+			Keep(() =>
+			{
+				// No folder pair is registered; the trial is running, so the licence thread only stores the date.
+				string error;
+				Assert.True(SystemSetting.SetSystemSettingFilePath(Path.Combine(dir, "none.xml"), out error), error);
+				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.ToOADate().ToString()));
+				Registry.SetValue(trialKey, "date", "");
+				MainForm form = new MainForm();
+				bool opened = false;
+				using (Timer timer = new Timer() { Interval = 100 })
+				{
+					timer.Tick += delegate
+					{
+						SystemSettingForm settings = Application.OpenForms.OfType<SystemSettingForm>().FirstOrDefault(f => f.Visible);
+						if (settings != null) { opened = true; settings.Close(); }
+					};
+					timer.Start();
+					Call(form, "MainForm_Load", form, EventArgs.Empty);
+					Call(form, "MainForm_Shown", form, EventArgs.Empty);
+				}
+				Assert.True(opened);
+				// The licence thread has run when it has stored the date of this start.
+				for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, "date", null) as string); i++)
+					System.Threading.Thread.Sleep(100);
+				Assert.NotEmpty(LicExpDateFile.Decrypt(Registry.GetValue(trialKey, "date", null) as string));
+			});
+		}
+
+		[Fact]
+		public void ChangingTheViewTypeSetsTheListAndTheViewButton()
+		{
+			MainForm form = new MainForm();
+			MainForm.UserSetting.MainListViewType = eFileListViewType.eDetail;
+
+			((ToolStripMenuItem)Member(form, "toolStripMenuItem_List")).PerformClick();
+			Assert.Equal(eFileListViewType.eList, MainForm.UserSetting.MainListViewType);
+			Assert.Equal(View.List, form.MainListView.View);
+			Assert.Equal(((ToolStripMenuItem)Member(form, "contextMenuItem_List")).Text, ((ToolStripSplitButton)Member(form, "toolStripSplitButton_ViewType")).Text);
+
+			// The view button steps to the next type: after List comes Details, after Details the first one.
+			ToolStripSplitButton button = (ToolStripSplitButton)Member(form, "toolStripSplitButton_ViewType");
+			button.PerformButtonClick();
+			Assert.Equal(eFileListViewType.eDetail, MainForm.UserSetting.MainListViewType);
+			Assert.Equal(View.Details, form.MainListView.View);
+			button.PerformButtonClick();
+			Assert.Equal(eFileListViewType.eExtraLarge, MainForm.UserSetting.MainListViewType);
+			Assert.Equal(View.LargeIcon, form.MainListView.View);
+		}
+
+		[Fact]
+		public void WindowLayoutIsSavedOnCloseAndRestoredAtTheNextStart()
+		{
+			Keep(() =>
+			{
+				string error;
+				MainForm form = new MainForm();
+				form.Location = new Point(40, 30);
+				form.ClientSize = new Size(900, 640);
+				((SplitContainer)Member(form, "splitVertical")).SplitterDistance = 210;
+				((SplitContainer)Member(form, "splitHorizontal")).SplitterDistance = 260;
+				Call(form, "MainForm_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
+
+				MainForm.UserSetting = new UserSetting();
+				Assert.True(UserSetting.Load(ref MainForm.UserSetting, out error), error);
+				Assert.Equal(new Point(40, 30), MainForm.UserSetting.MainFormLocation);
+				Assert.Equal(new Size(900, 640), MainForm.UserSetting.MainFormClientSize);
+
+				MainForm next = new MainForm();
+				Call(next, "LoadSetting");
+				Assert.Equal(new Point(40, 30), next.Location);
+				Assert.Equal(new Size(900, 640), next.ClientSize);
+				Assert.Equal(210, ((SplitContainer)Member(next, "splitVertical")).SplitterDistance);
+				Assert.Equal(260, ((SplitContainer)Member(next, "splitHorizontal")).SplitterDistance);
+			});
+		}
+
+		[Fact]
+		public void AfterTheTrialMonthTheRefusedLicenceEndsTheProgram()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Drawings");
+				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.AddMonths(-1).AddDays(-2).ToOADate().ToString()));
+
+				List<string> seen = RunStart();
+
+				Assert.NotNull(seen);
+				Assert.Contains(seen, s => s.StartsWith("LicenseForm"));
+				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_CLOSE_NOTKEYCODE")));
+			});
+		}
+
+		[Fact]
+		public void WithTheClockTurnedBackTheStartEndsTheProgram()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Drawings");
+				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.AddDays(-3).ToOADate().ToString()));
+				Registry.SetValue(trialKey, "date", LicExpDateFile.Ecrypt(DateTime.Now.AddDays(2).ToOADate().ToString()));
+
+				List<string> seen = RunStart();
+
+				Assert.NotNull(seen);
+				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_FORBIDDENLICENSE")));
+				Assert.DoesNotContain(seen, s => s.StartsWith("LicenseForm"));
+			});
+		}
+	}
+}
