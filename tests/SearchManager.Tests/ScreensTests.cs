@@ -100,7 +100,9 @@ namespace SearchManager.Tests
 					foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
 					{
 						if (f == form || !f.Visible || !answered.Add(f)) continue;
-						seen.Add(f.GetType().Name + ": " + string.Join(" ", f.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Text)));
+						// A message box draws its text itself; Mono keeps it in msgbox_text.
+						FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						seen.Add(f.GetType().Name + ": " + (text == null ? "" : text.GetValue(f) + " ") + string.Join(" ", f.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Text)));
 						Button ok = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "OK");
 						if (ok != null) ok.PerformClick(); else f.Close();
 					}
@@ -108,6 +110,8 @@ namespace SearchManager.Tests
 				timer.Start();
 				Application.Run(form);
 			}
+			// The ended program's window is gone; the next test builds a new one.
+			typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			return ended ? seen : null;
 		}
 
@@ -163,8 +167,16 @@ namespace SearchManager.Tests
 		[Fact]
 		public void ChangingTheViewTypeSetsTheListAndTheViewButton()
 		{
+			// A registered folder with one file is shown in the list first.
 			MainForm form = new MainForm();
+			string src = Directory.CreateDirectory(Path.Combine(dir, "src")).FullName;
+			System.IO.File.WriteAllText(Path.Combine(src, "a.txt"), "a");
+			MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "Pair", SrcFolder = src + Path.DirectorySeparatorChar, WorkFolder = Directory.CreateDirectory(Path.Combine(dir, "work")).FullName + Path.DirectorySeparatorChar });
 			MainForm.UserSetting.MainListViewType = eFileListViewType.eDetail;
+			IntPtr handle = form.Handle;
+			Call(form, "LoadSetting");
+			form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0];
+			Assert.Equal(1, form.MainListView.VirtualListSize);
 
 			((ToolStripMenuItem)Member(form, "toolStripMenuItem_List")).PerformClick();
 			Assert.Equal(eFileListViewType.eList, MainForm.UserSetting.MainListViewType);
@@ -188,6 +200,7 @@ namespace SearchManager.Tests
 			{
 				string error;
 				MainForm form = new MainForm();
+				IntPtr handle = form.Handle;
 				form.Location = new Point(40, 30);
 				form.ClientSize = new Size(900, 640);
 				((SplitContainer)Member(form, "splitVertical")).SplitterDistance = 210;
@@ -200,6 +213,7 @@ namespace SearchManager.Tests
 				Assert.Equal(new Size(900, 640), MainForm.UserSetting.MainFormClientSize);
 
 				MainForm next = new MainForm();
+				handle = next.Handle;
 				Call(next, "LoadSetting");
 				Assert.Equal(new Point(40, 30), next.Location);
 				Assert.Equal(new Size(900, 640), next.ClientSize);
@@ -215,6 +229,7 @@ namespace SearchManager.Tests
 			{
 				RegisterPairs("Drawings");
 				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.AddMonths(-1).AddDays(-2).ToOADate().ToString()));
+				Registry.SetValue(trialKey, "date", LicExpDateFile.Ecrypt(DateTime.Now.AddDays(-1).ToOADate().ToString()));
 
 				List<string> seen = RunStart();
 
