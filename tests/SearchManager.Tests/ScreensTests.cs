@@ -176,6 +176,7 @@ namespace SearchManager.Tests
 			IntPtr handle = form.Handle;
 			Call(form, "LoadSetting");
 			form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0];
+			((SMTreeNode)form.SMTreeView.Nodes[0]).ShowFileListView();
 			Assert.Equal(1, form.MainListView.VirtualListSize);
 
 			((ToolStripMenuItem)Member(form, "toolStripMenuItem_List")).PerformClick();

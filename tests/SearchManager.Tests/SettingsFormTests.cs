@@ -144,7 +144,7 @@ namespace SearchManager.Tests
 				{
 					Answer<AddLinkExtForm>(f => { f.Ext = ".SLDDRW"; f.LinkExt = "pdf"; f.AcceptButton.PerformClick(); }, () => Call(form, "Button_FileLink_Add_Click"));
 				}
-				Assert.Equal(1, Field<ListView>(form, "ListView_FileLink").Items.Count);
+				Assert.Single(Field<ListView>(form, "ListView_FileLink").Items);
 			}
 		}
 
@@ -158,10 +158,9 @@ namespace SearchManager.Tests
 				form.RootName = "Inner";
 				form.SrcPath = Folder(Path.Combine("src", "sub"));
 				form.WorkPath = Folder("work2");
-				form.DialogResult = DialogResult.OK;
 				List<string> messages = Answer<AddManageFolderForm>(null, () => Call(form, "OKButton_Click"));
 				Assert.Single(messages);
-				Assert.Equal(DialogResult.None, form.DialogResult);
+				Assert.NotEqual(DialogResult.OK, form.DialogResult);
 			}
 		}
 
@@ -171,9 +170,8 @@ namespace SearchManager.Tests
 			using (AddLinkExtForm form = new AddLinkExtForm())
 			{
 				form.Ext = "slddrw";
-				form.DialogResult = DialogResult.OK;
 				Assert.Single(Answer<AddLinkExtForm>(null, () => Call(form, "OK_Button_Click")));
-				Assert.Equal(DialogResult.None, form.DialogResult);
+				Assert.NotEqual(DialogResult.OK, form.DialogResult);
 			}
 		}
 
@@ -231,7 +229,7 @@ namespace SearchManager.Tests
 				form.TextFormat = Properties.Resources.TEXT_NEW_COLUMNSETNAME;
 				form.InputName = "Mine";
 				Assert.Single(Answer<InputNameForm>(null, () => Call(form, "Button_OK_Click")));
-				Assert.Equal(DialogResult.None, form.DialogResult);
+				Assert.NotEqual(DialogResult.OK, form.DialogResult);
 			}
 		}
 

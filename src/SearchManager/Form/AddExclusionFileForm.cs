@@ -32,11 +32,11 @@ namespace SearchManager.Form
 			if (this.TextBox_ExcFilePattern.Text.Length == 0)
 			{
 				Dialog.MessageTaskDialog.ShowWarningMessage(this, Properties.Resources.MESSAGE_NOTINPUT_TEXT);
-				// Setting None overrides the OK result the button carries from the designer, so
-				// the dialog stays open until a pattern is entered.
+				// DialogResult stays None, so the dialog stays open until a pattern is entered.
 				this.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
 			}
+			this.DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 	}
 }

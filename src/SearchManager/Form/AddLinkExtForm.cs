@@ -14,7 +14,7 @@ namespace SearchManager.Form
 
 		public AddLinkExtForm()
 		{
-			Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(156, 76), Size = new Size(75, 23) };
+			Button ok = new Button() { Text = "OK", Location = new Point(156, 76), Size = new Size(75, 23) };
 			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(237, 76), Size = new Size(75, 23) };
 			ok.Click += new EventHandler(this.OK_Button_Click);
 			this.TextBox_Ext.SetBounds(124, 12, 188, 20);
@@ -57,12 +57,14 @@ namespace SearchManager.Form
 
 		private void OK_Button_Click(object sender, EventArgs e)
 		{
-			// Both extensions are needed; the dialog stays open until they are entered.
+			// Both extensions are needed; the dialog stays open until they are entered. DialogResult
+			// is set only on success, since Mono closes a modal form as soon as it is set.
 			if (this.Ext.Trim('.').Length == 0 || this.LinkExt.Trim('.').Length == 0)
 			{
 				Dialog.MessageTaskDialog.ShowWarningMessage(this, Properties.Resources.MESSAGE_NOTINPUT_TEXT);
-				this.DialogResult = DialogResult.None;
+				return;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -143,9 +143,9 @@ namespace SearchManager.Form
                 MessageTaskDialog.ShowWarningMessage
                     (this, Resources.MESSAGE_NOTINPUT_NAME);
 
-                // OK_Button carries DialogResult.OK, so the click would close the dialog. Setting
-                // None keeps it open so the user can correct the input. Every failing check below
-                // repeats this step.
+                // The dialog closes only when DialogResult is set to OK after the checks pass (Mono
+                // closes a modal form as soon as it is set). A failing check leaves None, so the
+                // user can correct the input. Every failing check below repeats this step.
                 this.DialogResult = DialogResult.None;
                 return;
             }
@@ -195,10 +195,10 @@ namespace SearchManager.Form
             _TargetPath = this.WorkPath.TrimEnd('\\');
             if (string.IsNullOrEmpty(_TargetPath))
             {
-                // An empty work folder is allowed. The pair is accepted without one, and
-                // DialogResult stays OK. Writing Empty also clears a value made only of
-                // separators.
+                // An empty work folder is allowed. The pair is accepted without one. Writing
+                // Empty also clears a value made only of separators.
                 this.WorkPath = string.Empty;
+                this.DialogResult = DialogResult.OK;
                 return;
             }
 
@@ -250,6 +250,7 @@ namespace SearchManager.Form
                 this.DialogResult = DialogResult.None;
                 return;
             }
+            this.DialogResult = DialogResult.OK;
         }
     }
 }

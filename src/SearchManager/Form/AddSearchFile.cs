@@ -13,7 +13,7 @@ namespace SearchManager.Form
 
 		public AddSearchFile()
 		{
-			Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(156, 46), Size = new Size(75, 23) };
+			Button ok = new Button() { Text = "OK", Location = new Point(156, 46), Size = new Size(75, 23) };
 			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(237, 46), Size = new Size(75, 23) };
 			ok.Click += new EventHandler(this.OK_Button_Click);
 			this.TextBox_STR.SetBounds(124, 12, 188, 20);
@@ -38,11 +38,13 @@ namespace SearchManager.Form
 
 		private void OK_Button_Click(object sender, EventArgs e)
 		{
+			// DialogResult is set only on success, since Mono closes a modal form as soon as it is set.
 			if (this.STR.Length == 0)
 			{
 				Dialog.MessageTaskDialog.ShowWarningMessage(this, Properties.Resources.MESSAGE_NOTINPUT_TEXT);
-				this.DialogResult = DialogResult.None;
+				return;
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

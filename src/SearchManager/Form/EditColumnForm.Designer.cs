@@ -249,7 +249,6 @@ namespace SearchManager.Form
             // 
             // OK_Button
             // 
-            this.OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
             resources.ApplyResources(this.OK_Button, "OK_Button");
             this.OK_Button.Name = "OK_Button";
             this.OK_Button.UseVisualStyleBackColor = true;

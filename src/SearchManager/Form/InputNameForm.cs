@@ -143,13 +143,14 @@ namespace SearchManager.Form
 
         private void Button_OK_Click(object sender, System.EventArgs e)
         {
-            // OK is set first and reset to None on any failure, which keeps the dialog open.
-            this.DialogResult = DialogResult.OK;
+            // OK is kept in result and reset to None on any failure, which keeps the dialog open.
+            // Form.DialogResult is set only at the end: Mono closes a modal form as soon as it is set.
+            DialogResult result = DialogResult.OK;
 
             if (this.InputName.Length == 0)
             {
                 MessageTaskDialog.ShowErrorMessage(this, Properties.Resources.MESSAGE_INPUT_VIRTUALFOLDER);
-                this.DialogResult = DialogResult.None;
+                result = DialogResult.None;
             }
 
             // A duplicate column-set name is refused outright.
@@ -160,7 +161,7 @@ namespace SearchManager.Form
                     if (columnSet.Name == this.InputName)
                     {
                         MessageTaskDialog.ShowErrorMessage(this, Properties.Resources.MESSAGE_SAVE_SAMECULUMNSET);
-                        this.DialogResult = DialogResult.None;
+                        result = DialogResult.None;
                         break;
                     }
                 }
@@ -174,12 +175,13 @@ namespace SearchManager.Form
                         // A duplicate filter name is accepted only when the user confirms.
                         if (!MessageTaskDialog.ShowQuestionMessage(this, Properties.Resources.MESSAGE_SAVE_SAMEFILTER))
                         {
-                            this.DialogResult = DialogResult.None;
+                            result = DialogResult.None;
                         }
                         break;
                     }
                 }
             }
+            this.DialogResult = result;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace SearchManager.Form
 
 		public SelectFolderListForm()
 		{
-			Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK, Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(216, 326), Size = new Size(75, 23) };
+			Button ok = new Button() { Text = "OK", Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(216, 326), Size = new Size(75, 23) };
 			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(297, 326), Size = new Size(75, 23) };
 			ok.Click += new EventHandler(this.OK_Button_Click);
 			this.TreeView_Folder.SetBounds(12, 12, 360, 306);
@@ -77,9 +77,10 @@ namespace SearchManager.Form
 
 		private void OK_Button_Click(object sender, EventArgs e)
 		{
-			if (this.TreeView_Folder.SelectedNode == null)
+			// Without a chosen folder the dialog stays open.
+			if (this.TreeView_Folder.SelectedNode != null)
 			{
-				this.DialogResult = DialogResult.None;
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 	}

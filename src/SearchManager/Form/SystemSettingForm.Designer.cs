@@ -115,7 +115,6 @@ namespace SearchManager.Form
 			// OK_Button
 			// 
 			resources.ApplyResources( this.OK_Button, "OK_Button" );
-			this.OK_Button.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.OK_Button.Name = "OK_Button";
 			this.OK_Button.UseVisualStyleBackColor = true;
 			this.OK_Button.Click += new System.EventHandler( this.OKButton_Click );

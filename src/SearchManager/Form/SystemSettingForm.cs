@@ -215,8 +215,9 @@ namespace SearchManager.Form
 		}
 
 		/// <summary>
-		/// OK_Button closes with DialogResult.OK. Each failed check resets it to None to keep the
-		/// dialog open, and then jumps to the page that holds the problem (0 is General, 1 is
+		/// OK_Button closes with DialogResult.OK, set only after every check and the save pass
+		/// (Mono closes a modal form as soon as it is set). Each failed check leaves it None to keep
+		/// the dialog open, and then jumps to the page that holds the problem (0 is General, 1 is
 		/// Manage).
 		/// </summary>
 		private void OKButton_Click( object sender, EventArgs e )
@@ -276,6 +277,9 @@ namespace SearchManager.Form
 			if ( !SaveFile( this.TextBox_SystemSettingFile.Text ) ) {
 				Dialog.MessageTaskDialog.ShowErrorMessage( this, Properties.Resources.MESSAGE_FAILED_SYSSETTING_SAVE );
 				this.DialogResult = DialogResult.None;
+			}
+			else {
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 
