@@ -17,6 +17,15 @@ namespace SearchManager
                 SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, true);
                 BackColor = Color.Transparent;
             }
+
+            /// <summary>
+            /// Paints the parent's colour as the background: Mono leaves a transparent background black.
+            /// </summary>
+            protected override void OnPaintBackground(PaintEventArgs e)
+            {
+                using (SolidBrush brush = new SolidBrush(Parent != null ? Parent.BackColor : SystemColors.Control))
+                    e.Graphics.FillRectangle(brush, ClientRectangle);
+            }
         }
     }
 }

@@ -115,6 +115,29 @@ namespace SearchManager.Tests
 			return ended ? seen : null;
 		}
 
+		/// <summary>
+		/// Shows a new main window as the start does, within the trial month (a fresh start has no user settings).
+		/// </summary>
+		private static MainForm Start(bool fresh)
+		{
+			if (fresh && System.IO.File.Exists(Utility.GetDefaultUserSettingPath())) System.IO.File.Delete(Utility.GetDefaultUserSettingPath());
+			Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.ToOADate().ToString()));
+			Registry.SetValue(trialKey, "date", "");
+			MainForm form = new MainForm();
+			form.Show();
+			Application.DoEvents();
+			return form;
+		}
+
+		/// <summary>Closes the window once the start's licence thread has stored the date of this start.</summary>
+		private static void Stop(MainForm form)
+		{
+			for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, "date", null) as string); i++)
+				System.Threading.Thread.Sleep(100);
+			form.Close();
+			typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
 		[Fact]
 		public void StartShowsOneTreeNodePerFolderPairAndPerSavedFilter()
 		{
@@ -167,31 +190,30 @@ namespace SearchManager.Tests
 		[Fact]
 		public void ChangingTheViewTypeSetsTheListAndTheViewButton()
 		{
-			// A registered folder with one file is shown in the list first.
-			MainForm form = new MainForm();
-			string src = Directory.CreateDirectory(Path.Combine(dir, "src")).FullName;
-			System.IO.File.WriteAllText(Path.Combine(src, "a.txt"), "a");
-			MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "Pair", SrcFolder = src + Path.DirectorySeparatorChar, WorkFolder = Directory.CreateDirectory(Path.Combine(dir, "work")).FullName + Path.DirectorySeparatorChar });
-			MainForm.UserSetting.MainListViewType = eFileListViewType.eDetail;
-			IntPtr handle = form.Handle;
-			Call(form, "LoadSetting");
-			form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0];
-			((SMTreeNode)form.SMTreeView.Nodes[0]).ShowFileListView();
-			Assert.Equal(1, form.MainListView.VirtualListSize);
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "a.txt"), "a");
+				MainForm form = Start(true);
+				form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0];
+				((SMTreeNode)form.SMTreeView.Nodes[0]).ShowFileListView();
+				Assert.Equal(1, form.MainListView.VirtualListSize);
 
-			((ToolStripMenuItem)Member(form, "toolStripMenuItem_List")).PerformClick();
-			Assert.Equal(eFileListViewType.eList, MainForm.UserSetting.MainListViewType);
-			Assert.Equal(View.List, form.MainListView.View);
-			Assert.Equal(((ToolStripMenuItem)Member(form, "contextMenuItem_List")).Text, ((ToolStripSplitButton)Member(form, "toolStripSplitButton_ViewType")).Text);
+				((ToolStripMenuItem)Member(form, "toolStripMenuItem_List")).PerformClick();
+				Assert.Equal(eFileListViewType.eList, MainForm.UserSetting.MainListViewType);
+				Assert.Equal(View.List, form.MainListView.View);
+				ToolStripSplitButton button = (ToolStripSplitButton)Member(form, "toolStripSplitButton_ViewType");
+				Assert.Equal(((ToolStripMenuItem)Member(form, "contextMenuItem_List")).Text, button.Text);
 
-			// The view button steps to the next type: after List comes Details, after Details the first one.
-			ToolStripSplitButton button = (ToolStripSplitButton)Member(form, "toolStripSplitButton_ViewType");
-			button.PerformButtonClick();
-			Assert.Equal(eFileListViewType.eDetail, MainForm.UserSetting.MainListViewType);
-			Assert.Equal(View.Details, form.MainListView.View);
-			button.PerformButtonClick();
-			Assert.Equal(eFileListViewType.eExtraLarge, MainForm.UserSetting.MainListViewType);
-			Assert.Equal(View.LargeIcon, form.MainListView.View);
+				// The view button steps to the next type: after List comes Details, after Details the first one.
+				button.PerformButtonClick();
+				Assert.Equal(eFileListViewType.eDetail, MainForm.UserSetting.MainListViewType);
+				Assert.Equal(View.Details, form.MainListView.View);
+				button.PerformButtonClick();
+				Assert.Equal(eFileListViewType.eExtraLarge, MainForm.UserSetting.MainListViewType);
+				Assert.Equal(View.LargeIcon, form.MainListView.View);
+				Stop(form);
+			});
 		}
 
 		[Fact]
@@ -199,27 +221,20 @@ namespace SearchManager.Tests
 		{
 			Keep(() =>
 			{
-				string error;
-				MainForm form = new MainForm();
-				IntPtr handle = form.Handle;
+				RegisterPairs("Pair");
+				MainForm form = Start(true);
 				form.Location = new Point(40, 30);
 				form.ClientSize = new Size(900, 640);
 				((SplitContainer)Member(form, "splitVertical")).SplitterDistance = 210;
 				((SplitContainer)Member(form, "splitHorizontal")).SplitterDistance = 260;
-				Call(form, "MainForm_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
+				Stop(form);
 
-				MainForm.UserSetting = new UserSetting();
-				Assert.True(UserSetting.Load(ref MainForm.UserSetting, out error), error);
-				Assert.Equal(new Point(40, 30), MainForm.UserSetting.MainFormLocation);
-				Assert.Equal(new Size(900, 640), MainForm.UserSetting.MainFormClientSize);
-
-				MainForm next = new MainForm();
-				handle = next.Handle;
-				Call(next, "LoadSetting");
+				MainForm next = Start(false);
 				Assert.Equal(new Point(40, 30), next.Location);
 				Assert.Equal(new Size(900, 640), next.ClientSize);
 				Assert.Equal(210, ((SplitContainer)Member(next, "splitVertical")).SplitterDistance);
 				Assert.Equal(260, ((SplitContainer)Member(next, "splitHorizontal")).SplitterDistance);
+				Stop(next);
 			});
 		}
 

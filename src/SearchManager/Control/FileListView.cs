@@ -565,8 +565,9 @@ namespace SearchManager.Control
                                 }
                             }
 
-                            e.Item.Text = data.Name;
-                            e.DrawText(TextFormatFlags.Bottom | TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter);
+                            // The name is drawn without setting Item.Text: on Mono that repaints the item, so
+                            // every paint would start the next one.
+                            TextRenderer.DrawText(e.Graphics, data.Name, e.Item.Font, e.Bounds, e.Item.ForeColor, TextFormatFlags.Bottom | TextFormatFlags.EndEllipsis | TextFormatFlags.HorizontalCenter);
                             if (owner.SelectedIndices.Contains(e.ItemIndex))
                             {
                                 e.DrawFocusRectangle();
