@@ -55,6 +55,15 @@ namespace SearchManager.Control
 
 
         /// <summary>
+        /// Mono lays a hosted text box out at its preferred width, which it reports as 0, so the
+        /// width set through Size is returned instead.
+        /// </summary>
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            return new Size(Width, base.GetPreferredSize(constrainingSize).Height);
+        }
+
+        /// <summary>
         /// リサイズ有効チェック
         /// </summary>
         /// <returns></returns>
