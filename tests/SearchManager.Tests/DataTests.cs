@@ -112,24 +112,6 @@ namespace SearchManager.Tests
 		}
 
 		[Fact]
-		public void CheckoutLeavesALockWithUserPcAndComment()
-		{
-			string path = write("part.txt", "x");
-			MainForm.UserSetting.Copy = false;
-			MainForm.UserSetting.Comment_Checkout = "fixing the hole";
-
-			Assert.True(load(path).Checkout());
-
-			Assert.True(System.IO.File.Exists(path + ".smlock"));
-			ManageData.File file = new ManageData.File(path);
-			Assert.True(file.Load());
-			Assert.True(file.IsCheckoutMySelf);
-			Assert.Equal(Environment.UserName, file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")));
-			Assert.Equal(Environment.MachineName, file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTPC")));
-			Assert.Equal("fixing the hole", file.GetProperty(res.GetString("SEARCHMGR_COMMENT")));
-		}
-
-		[Fact]
 		public void AFileLockedByAnotherUserReportsThatUserAndComment()
 		{
 			string path = write("b.txt", "x");

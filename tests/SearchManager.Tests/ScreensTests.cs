@@ -115,24 +115,33 @@ namespace SearchManager.Tests
 			return ended ? seen : null;
 		}
 
+		/// <summary>Removes the stored start dates, so that the next start is a first start.</summary>
+		private static void FirstStart()
+		{
+			using (RegistryKey k = Registry.CurrentUser.OpenSubKey(trialKey.Substring(@"HKEY_CURRENT_USER\".Length), true))
+			{
+				k?.DeleteValue(firstBoot, false);
+				k?.DeleteValue("date", false);
+			}
+		}
+
 		/// <summary>
-		/// Shows a new main window as the start does, within the trial month (a fresh start has no user settings).
+		/// Shows a new main window as the first start does (a fresh start has no user settings).
 		/// </summary>
 		private static MainForm Start(bool fresh)
 		{
 			if (fresh && System.IO.File.Exists(Utility.GetDefaultUserSettingPath())) System.IO.File.Delete(Utility.GetDefaultUserSettingPath());
-			Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.ToOADate().ToString()));
-			Registry.SetValue(trialKey, "date", "");
+			FirstStart();
 			MainForm form = new MainForm();
 			form.Show();
 			Application.DoEvents();
 			return form;
 		}
 
-		/// <summary>Closes the window once the start's licence thread has stored the date of this start.</summary>
+		/// <summary>Closes the window once the start's licence thread has stored the first-start date.</summary>
 		private static void Stop(MainForm form)
 		{
-			for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, "date", null) as string); i++)
+			for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, firstBoot, null) as string); i++)
 				System.Threading.Thread.Sleep(100);
 			form.Close();
 			typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -161,11 +170,10 @@ namespace SearchManager.Tests
 		{
 			Keep(() =>
 			{
-				// No folder pair is registered; the trial is running, so the licence thread only stores the date.
+				// No folder pair is registered and no start date is stored: the first start.
 				string error;
 				Assert.True(SystemSetting.SetSystemSettingFilePath(Path.Combine(dir, "none.xml"), out error), error);
-				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.ToOADate().ToString()));
-				Registry.SetValue(trialKey, "date", "");
+				FirstStart();
 				MainForm form = new MainForm();
 				bool opened = false;
 				using (Timer timer = new Timer() { Interval = 100 })
@@ -180,10 +188,10 @@ namespace SearchManager.Tests
 					Call(form, "MainForm_Shown", form, EventArgs.Empty);
 				}
 				Assert.True(opened);
-				// The licence thread has run when it has stored the date of this start.
-				for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, "date", null) as string); i++)
+				// On the first start the licence thread only stores the first-start date.
+				for (int i = 0; i < 100 && string.IsNullOrEmpty(Registry.GetValue(trialKey, firstBoot, null) as string); i++)
 					System.Threading.Thread.Sleep(100);
-				Assert.NotEmpty(LicExpDateFile.Decrypt(Registry.GetValue(trialKey, "date", null) as string));
+				Assert.NotEmpty(LicExpDateFile.Decrypt(Registry.GetValue(trialKey, firstBoot, null) as string));
 			});
 		}
 
