@@ -3689,6 +3689,7 @@ namespace SearchManager
 				Utility.SetCursor(oldCur);
 				return;
 			}
+			Utility.SetCursor(oldCur);
 		}
 
 		private void MainMenuItem_License_Click(object sender, EventArgs e)
