@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
+using System.Windows.Forms;
 using SearchManager.Common;
 using SearchManager.Control;
+using SearchManager.Form;
 using SearchManager.ManageData;
 using Xunit;
 
@@ -96,6 +99,89 @@ namespace SearchManager.Tests
         private static string[] Names(IEnumerable<string> paths)
         {
             return paths.Select(Path.GetFileName).OrderBy(n => n).ToArray();
+        }
+
+        private static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>
+        /// Shows the main window with the test folder and the given filters in its tree and runs body; the settings
+        /// files it writes are put back afterwards. The start's loading of the settings and its licence check are
+        /// left out (other jobs, tested with the start).
+        /// </summary>
+        private void WithMainForm(Action<MainForm> body, params WindowsSearch[] filters)
+        {
+            string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() };
+            byte[][] old = files.Select(f => System.IO.File.Exists(f) ? System.IO.File.ReadAllBytes(f) : null).ToArray();
+            MainForm form = new MainForm();
+            try
+            {
+                MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "test", SrcFolder = src, WorkFolder = src + "_work" });
+                MainForm.FilterSetting = new FilterSetting();
+                MainForm.FilterSetting.FilterList.AddRange(filters);
+                form.SMTreeView.Load();
+                foreach (string handler in new[] { "MainForm_Load", "MainForm_Shown" })
+                    typeof(System.Windows.Forms.Form).GetEvent(handler.Substring(9)).RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, handler));
+                form.Show();
+                body(form);
+            }
+            finally
+            {
+                form.Dispose();
+                typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                for (int i = 0; i < files.Length; i++)
+                {
+                    if (old[i] != null) System.IO.File.WriteAllBytes(files[i], old[i]);
+                    else System.IO.File.Delete(files[i]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs code; an InputNameForm it opens is given name, every message box is answered Yes (or OK).
+        /// Returns the message texts.
+        /// </summary>
+        private static List<string> Answer(Action code, string name = null)
+        {
+            List<string> messages = new List<string>();
+            HashSet<System.Windows.Forms.Form> seen = new HashSet<System.Windows.Forms.Form>();
+            using (Timer timer = new Timer() { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                    {
+                        if (f is MainForm || !f.Visible || !seen.Add(f)) continue;
+                        InputNameForm input = f as InputNameForm;
+                        if (input != null) { input.InputName = name; input.AcceptButton.PerformClick(); continue; }
+                        // A message box draws its text itself; Mono keeps it in msgbox_text.
+                        messages.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
+                        (f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes")
+                            ?? f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "OK")).PerformClick();
+                    }
+                };
+                timer.Start();
+                code();
+            }
+            return messages;
+        }
+
+        /// <summary>A left click on the node, as SMTreeView takes it.</summary>
+        private static void Click(TreeView tree, TreeNode node)
+        {
+            typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree,
+                new object[] { new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + node.Bounds.Width / 2, node.Bounds.Y + node.Bounds.Height / 2, 0) });
+        }
+
+        /// <summary>The filters as FilterSetting.xml holds them now.</summary>
+        private static List<WindowsSearch> SavedFilters()
+        {
+            string error;
+            FilterSetting loaded = new FilterSetting();
+            Assert.True(FilterSetting.Load(ref loaded, out error), error);
+            return loaded.FilterList;
         }
 
         [Fact]
@@ -245,6 +331,91 @@ namespace SearchManager.Tests
 
             Assert.Equal(new[] { "50%_off.txt" }, Names(Run(Search(Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "50%_")))));
             Assert.Equal(new[] { "a[1].txt" }, Names(Run(Search(Row(true, "System.FileName", "TEXT_CONDITION_CONTAIN", "a[1]")))));
+        }
+
+        [Fact]
+        public void SavedFilterRunsFromItsNodeAndGroupNodesDrillDown()
+        {
+            Write("a.txt");
+            Write("b.txt");
+            Write("c.csv");
+            WindowsSearch texts = Search(Row(true, "System.FileExtension", "TEXT_CONDITION_AGREEMENT", ".txt"));
+            texts.Name = "texts";
+            WindowsSearch byType = Search(Row(true, "System.FileExtension", "TEXT_CONDITION_CREATETREE", null));
+            byType.Name = "by type";
+            WithMainForm(form =>
+            {
+                TreeNode[] nodes = form.SMTreeView.Nodes.Cast<TreeNode>().ToArray();
+                form.SMTreeView.Focus();
+                Click(form.SMTreeView, nodes[1]);
+                Assert.Equal(2, form.MainListView.VirtualListSize);
+                // The search's wait dialog gives the focus back, so the tree keeps the filter's menu.
+                Assert.True(form.SMTreeView.Focused);
+
+                // A grouped filter opens into one node per value; each lists its files.
+                Click(form.SMTreeView, nodes[2]);
+                Assert.Equal(new[] { ".csv", ".txt" }, nodes[2].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Click(form.SMTreeView, nodes[2].Nodes[0]);
+                Assert.Equal(1, form.MainListView.VirtualListSize);
+            }, texts, byType);
+        }
+
+        [Fact]
+        public void QuickSearchSavedAsFilterAndEdited()
+        {
+            WithMainForm(form =>
+            {
+                ToolStripTextBox quick = Field<ToolStripTextBox>(form, "toolStripTextBox_Quick");
+                quick.Text = "plan";
+                Assert.Empty(Answer(() => Field<ToolStripButton>(form, "toolStripButton_Save").PerformClick(), "plans"));
+                Assert.Equal("plan", SavedFilters().Single(f => f.Name == "plans").WhereList.Single().Value);
+
+                form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[1];
+                Field<ToolStripMenuItem>(form, "contextMenuItem_Edit_Filter").PerformClick();
+                Assert.Equal("plans", form.EditSearchName);
+                Assert.Equal("plan", quick.Text);
+                quick.Text = "report";
+                Assert.Equal(new[] { res.GetString("MESSAGE_SAVE_SEARCHCONDITION") },
+                    Answer(() => Field<ToolStripButton>(form, "toolStripButton_Edit").Checked = false));
+                Assert.Equal("report", SavedFilters().Single(f => f.Name == "plans").WhereList.Single().Value);
+            });
+        }
+
+        [Fact]
+        public void FilterRenamedFromItsMenuIsSavedAtExit()
+        {
+            WindowsSearch ws = Search(SearchDetailPanel.CreateSearchCondition(null, null, null, "plan"));
+            ws.Name = "plans";
+            WithMainForm(form =>
+            {
+                TreeNode node = form.SMTreeView.Nodes[1];
+                form.SMTreeView.Focus();
+                form.SMTreeView.SelectedNode = node;
+                Field<ToolStripMenuItem>(form, "contextMenuItem_Rename_Filter").PerformClick();
+                Assert.True(node.IsEditing);
+                // The user types the new name into the tree's edit box and ends the edit.
+                form.SMTreeView.Controls.OfType<TextBox>().Single().Text = "drawings";
+                node.EndEdit(false);
+                Assert.Equal("drawings", node.Text);
+                Field<ToolStripMenuItem>(form, "mainMenuItem_Exit").PerformClick();
+                Assert.Equal(new[] { "drawings" }, SavedFilters().Select(f => f.Name).ToArray());
+            }, ws);
+        }
+
+        [Fact]
+        public void FilterDeletedAfterConfirmationIsGoneAtExit()
+        {
+            WindowsSearch ws = Search(SearchDetailPanel.CreateSearchCondition(null, null, null, "plan"));
+            ws.Name = "plans";
+            WithMainForm(form =>
+            {
+                form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[1];
+                Assert.Equal(new[] { string.Format(res.GetString("MESSAGE_DELETE_FILTER"), "plans") },
+                    Answer(() => Field<ToolStripMenuItem>(form, "contextMenuItem_Delete_Filter").PerformClick()));
+                Assert.Single(form.SMTreeView.Nodes);
+                Field<ToolStripMenuItem>(form, "mainMenuItem_Exit").PerformClick();
+                Assert.Empty(SavedFilters());
+            }, ws);
         }
     }
 }

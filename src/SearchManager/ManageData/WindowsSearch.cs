@@ -135,11 +135,16 @@ namespace SearchManager.ManageData
             using (CancellationTokenSource cancel = new CancellationTokenSource())
             {
                 Task<List<string>> task = Task.Run(() => Execute(group, path => current = path, cancel.Token));
+                // The wait dialog takes the focus; it goes back to the control that had it, as on Windows.
+                System.Windows.Forms.Control focused = MainForm.Instance?.ActiveControl;
+                while ((focused as System.Windows.Forms.ContainerControl)?.ActiveControl != null)
+                    focused = ((System.Windows.Forms.ContainerControl)focused).ActiveControl;
                 using (SearchTaskDialog dialog = new SearchTaskDialog())
                 {
                     dialog.WaitTask = task;
                     dialog.Show(MainForm.Instance);
                 }
+                focused?.Focus();
                 cancel.Cancel();
                 bool done = task.Status == TaskStatus.RanToCompletion;
                 result = done ? task.Result : new List<string>();
