@@ -46,7 +46,7 @@ namespace SearchManager.Tests
 		/// <summary>Runs body with the files and registry values the start reads and writes kept as they were.</summary>
 		private static void Keep(Action body)
 		{
-			string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() };
+			string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath(), SearchManager.Core.SQLite.FilePath };
 			byte[][] oldFiles = files.Select(f => System.IO.File.Exists(f) ? System.IO.File.ReadAllBytes(f) : null).ToArray();
 			string[][] values = { new[] { @"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting" }, new[] { trialKey, firstBoot }, new[] { trialKey, "date" } };
 			object[] oldValues = values.Select(v => Registry.GetValue(v[0], v[1], null)).ToArray();
@@ -145,6 +145,49 @@ namespace SearchManager.Tests
 				System.Threading.Thread.Sleep(100);
 			form.Close();
 			typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		/// <summary>
+		/// Runs body while every other window that comes up is given to answer once, after the timer's
+		/// tick. Returns the windows seen with their texts, as RunStart does.
+		/// </summary>
+		private static List<string> Answer(Action body, Action<System.Windows.Forms.Form> answer)
+		{
+			List<string> seen = new List<string>();
+			HashSet<System.Windows.Forms.Form> answered = new HashSet<System.Windows.Forms.Form>();
+			using (Timer timer = new Timer() { Interval = 100 })
+			{
+				timer.Tick += delegate
+				{
+					foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !(f is MainForm) && f.Visible && answered.Add(f)).ToList())
+					{
+						FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+						seen.Add(f.GetType().Name + ": " + (text == null ? "" : text.GetValue(f) + " ") + string.Join(" ", f.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Text)));
+						f.BeginInvoke(answer, f);
+					}
+				};
+				timer.Start();
+				body();
+			}
+			return seen;
+		}
+
+		private static void Click(System.Windows.Forms.Form f, string button)
+		{
+			f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+		}
+
+		/// <summary>Shows the list of the first folder pair.</summary>
+		private static void ShowFirstPair(MainForm form)
+		{
+			form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0];
+			((SMTreeNode)form.SMTreeView.Nodes[0]).ShowFileListView();
+		}
+
+		/// <summary>The file names in the list, in the order shown.</summary>
+		private static string[] Shown(MainForm form)
+		{
+			return Enumerable.Range(0, form.MainListView.VirtualListSize).Select(i => Path.GetFileName((string)form.MainListView.Items[i].Tag)).ToArray();
 		}
 
 		[Fact]
@@ -277,6 +320,171 @@ namespace SearchManager.Tests
 				Assert.NotNull(seen);
 				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_FORBIDDENLICENSE")));
 				Assert.DoesNotContain(seen, s => s.StartsWith("LicenseForm"));
+			});
+		}
+
+		[Fact]
+		public void SortWidthsAndColumnOrderOfTheListAreKeptAtExit()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "a.txt"), new string('a', 3000));
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "b.txt"), "b");
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				int size = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == res.GetString("FILEPROP_SIZE"));
+				// The list and its sizes come from loading in the background.
+				for (int i = 0; i < 100 && (form.MainListView.VirtualListSize < 2 || Enumerable.Range(0, 2).Any(n => form.MainListView.Items[n].SubItems[size].Text == "")); i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(100);
+				}
+
+				Call(form.MainListView, "OnColumnClick", new ColumnClickEventArgs(size));
+				Assert.Equal(new[] { "b.txt", "a.txt" }, Shown(form));
+				// The name column is dragged to the second place, then widened.
+				ColumnHeader name = form.MainListView.Columns[0];
+				// Mono's header drag ends in ReorderColumn, which raises ColumnReordered.
+				Call(form.MainListView, "ReorderColumn", name, 1, true);
+				name.Width = 250;
+				Stop(form);
+
+				ListViewSetting saved = new ListViewSetting();
+				string error;
+				Assert.True(ListViewSetting.Load(ref saved, out error), error);
+				Assert.Equal(size, saved.ListViews.Single().Second.SortFileColumn);
+				ColumnInfo second = saved.ColumnSets.Single().ColumnList[1];
+				Assert.Equal(res.GetString("FILEPROP_FILENAME") + " 250", second.Name + " " + second.Width);
+			});
+		}
+
+		[Fact]
+		public void RefreshShowsAFileAddedOnDisk()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "a.txt"), "a");
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "b.txt"), "b");
+
+				form.mainMenuItem_Refresh.PerformClick();
+
+				Assert.Equal(new[] { "a.txt", "b.txt" }, Shown(form));
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void ClearingTheCacheEmptiesTheIconAndThumbnailStore()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				string png = Path.Combine(dir, "gone.png");
+				SearchManager.Core.ImageCache.PutIcon(".zzz", "1", new byte[] { 1 });
+				SearchManager.Core.ImageCache.PutThumbnail(png, "1", 0, new byte[] { 1 });
+				SearchManager.Core.SQLite.UpdateNow();
+
+				List<string> seen = Answer(((ToolStripMenuItem)Member(form, "mainMenuItem_ClearCache")).PerformClick, f => Click(f, "Yes"));
+
+				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_CASHCLEAR")));
+				using (SearchManager.Core.ImageCache cache = new SearchManager.Core.ImageCache())
+				{
+					Assert.True(cache.Open());
+					Assert.Null(cache.GetIcon("a.zzz"));
+					Assert.Null(cache.GetThumbnail(png, "1", 0));
+				}
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void ResettingTheListViewSettingsForgetsTheSort()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				form.FileListViewManager.Sort(2);
+				Assert.Equal(2, MainForm.ListViewSetting.CurrentListViewInfo.SortFileColumn);
+
+				Answer(((ToolStripMenuItem)Member(form, "mainMenuItem_ClearListViewSetting")).PerformClick, f => Click(f, "Yes"));
+
+				Assert.Equal(0, MainForm.ListViewSetting.CurrentListViewInfo.SortFileColumn);
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void PropertyTabShowsTheFileAndApplyWritesACustomProperty()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				string asm = Path.Combine(dir, "Pair", "src", "top.sldasm");
+				System.IO.File.WriteAllLines(asm, new[] { "ref=part.sldprt", "prop:Material=Steel" });
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				form.MainListView.Items[0].Selected = true;
+				form.ShowPropertyTabPage();
+				PropertyPanel panel = (PropertyPanel)Member(form, "PropertyPanel");
+				ListView list = (ListView)Member(panel, "PropListView");
+				Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "top.sldasm");
+
+				((ToolStripButton)Member(panel, "ToolButton_CustomProperty")).PerformClick();
+				ListViewItem material = list.Items["Material"];
+				material.Selected = true;
+				Rectangle cell = material.SubItems[1].Bounds;
+				Call(panel, "PropListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 2, 0));
+				((TextBox)Member(panel, "TextBox_Value")).Text = "Brass";
+				((Button)Member(panel, "Button_Apply")).PerformClick();
+
+				Assert.Contains("prop:Material=Brass", System.IO.File.ReadAllLines(asm));
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void LicenceDialogFromHelpRefusesAKeyCode()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				MainForm form = Start(true);
+
+				List<string> seen = Answer(((ToolStripMenuItem)Member(form, "mainMenuItem_License")).PerformClick, f =>
+				{
+					if (!(f is LicenseForm)) { Click(f, "OK"); return; }
+					f.Controls["TextBox_LicenseCode"].Text = "ABCD-EFGH-1234";
+					Click(f, "Register");
+					f.Close();
+				});
+
+				Assert.Equal(2, seen.Count);
+				Assert.StartsWith("LicenseForm", seen[0]);
+				Assert.Contains("not valid", seen[1]);
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void VersionDialogShowsTheProductVersion()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				MainForm form = Start(true);
+
+				List<string> seen = Answer(((ToolStripMenuItem)Member(form, "mainMenuItem_ShowVersion")).PerformClick, f => f.Close());
+
+				Assert.Contains(seen, s => s.StartsWith("VersionInfoForm") && s.Contains(typeof(MainForm).Assembly.GetName().Version.ToString(3)));
+				Stop(form);
 			});
 		}
 	}

@@ -377,7 +377,8 @@ namespace SearchManager.Control
         private void FileListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             Cursor cursor = Utility.SetCursor(Cursors.WaitCursor);
-            fileListViewMgr.Sort(e.Column);
+            // The header's property picks the column of the set (the shown columns can differ from it).
+            fileListViewMgr.Sort(MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == Columns[e.Column].Tag as string));
             Utility.SetCursor(cursor);
         }
 
@@ -388,17 +389,11 @@ namespace SearchManager.Control
                 return;
             }
 
-            List<ColumnInfo> column_info = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList;
-            // Guards against an index past the end of the saved column list.
-            if (e.ColumnIndex >= column_info.Count)
+            // The saved column is found by the header's property, as the order of the set follows reordering.
+            ColumnInfo column_info = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.Find(c => c.Name == Columns[e.ColumnIndex].Tag as string);
+            if (column_info != null)
             {
-                return;
-            }
-
-            // The saved width is written only when it differs from the displayed width.
-            if (column_info[e.ColumnIndex].Width != Columns[e.ColumnIndex].Width)
-            {
-                column_info[e.ColumnIndex].Width = Columns[e.ColumnIndex].Width;
+                column_info.Width = Columns[e.ColumnIndex].Width;
             }
         }
 
@@ -411,7 +406,7 @@ namespace SearchManager.Control
 
             if (!MainForm.ListViewSetting.CurrentColumnSetInfo.Reordered(e.OldDisplayIndex, e.NewDisplayIndex))
             {
-                e.Cancel = false;
+                e.Cancel = true;
             }
         }
 

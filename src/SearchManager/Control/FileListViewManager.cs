@@ -477,6 +477,8 @@ namespace SearchManager.Control
 
 				this.lvwColumnSorter.SortColumn		= this.ListViewInfo.SortFileColumn;
 				this.lvwColumnSorter.Order			= this.ListViewInfo.SortFileOrder;
+				// The list is shown in the order kept for this node.
+				this.fileList.Sort(this.lvwColumnSorter);
 
 				mainListView.CreateHeader();
 				if (subListView != null)
