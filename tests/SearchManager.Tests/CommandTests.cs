@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using SearchManager.Control;
 using SearchManager.Dialog;
 using SearchManager.ManageData;
 using Xunit;
+using static SearchManager.Tests.Helpers;
 
 namespace SearchManager.Tests
 {
@@ -19,7 +19,6 @@ namespace SearchManager.Tests
     [Collection("WinForms")]
     public class CommandTests : IDisposable
     {
-        private static readonly ResourceManager res = new ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
         private readonly string root = Path.Combine(Path.GetTempPath(), "smcmd" + Guid.NewGuid().ToString("N"));
         private readonly string src, work;
 
@@ -94,7 +93,7 @@ namespace SearchManager.Tests
 
         private static string value(SearchManagerPropertyMgr mgr, string key)
         {
-            return (string)mgr.GetProperty(res.GetString(key)).Value;
+            return (string)mgr.GetProperty(Res.GetString(key)).Value;
         }
 
         [Fact]
@@ -129,11 +128,7 @@ namespace SearchManager.Tests
         public void Checkout_OfAFileCheckedOutByAnotherUser_OnlyDownloads()
         {
             string a = write("a.txt", "hello");
-            SearchManagerPropertyMgr other = new SearchManagerPropertyMgr();
-            other.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")).Value = "someone";
-            other.GetProperty(res.GetString("SEARCHMGR_CHECKOUTPC")).Value = "PC-2";
-            string error;
-            Assert.True(other.Save(a, out error), error);
+            LockBy(a, "someone", "");
             manage(new CheckoutTaskDialog(), a);
             Assert.Equal("someone", value(lockOf(a), "SEARCHMGR_CHECKOUTUSER"));
             Assert.True(readOnly(Path.Combine(work, "a.txt")));
@@ -180,7 +175,7 @@ namespace SearchManager.Tests
             node.CreateChildNodes();
             MainForm.Instance.SMTreeView.SelectedNode = node;
             Assert.True(new FolderCommandMenu().CreateNewFolder());
-            Assert.True(Directory.Exists(Path.Combine(src, res.GetString("TEXT_NEWFOLDERNAME"))));
+            Assert.True(Directory.Exists(Path.Combine(src, Res.GetString("TEXT_NEWFOLDERNAME"))));
         }
 
         [Fact]

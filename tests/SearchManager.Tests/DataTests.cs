@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Resources;
 using SearchManager.Common;
 using SearchManager.Core;
 using SearchManager.Manager;
 using SearchManager.ManageData;
 using Xunit;
+using static SearchManager.Tests.Helpers;
 
 // The program keeps its settings and data cache in static fields of MainForm, which the tests set.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,7 +19,6 @@ namespace SearchManager.Tests
 	/// </summary>
 	public class DataTests : IDisposable
 	{
-		private static readonly ResourceManager res = new ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
 		private readonly string root = Path.Combine(Path.GetTempPath(), "smdata" + Guid.NewGuid().ToString("N"));
 		private readonly string src;
 
@@ -45,19 +44,6 @@ namespace SearchManager.Tests
 			string path = Path.Combine(src, name);
 			System.IO.File.WriteAllLines(path, lines);
 			return path;
-		}
-
-		/// <summary>
-		/// Leaves a lock file as another user's check-out would.
-		/// </summary>
-		private static void lockBy(string path, string user, string comment)
-		{
-			SearchManagerPropertyMgr mgr = new SearchManagerPropertyMgr();
-			mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")).Value = user;
-			mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTPC")).Value = "PC-2";
-			mgr.GetProperty(res.GetString("SEARCHMGR_COMMENT")).Value = comment;
-			string error;
-			Assert.True(mgr.Save(path, out error), error);
 		}
 
 		private static ManageData.File load(string path)
@@ -93,7 +79,7 @@ namespace SearchManager.Tests
 		{
 			string a = write("a.txt", "hello");
 			string b = write("b.txt", "some longer text");
-			lockBy(b, "alice", "editing");
+			LockBy(b, "alice", "editing");
 
 			Folder folder = MainForm.ManageData.GetDataEx(src) as Folder;
 			List<string> names = folder.SubFiles.ConvertAll(Path.GetFileName);
@@ -105,23 +91,15 @@ namespace SearchManager.Tests
 			{
 				ManageData.File file = load(path);
 				Assert.Equal(Path.GetFileName(path), file.Name);
-				Assert.Equal(new FileInfo(path).Length.ToString(), file.GetProperty(res.GetString("FILEPROP_SIZE")));
+				Assert.Equal(new FileInfo(path).Length.ToString(), file.GetProperty(Res.GetString("FILEPROP_SIZE")));
 				Assert.Equal(System.IO.File.GetLastWriteTime(path).ToString("yyyy/MM/dd HH:mm:ss"), file.LastWriteTime);
 				Assert.Equal(path == b, file.IsCheckout);
 			}
-		}
-
-		[Fact]
-		public void AFileLockedByAnotherUserReportsThatUserAndComment()
-		{
-			string path = write("b.txt", "x");
-			lockBy(path, "alice", "editing");
-
-			ManageData.File file = load(path);
-			Assert.True(file.IsCheckout);
-			Assert.False(file.IsCheckoutMySelf);
-			Assert.Equal("alice", file.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")));
-			Assert.Equal("editing", file.GetProperty(res.GetString("SEARCHMGR_COMMENT")));
+			// The file locked by another user reports that user and the comment.
+			ManageData.File locked = load(b);
+			Assert.False(locked.IsCheckoutMySelf);
+			Assert.Equal("alice", locked.GetProperty(Res.GetString("SEARCHMGR_CHECKOUTUSER")));
+			Assert.Equal("editing", locked.GetProperty(Res.GetString("SEARCHMGR_COMMENT")));
 		}
 
 		[Fact]
@@ -208,7 +186,7 @@ namespace SearchManager.Tests
 			Assert.False(file.IsDifference(lastwrite));
 			Assert.True(file.IsDifference(string.Empty));
 
-			lockBy(path, "alice", "");
+			LockBy(path, "alice", "");
 			Assert.True(file.IsDifference(lastwrite));
 			file.Load();
 			Assert.False(file.IsDifference(lastwrite));

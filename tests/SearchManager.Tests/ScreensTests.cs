@@ -12,6 +12,7 @@ using SearchManager.Control;
 using SearchManager.Form;
 using SearchManager.ManageData;
 using Xunit;
+using static SearchManager.Tests.Helpers;
 
 namespace SearchManager.Tests
 {
@@ -22,7 +23,6 @@ namespace SearchManager.Tests
 	[Collection("WinForms")]
 	public class ScreensTests : IDisposable
 	{
-		private static readonly System.Resources.ResourceManager res = new System.Resources.ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
 		private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sm_screens_" + Guid.NewGuid().ToString("N"))).FullName;
 		private static readonly string trialKey = string.Format(@"HKEY_CURRENT_USER\Software\Classes\CLSID\{{{0}}}",
 			((GuidAttribute)Attribute.GetCustomAttribute(typeof(MainForm).Assembly, typeof(GuidAttribute))).Value);
@@ -46,24 +46,8 @@ namespace SearchManager.Tests
 		/// <summary>Runs body with the files and registry values the start reads and writes kept as they were.</summary>
 		private static void Keep(Action body)
 		{
-			string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath(), SearchManager.Core.SQLite.FilePath };
-			byte[][] oldFiles = files.Select(f => System.IO.File.Exists(f) ? System.IO.File.ReadAllBytes(f) : null).ToArray();
-			string[][] values = { new[] { @"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting" }, new[] { trialKey, firstBoot }, new[] { trialKey, "date" } };
-			object[] oldValues = values.Select(v => Registry.GetValue(v[0], v[1], null)).ToArray();
-			try { body(); }
-			finally
-			{
-				for (int i = 0; i < files.Length; i++)
-				{
-					if (oldFiles[i] != null) System.IO.File.WriteAllBytes(files[i], oldFiles[i]);
-					else if (System.IO.File.Exists(files[i])) System.IO.File.Delete(files[i]);
-				}
-				for (int i = 0; i < values.Length; i++)
-				{
-					if (oldValues[i] != null) Registry.SetValue(values[i][0], values[i][1], oldValues[i]);
-					else using (RegistryKey k = Registry.CurrentUser.OpenSubKey(values[i][0].Substring(@"HKEY_CURRENT_USER\".Length), true)) k?.DeleteValue(values[i][1], false);
-				}
-			}
+			Helpers.Keep(new[] { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath(), SearchManager.Core.SQLite.FilePath },
+				new[] { new[] { @"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting" }, new[] { trialKey, firstBoot }, new[] { trialKey, "date" } }, body);
 		}
 
 		/// <summary>Registers the named folder pairs (folders made under the test folder) as the system settings file.</summary>
@@ -302,7 +286,7 @@ namespace SearchManager.Tests
 
 				Assert.NotNull(seen);
 				Assert.Contains(seen, s => s.StartsWith("LicenseForm"));
-				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_CLOSE_NOTKEYCODE")));
+				Assert.Contains(seen, s => s.Contains(Res.GetString("MESSAGE_CLOSE_NOTKEYCODE")));
 			});
 		}
 
@@ -312,13 +296,14 @@ namespace SearchManager.Tests
 			Keep(() =>
 			{
 				RegisterPairs("Drawings");
-				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.AddDays(-3).ToOADate().ToString()));
+				// The trial has ended too (no test stores a date that passes it); the clock check comes first.
+				Registry.SetValue(trialKey, firstBoot, LicExpDateFile.Ecrypt(DateTime.Now.AddMonths(-1).AddDays(-2).ToOADate().ToString()));
 				Registry.SetValue(trialKey, "date", LicExpDateFile.Ecrypt(DateTime.Now.AddDays(2).ToOADate().ToString()));
 
 				List<string> seen = RunStart();
 
 				Assert.NotNull(seen);
-				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_FORBIDDENLICENSE")));
+				Assert.Contains(seen, s => s.Contains(Res.GetString("MESSAGE_FORBIDDENLICENSE")));
 				Assert.DoesNotContain(seen, s => s.StartsWith("LicenseForm"));
 			});
 		}
@@ -333,7 +318,7 @@ namespace SearchManager.Tests
 				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "b.txt"), "b");
 				MainForm form = Start(true);
 				ShowFirstPair(form);
-				int size = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == res.GetString("FILEPROP_SIZE"));
+				int size = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == Res.GetString("FILEPROP_SIZE"));
 				// The list and its sizes come from loading in the background.
 				for (int i = 0; i < 100 && (form.MainListView.VirtualListSize < 2 || Enumerable.Range(0, 2).Any(n => form.MainListView.Items[n].SubItems[size].Text == "")); i++)
 				{
@@ -355,7 +340,7 @@ namespace SearchManager.Tests
 				Assert.True(ListViewSetting.Load(ref saved, out error), error);
 				Assert.Equal(size, saved.ListViews.Single().Second.SortFileColumn);
 				ColumnInfo second = saved.ColumnSets.Single().ColumnList[1];
-				Assert.Equal(res.GetString("FILEPROP_FILENAME") + " 250", second.Name + " " + second.Width);
+				Assert.Equal(Res.GetString("FILEPROP_FILENAME") + " 250", second.Name + " " + second.Width);
 			});
 		}
 
@@ -392,7 +377,7 @@ namespace SearchManager.Tests
 
 				List<string> seen = Answer(((ToolStripMenuItem)Member(form, "mainMenuItem_ClearCache")).PerformClick, f => Click(f, "Yes"));
 
-				Assert.Contains(seen, s => s.Contains(res.GetString("MESSAGE_CASHCLEAR")));
+				Assert.Contains(seen, s => s.Contains(Res.GetString("MESSAGE_CASHCLEAR")));
 				using (SearchManager.Core.ImageCache cache = new SearchManager.Core.ImageCache())
 				{
 					Assert.True(cache.Open());

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Resources;
 using System.Windows.Forms;
 using SearchManager.Common;
 using SearchManager.Control;
 using SearchManager.Form;
 using SearchManager.ManageData;
 using Xunit;
+using static SearchManager.Tests.Helpers;
 
 namespace SearchManager.Tests
 {
@@ -20,7 +20,6 @@ namespace SearchManager.Tests
     [Collection("WinForms")]
     public class SearchTests : IDisposable
     {
-        private static readonly ResourceManager res = new ResourceManager("SearchManager.Properties.Resources", typeof(MainForm).Assembly);
         private readonly string src = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "smsearch" + Guid.NewGuid().ToString("N"))).FullName;
 
         public SearchTests()
@@ -58,7 +57,7 @@ namespace SearchManager.Tests
             // A property not in the list is added as the "Other" picker adds it.
             panel.ComboBox_Property.SelectedIndex = index >= 0 ? index
                 : panel.ComboBox_Property.Items.Add(new PropertyItem(Utility.GetDisplayPropertyName(property), property));
-            panel.ComboBox_Condition.SelectedItem = res.GetString(condition);
+            panel.ComboBox_Condition.SelectedItem = Res.GetString(condition);
             if (value is DateTime) panel.DateTime_Value.Value = (DateTime)value;
             else panel.TextBox_Value.Text = value as string;
             return panel.CreateSearchCondition();
@@ -113,30 +112,26 @@ namespace SearchManager.Tests
         /// </summary>
         private void WithMainForm(Action<MainForm> body, params WindowsSearch[] filters)
         {
-            string[] files = { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() };
-            byte[][] old = files.Select(f => System.IO.File.Exists(f) ? System.IO.File.ReadAllBytes(f) : null).ToArray();
-            MainForm form = new MainForm();
-            try
+            Keep(new[] { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() }, new string[0][], () =>
             {
-                MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "test", SrcFolder = src, WorkFolder = src + "_work" });
-                MainForm.FilterSetting = new FilterSetting();
-                MainForm.FilterSetting.FilterList.AddRange(filters);
-                form.SMTreeView.Load();
-                foreach (string handler in new[] { "MainForm_Load", "MainForm_Shown" })
-                    typeof(System.Windows.Forms.Form).GetEvent(handler.Substring(9)).RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, handler));
-                form.Show();
-                body(form);
-            }
-            finally
-            {
-                form.Dispose();
-                typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-                for (int i = 0; i < files.Length; i++)
+                MainForm form = new MainForm();
+                try
                 {
-                    if (old[i] != null) System.IO.File.WriteAllBytes(files[i], old[i]);
-                    else System.IO.File.Delete(files[i]);
+                    MainForm.SystemSetting.SearchManagerList.Add(new FOLDERPAIR { Name = "test", SrcFolder = src, WorkFolder = src + "_work" });
+                    MainForm.FilterSetting = new FilterSetting();
+                    MainForm.FilterSetting.FilterList.AddRange(filters);
+                    form.SMTreeView.Load();
+                    foreach (string handler in new[] { "MainForm_Load", "MainForm_Shown" })
+                        typeof(System.Windows.Forms.Form).GetEvent(handler.Substring(9)).RemoveEventHandler(form, Delegate.CreateDelegate(typeof(EventHandler), form, handler));
+                    form.Show();
+                    body(form);
                 }
-            }
+                finally
+                {
+                    form.Dispose();
+                    typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+            });
         }
 
         /// <summary>
@@ -224,15 +219,10 @@ namespace SearchManager.Tests
         public void SearchByCheckoutUserFindsTheLockFile()
         {
             foreach (string user in new[] { "alice", "bob" })
-            {
-                SearchManagerPropertyMgr mgr = new SearchManagerPropertyMgr();
-                mgr.GetProperty(res.GetString("SEARCHMGR_CHECKOUTUSER")).Value = user;
-                string error;
-                Assert.True(mgr.Save(Write(user + ".txt"), out error), error);
-            }
+                LockBy(Write(user + ".txt"), user, "");
 
-            SearchCondition row = Row(true, res.GetString("SEARCHMGR_CHECKOUTUSER"), "TEXT_CONDITION_QUICK", "alice");
-            Assert.Equal(new[] { "alice.txt" + res.GetString("SEARCHMGR_EXTNAME") }, Names(Run(Search(row))));
+            SearchCondition row = Row(true, Res.GetString("SEARCHMGR_CHECKOUTUSER"), "TEXT_CONDITION_QUICK", "alice");
+            Assert.Equal(new[] { "alice.txt" + Res.GetString("SEARCHMGR_EXTNAME") }, Names(Run(Search(row))));
         }
 
         [Fact]
@@ -250,10 +240,10 @@ namespace SearchManager.Tests
 
             Dictionary<string, string[]> groups = node.Nodes.Cast<SearchTreeNode>()
                 .ToDictionary(n => n.Text, n => Names(Run((WindowsSearch)n.Tag)));
-            Assert.Equal(new[] { ".csv", ".txt", res.GetString("TEXT_NOTHING_NODENAME") }, groups.Keys.ToArray());
+            Assert.Equal(new[] { ".csv", ".txt", Res.GetString("TEXT_NOTHING_NODENAME") }, groups.Keys.ToArray());
             Assert.Equal(new[] { "c.csv" }, groups[".csv"]);
             Assert.Equal(new[] { "a.txt", "b.txt" }, groups[".txt"]);
-            Assert.Equal(new[] { "d" }, groups[res.GetString("TEXT_NOTHING_NODENAME")]);
+            Assert.Equal(new[] { "d" }, groups[Res.GetString("TEXT_NOTHING_NODENAME")]);
         }
 
         [Fact]
@@ -283,9 +273,7 @@ namespace SearchManager.Tests
             List<string> before = Run(ws.GetGroupSearch(".txt", false));
             Assert.Equal(new[] { "plan_a.txt" }, Names(before));
 
-            string path = Utility.GetDefaultFilterSettingPath();
-            string backup = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : null;
-            try
+            Keep(new[] { Utility.GetDefaultFilterSettingPath() }, new string[0][], () =>
             {
                 string error;
                 MainForm.FilterSetting = new FilterSetting();
@@ -297,11 +285,7 @@ namespace SearchManager.Tests
                 WindowsSearch filter = loaded.GetFilter("plans");
                 Assert.True(filter.Equal(ws));
                 Assert.Equal(before, Run(filter.GetGroupSearch(".txt", false)));
-            }
-            finally
-            {
-                if (backup != null) System.IO.File.WriteAllText(path, backup); else System.IO.File.Delete(path);
-            }
+            });
         }
 
         [Fact]
@@ -375,7 +359,7 @@ namespace SearchManager.Tests
                 Assert.Equal("plans", form.EditSearchName);
                 Assert.Equal("plan", quick.Text);
                 quick.Text = "report";
-                Assert.Equal(new[] { res.GetString("MESSAGE_SAVE_SEARCHCONDITION") },
+                Assert.Equal(new[] { Res.GetString("MESSAGE_SAVE_SEARCHCONDITION") },
                     Answer(() => Field<ToolStripButton>(form, "toolStripButton_Edit").Checked = false));
                 Assert.Equal("report", SavedFilters().Single(f => f.Name == "plans").WhereList.Single().Value);
             });
@@ -410,7 +394,7 @@ namespace SearchManager.Tests
             WithMainForm(form =>
             {
                 form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[1];
-                Assert.Equal(new[] { string.Format(res.GetString("MESSAGE_DELETE_FILTER"), "plans") },
+                Assert.Equal(new[] { string.Format(Res.GetString("MESSAGE_DELETE_FILTER"), "plans") },
                     Answer(() => Field<ToolStripMenuItem>(form, "contextMenuItem_Delete_Filter").PerformClick()));
                 Assert.Single(form.SMTreeView.Nodes);
                 Field<ToolStripMenuItem>(form, "mainMenuItem_Exit").PerformClick();

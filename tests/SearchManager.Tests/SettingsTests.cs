@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using SearchManager.Common;
 using SearchManager.ManageData;
 using Xunit;
+using static SearchManager.Tests.Helpers;
 
 namespace SearchManager.Tests
 {
@@ -35,34 +36,10 @@ namespace SearchManager.Tests
             return new FOLDERPAIR { Name = name, SrcFolder = src, WorkFolder = work };
         }
 
-        /// <summary>Runs body and then restores the file at path as it was.</summary>
-        private static void keepFile(string path, Action body)
-        {
-            byte[] old = System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : null;
-            try { body(); }
-            finally
-            {
-                if (old != null) System.IO.File.WriteAllBytes(path, old);
-                else if (System.IO.File.Exists(path)) System.IO.File.Delete(path);
-            }
-        }
-
-        /// <summary>Runs body and then restores the registry value as it was.</summary>
-        private static void keepRegistry(string key, string name, Action body)
-        {
-            object old = Registry.GetValue(key, name, null);
-            try { body(); }
-            finally
-            {
-                if (old != null) Registry.SetValue(key, name, old);
-                else using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key.Substring(@"HKEY_CURRENT_USER\".Length), true)) k?.DeleteValue(name, false);
-            }
-        }
-
         [Fact]
         public void SystemSettingIsSavedAndLoadedAtTheRegisteredPath()
         {
-            keepRegistry(@"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting", () =>
+            Keep(new string[0], new[] { new[] { @"HKEY_CURRENT_USER\Software\Zallevel\SearchManager", "SystemSetting" } }, () =>
             {
                 string error, path = Path.Combine(root, "shared", "SystemSetting.xml");
                 Assert.True(SystemSetting.SetSystemSettingFilePath(path, out error), error);
@@ -92,7 +69,7 @@ namespace SearchManager.Tests
         [Fact]
         public void UserSettingRoundTrip()
         {
-            keepFile(Utility.GetDefaultUserSettingPath(), () =>
+            Keep(new[] { Utility.GetDefaultUserSettingPath() }, new string[0][], () =>
             {
                 UserSetting setting = new UserSetting();
                 setting.MainListViewType = eFileListViewType.eLarge;
@@ -118,7 +95,7 @@ namespace SearchManager.Tests
         [Fact]
         public void ListViewSettingRoundTrip()
         {
-            keepFile(Utility.GetDefaultListViewSettingPath(), () =>
+            Keep(new[] { Utility.GetDefaultListViewSettingPath() }, new string[0][], () =>
             {
                 ListViewSetting setting = new ListViewSetting();
                 ColumnSetInfo columns = new ColumnSetInfo { Name = "Drawings" };
@@ -197,7 +174,7 @@ namespace SearchManager.Tests
             string key = string.Format(@"HKEY_CURRENT_USER\Software\Classes\CLSID\{{{0}}}", ((GuidAttribute)Attribute.GetCustomAttribute(program, typeof(GuidAttribute))).Value);
             Version ver = program.GetName().Version;
             string name = string.Format("init{0}{1}", ver.Major, ver.Minor);
-            keepRegistry(key, name, () =>
+            Keep(new string[0], new[] { new[] { key, name } }, () =>
             {
                 Registry.SetValue(key, name, "");
                 License license = new License();

@@ -5,6 +5,7 @@ namespace SearchManager.Form
     /// <summary>
     /// Options of a check-out, or with checkin set of a check-in: folders, referenced and linked
     /// files, copy to the work folder (check-in: keep checked out), comment and "show again".
+    /// DownloadForm is the same form without the comment.
     /// </summary>
     public class CheckoutForm : System.Windows.Forms.Form
     {
@@ -19,16 +20,25 @@ namespace SearchManager.Form
         public CheckoutForm() : this(false) { }
 
         public CheckoutForm(bool checkin)
+            : this(checkin ? Properties.Resources.FORMTITLE_CHECKIN : Properties.Resources.FORMTITLE_CHECKOUT,
+                checkin ? "Keep the files checked out" : "Copy the files to the work folder", true) { }
+
+        /// <summary>
+        /// The form with its title, the text of the Copy box and, when comment is set, the comment box.
+        /// </summary>
+        protected CheckoutForm(string title, string copy, bool comment)
         {
-            this.Text = checkin ? Properties.Resources.FORMTITLE_CHECKIN : Properties.Resources.FORMTITLE_CHECKOUT;
-            this.CheckBox_Copy.Text = checkin ? "Keep the files checked out" : "Copy the files to the work folder";
+            this.Text = title;
+            this.CheckBox_Copy.Text = copy;
             Button ok = new Button() { Text = "OK", DialogResult = DialogResult.OK };
             Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel };
             FlowLayoutPanel panel = new FlowLayoutPanel() { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(8) };
             FlowLayoutPanel buttons = new FlowLayoutPanel() { AutoSize = true };
             buttons.Controls.AddRange(new System.Windows.Forms.Control[] { ok, cancel });
-            panel.Controls.AddRange(new System.Windows.Forms.Control[] { Label_SrcFolder, Label_WorkFolder, CheckBox_ReferenceFile,
-                CheckBox_LinkFile, CheckBox_Copy, new Label() { Text = "Comment:", AutoSize = true }, TextBox_Comment, CheckBox_ShowAgain, buttons });
+            panel.Controls.AddRange(new System.Windows.Forms.Control[] { Label_SrcFolder, Label_WorkFolder, CheckBox_ReferenceFile, CheckBox_LinkFile, CheckBox_Copy });
+            if (comment)
+                panel.Controls.AddRange(new System.Windows.Forms.Control[] { new Label() { Text = "Comment:", AutoSize = true }, TextBox_Comment });
+            panel.Controls.AddRange(new System.Windows.Forms.Control[] { CheckBox_ShowAgain, buttons });
             this.Controls.Add(panel);
             this.AutoSize = true;
             this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
