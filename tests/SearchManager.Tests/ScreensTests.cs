@@ -94,6 +94,8 @@ namespace SearchManager.Tests
 				timer.Start();
 				Application.Run(form);
 			}
+			// What the ended program left queued runs now, not in the next test's windows.
+			Application.DoEvents();
 			// The ended program's window is gone; the next test builds a new one.
 			typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			return ended ? seen : null;

@@ -114,6 +114,8 @@ namespace SearchManager.Tests
         {
             Keep(new[] { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() }, new string[0][], () =>
             {
+                // What earlier windows left queued runs now, not in this window's search dialogs.
+                Application.DoEvents();
                 MainForm form = new MainForm();
                 try
                 {
