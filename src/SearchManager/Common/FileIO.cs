@@ -237,15 +237,15 @@ namespace SearchManager.Common
         switch (ext)
         {
           case ".SLDASM":
-            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swassm_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swassem48, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           case ".SLDPRT":
-            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swparts_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swparts48, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           case ".SLDDRW":
-            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swdrw_overlay64, new Bitmap(szImgSize.Width, szImgSize.Height));
+            retImage = SearchManager.ManageData.FileImage.CreateOverlayImage(Resources.swdrw48, new Bitmap(szImgSize.Width, szImgSize.Height));
             return false;
 
           default:
@@ -283,15 +283,15 @@ namespace SearchManager.Common
         switch (ext)
         {
           case ".SLDASM":
-            retImage = Resources.generic_file16;
+            retImage = Resources.swassem16;
             return true;
 
           case ".SLDPRT":
-            retImage = Resources.generic_file16;
+            retImage = Resources.swparts16;
             return true;
 
           case ".SLDDRW":
-            retImage = Resources.generic_file16;
+            retImage = Resources.swdrw16;
             return true;
 
           default:
