@@ -1,6 +1,6 @@
 // Stand-in for the document custom properties of the vendor's SearchManagerDll (Office document
-// properties): read and written in the docProps/custom.xml part of an Office Open XML package.
-// A file that is not such a package has no custom properties.
+// properties): read and written in the docProps/custom.xml part of an Office Open XML package, and
+// for a CAD document in its "prop:" lines through the SwDocumentMgr stand-in. Other files have none.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -8,6 +8,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Xml.Linq;
+using SwDocumentMgr;
 
 namespace SearchManagerDll
 {
@@ -25,6 +26,13 @@ namespace SearchManagerDll
             Hashtable values = new Hashtable();
             try
             {
+                SwDmDocumentOpenError error;
+                SwDMDocument cad = SwDMDocument.Open(path, out error);
+                if (cad != null)
+                {
+                    foreach (var prop in cad.GetCustomProperties()) values[prop.Key] = prop.Value;
+                    return values;
+                }
                 using (FileStream fs = File.OpenRead(path))
                 using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Read))
                 {
@@ -53,11 +61,18 @@ namespace SearchManagerDll
             return values;
         }
 
-        /// <summary>Replaces all custom properties of the package with the given ones; false when it is not a package.</summary>
+        /// <summary>Replaces all custom properties of the package or CAD document with the given ones; false when it is neither.</summary>
         public bool SetAllPropertys(string path, Hashtable values)
         {
             try
             {
+                SwDmDocumentOpenError error;
+                SwDMDocument cad = SwDMDocument.Open(path, out error);
+                if (cad != null)
+                {
+                    cad.SetCustomProperties(values.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => Convert.ToString(e.Value)));
+                    return true;
+                }
                 using (FileStream fs = File.Open(path, FileMode.Open, FileAccess.ReadWrite))
                 using (ZipArchive zip = new ZipArchive(fs, ZipArchiveMode.Update))
                 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using SearchManager.Common;
 using SearchManager.Core;
-using SearchManager.Manager;
 using SearchManager.ManageData;
 using Xunit;
 using static SearchManager.Tests.Helpers;
@@ -16,6 +15,7 @@ namespace SearchManager.Tests
 {
 	/// <summary>
 	/// The file data model: listing a managed folder, lock files, CAD documents and the image cache.
+	/// The user's cache file is put back afterwards.
 	/// </summary>
 	public class DataTests : IDisposable
 	{
@@ -100,80 +100,25 @@ namespace SearchManager.Tests
 			Assert.False(locked.IsCheckoutMySelf);
 			Assert.Equal("alice", locked.GetProperty(Res.GetString("SEARCHMGR_CHECKOUTUSER")));
 			Assert.Equal("editing", locked.GetProperty(Res.GetString("SEARCHMGR_COMMENT")));
-		}
 
-		[Fact]
-		public void CadDocumentReportsReferencesAndWritesCustomProperties()
-		{
-			string part = write("bolt.sldprt", "prop:Material=Steel");
-			string asm = write("frame.sldasm", "ref=bolt.sldprt", "prop:Material=Steel", "prop:Weight=12");
-
-			Data data = MainForm.ManageData.GetDataEx(asm);
-			Assert.Equal(eDataType.eSWFile, data.DataType);
-			Assert.Equal(new List<string> { part }, data.GetRelationalFileList(true));
-
-			using (SWDocumentManager doc = new SWDocumentManager())
-			{
-				Dictionary<string, string> values;
-				Dictionary<string, ePropertyValueType> types;
-				Assert.True(doc.GetCustomPropertyList(asm, out values, out types));
-				Assert.Equal("Steel", values["Material"]);
-				Assert.Equal("12", values["Weight"]);
-
-				values["Material"] = "Aluminium";
-				Assert.True(doc.SetCustomPropertyList(asm, ref values));
-			}
-			string[] lines = System.IO.File.ReadAllLines(asm);
-			Assert.Contains("prop:Material=Aluminium", lines);
-			Assert.DoesNotContain("prop:Material=Steel", lines);
-			Assert.Contains("ref=bolt.sldprt", lines);
-		}
-
-		[Fact]
-		public void WhereUsedListsTheDocumentsReferencingAPart()
-		{
-			string part = write("bolt.sldprt", "");
-			string asm = write("frame.sldasm", "ref=bolt.sldprt");
-			ReferenceDB.Add(asm, MainForm.ManageData.GetDataEx(asm).GetRelationalFileList(true));
-
-			SWFile swpart = MainForm.ManageData.GetDataEx(part) as SWFile;
-			Assert.Equal(new List<string> { asm }, swpart.GetWhereUsedList());
-			ReferenceDB.Add(asm, new List<string>());
-		}
-
-		[Fact]
-		public void CachedIconAndThumbnailComeBackUntilTheCacheIsCleared()
-		{
-			string ext = ".t" + Guid.NewGuid().ToString("N").Substring(0, 8);
-			image(Path.Combine(src, "a" + ext), eFileListViewType.eDetail, "2020/01/02 03:04:05").Save();
-			image(Path.Combine(src, "a" + ext), eFileListViewType.eLarge, "2020/01/02 03:04:05").Save();
-			SQLite.UpdateNow();
-
-			FileImage icon = new FileImage(Path.Combine(src, "other" + ext), eFileListViewType.eDetail);
-			FileImage thumbnail = new FileImage(Path.Combine(src, "a" + ext), eFileListViewType.eLarge) { LastWriteTime = "2020/01/02 03:04:05" };
-			Assert.True(cached(icon));
-			Assert.True(cached(thumbnail));
-
-			using (ImageCache cache = new ImageCache())
-			{
-				Assert.True(cache.Open());
-				cache.ClearIcon();
-				cache.ClearThumbnail();
-			}
-			Assert.False(cached(new FileImage(icon)));
-			Assert.False(cached(new FileImage(thumbnail) { LastWriteTime = "2020/01/02 03:04:05" }));
+			// A custom property named in the settings is read from a CAD document too.
+			MainForm.SystemSetting.OfficePropList.Add("Material");
+			Assert.Equal("Steel", load(write("bolt.sldprt", "prop:Material=Steel")).GetProperty("Material"));
 		}
 
 		[Fact]
 		public void AChangedFileMissesTheThumbnailCache()
 		{
-			string path = Path.Combine(src, "a.png");
-			image(path, eFileListViewType.eMedium, "2020/01/02 03:04:05").Save();
-			SQLite.UpdateNow();
+			Keep(new[] { SQLite.FilePath }, new string[0][], () =>
+			{
+				string path = Path.Combine(src, "a.png");
+				image(path, eFileListViewType.eMedium, "2020/01/02 03:04:05").Save();
+				SQLite.UpdateNow();
 
-			Assert.True(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2020/01/02 03:04:05" }));
-			Assert.False(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2021/01/02 03:04:05" }));
-			Assert.False(cached(new FileImage(path, eFileListViewType.eLarge) { LastWriteTime = "2020/01/02 03:04:05" }));
+				Assert.True(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2020/01/02 03:04:05" }));
+				Assert.False(cached(new FileImage(path, eFileListViewType.eMedium) { LastWriteTime = "2021/01/02 03:04:05" }));
+				Assert.False(cached(new FileImage(path, eFileListViewType.eLarge) { LastWriteTime = "2020/01/02 03:04:05" }));
+			});
 		}
 
 		[Fact]

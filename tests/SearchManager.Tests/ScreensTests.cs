@@ -225,6 +225,41 @@ namespace SearchManager.Tests
 		}
 
 		[Fact]
+		public void AddingAFolderPairUpdatesTheWhereUsedTableAfterAsking()
+		{
+			Keep(() =>
+			{
+				string error;
+				Assert.True(SystemSetting.SetSystemSettingFilePath(Path.Combine(dir, "SystemSetting.xml"), out error), error);
+				string src = Directory.CreateDirectory(Path.Combine(dir, "Pair", "src")).FullName;
+				string work = Directory.CreateDirectory(Path.Combine(dir, "Pair", "work")).FullName;
+				string part = Path.Combine(src, "bolt.sldprt"), asm = Path.Combine(src, "frame.sldasm");
+				System.IO.File.WriteAllText(part, "");
+				System.IO.File.WriteAllLines(asm, new[] { "ref=bolt.sldprt" });
+				MainForm form = null;
+
+				// The first start opens the System Settings; the pair added there changes the folder list.
+				List<string> seen = Answer(() => form = Start(true), f =>
+				{
+					if (f is SystemSettingForm)
+					{
+						((ListView)Member(f, "ListView_SearchManager")).Items.Add(new ListViewItem(new[] { "Pair", src, work }));
+						// OK opens on the last page of the first start's settings.
+						ListBox pages = (ListBox)Member(f, "listBoxContents");
+						pages.SelectedIndex = pages.Items.Count - 1;
+						f.AcceptButton.PerformClick();
+					}
+					else if (f.Controls.OfType<Button>().Any(b => b.Text.Replace("&", "") == "Yes"))
+						Click(f, "Yes");
+				});
+
+				Assert.Contains(seen, s => s.Contains(Res.GetString("MESSAGE_UPDATE_REFDB")));
+				Assert.Equal(new List<string> { asm }, ((SWFile)MainForm.ManageData.GetDataEx(part)).GetWhereUsedList());
+				Stop(form);
+			});
+		}
+
+		[Fact]
 		public void ChangingTheViewTypeSetsTheListAndTheViewButton()
 		{
 			Keep(() =>

@@ -112,7 +112,7 @@ namespace SearchManager.Tests
         /// </summary>
         private void WithMainForm(Action<MainForm> body, params WindowsSearch[] filters)
         {
-            Keep(new[] { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath() }, new string[0][], () =>
+            Keep(new[] { Utility.GetDefaultUserSettingPath(), Utility.GetDefaultFilterSettingPath(), Utility.GetDefaultListViewSettingPath(), SearchManager.Core.SQLite.FilePath }, new string[0][], () =>
             {
                 // What earlier windows left queued runs now, not in this window's search dialogs.
                 Application.DoEvents();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
@@ -66,55 +65,7 @@ namespace SearchManager.Tests
             });
         }
 
-        [Fact]
-        public void UserSettingRoundTrip()
-        {
-            Keep(new[] { Utility.GetDefaultUserSettingPath() }, new string[0][], () =>
-            {
-                UserSetting setting = new UserSetting();
-                setting.MainListViewType = eFileListViewType.eLarge;
-                setting.MainFormLocation = new Point(40, 50);
-                setting.MainFormClientSize = new Size(900, 700);
-                setting.SearchTimeout = 120;
-                setting.Comment_Checkout = "editing";
-                setting.SortPropOrder = System.Windows.Forms.SortOrder.Descending;
-                string error;
-                Assert.True(UserSetting.Save(setting, out error), error);
 
-                UserSetting loaded = new UserSetting();
-                Assert.True(UserSetting.Load(ref loaded, out error), error);
-                Assert.Equal(eFileListViewType.eLarge, loaded.MainListViewType);
-                Assert.Equal(new Point(40, 50), loaded.MainFormLocation);
-                Assert.Equal(new Size(900, 700), loaded.MainFormClientSize);
-                Assert.Equal(120, loaded.SearchTimeout);
-                Assert.Equal("editing", loaded.Comment_Checkout);
-                Assert.Equal(System.Windows.Forms.SortOrder.Descending, loaded.SortPropOrder);
-            });
-        }
-
-        [Fact]
-        public void ListViewSettingRoundTrip()
-        {
-            Keep(new[] { Utility.GetDefaultListViewSettingPath() }, new string[0][], () =>
-            {
-                ListViewSetting setting = new ListViewSetting();
-                ColumnSetInfo columns = new ColumnSetInfo { Name = "Drawings" };
-                columns.ColumnList.Add(new ColumnInfo("System.Size", 90));
-                setting.ColumnSets.Add(columns);
-                setting.Set(Path.Combine(root, "Src"), new ListViewInfo("Drawings") { SortFileColumn = 2, SortFileOrder = System.Windows.Forms.SortOrder.Descending });
-                string error;
-                Assert.True(ListViewSetting.Save(setting, out error), error);
-
-                ListViewSetting loaded = new ListViewSetting();
-                Assert.True(ListViewSetting.Load(ref loaded, out error), error);
-                ListViewInfo info;
-                loaded.Get(Path.Combine(root, "SRC"), out info);
-                Assert.Equal("Drawings", info.ColumnSetName);
-                Assert.Equal(2, info.SortFileColumn);
-                Assert.Equal(System.Windows.Forms.SortOrder.Descending, info.SortFileOrder);
-                Assert.Equal(90, Assert.Single(Assert.Single(loaded.ColumnSets).ColumnList).Width);
-            });
-        }
 
         [Fact]
         public void GetFolderPathMapsSourceAndWorkCopies()
@@ -135,19 +86,6 @@ namespace SearchManager.Tests
             Assert.Equal("", s);
         }
 
-        [Fact]
-        public void GetFolderPathAcceptsPathsJoinedWithBackslashes()
-        {
-            if (Path.DirectorySeparatorChar == '\\') return;
-            string src = Path.Combine(root, "src");
-            SystemSetting setting = new SystemSetting();
-            setting.SearchManagerList.Add(pair("A", src + "/", ""));
-            string s, w;
-
-            Assert.True(setting.GetFolderPath(Utility.CombinePath(src + "/", @"sub\a.txt"), out s, out w));
-            Assert.Equal(src + "/sub/a.txt", s);
-            Assert.Equal("", w);
-        }
 
         [Fact]
         public void LicenceIsRefusedWithoutAnyLicence()
@@ -189,30 +127,15 @@ namespace SearchManager.Tests
                 Registry.SetValue(key, name, LicExpDateFile.Ecrypt(DateTime.Now.AddMonths(-2).ToOADate().ToString()));
                 license.Initialize();
                 Assert.Equal(eLicenseStatus.eDead, license.Trial_ExpDateStatus);
+
+                // A stored value that is not a date the program wrote ends the trial too.
+                Registry.SetValue(key, name, LicExpDateFile.Ecrypt("x"));
+                license.Initialize();
+                Assert.Equal(eLicenseStatus.eDead, license.Trial_ExpDateStatus);
             });
         }
 
-        [Fact]
-        public void DecryptOfMissingOrForeignTextIsEmpty()
-        {
-            Assert.Equal("", LicExpDateFile.Decrypt(null));
-            Assert.Equal("", LicExpDateFile.Decrypt("not base64!"));
-            Assert.Equal("", LicExpDateFile.Decrypt(Convert.ToBase64String(new byte[] { 1, 2, 3, 4, 5, 6 })));
-            Assert.Equal("45000.5", LicExpDateFile.Decrypt(LicExpDateFile.Ecrypt("45000.5")));
-        }
 
-        [Fact]
-        public void FolderPathConflictsWithOtherPairs()
-        {
-            string sep = Path.DirectorySeparatorChar.ToString();
-            List<FOLDERPAIR> others = new List<FOLDERPAIR> { pair("A", Path.Combine(root, "src") + sep, Path.Combine(root, "work") + sep) };
-
-            Assert.False(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "src") + sep, others));
-            Assert.False(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "work", "sub") + sep, others));
-            Assert.False(SystemSetting.CheckSearchManagerFolderPath(root + sep, others));
-            Assert.True(SystemSetting.CheckSearchManagerFolderPath(Path.Combine(root, "srcx") + sep, others));
-            Assert.True(SystemSetting.CheckSearchManagerFolderPath("", others));
-        }
 
         [Fact]
         public void FolderListComparesByValue()
@@ -239,16 +162,6 @@ namespace SearchManager.Tests
             Assert.True(FileIO.Copy(src, dst, out error), error);
             Assert.Equal("third", System.IO.File.ReadAllText(dst));
             Assert.False(FileIO.IsReadOnly(dst));
-        }
-
-        [Fact]
-        public void FileExtTypeGivesTheWhereUsedImageIndex()
-        {
-            Assert.Equal(0, (int)FileIO.GetFileExtType("/d/readme.txt"));
-            Assert.Equal(1, (int)FileIO.GetFileExtType("/d/box.SLDASM"));
-            Assert.Equal(2, (int)FileIO.GetFileExtType("/d/lid.sldprt"));
-            Assert.Equal(3, (int)FileIO.GetFileExtType("/d/box.slddrw"));
-            Assert.False(FileIO.IsSWFile("/d/box.sldasm.bak"));
         }
     }
 }

@@ -1,3 +1,5 @@
+// Stand-in for the maker's LicExpDateFile.dll: the stored form of the trial dates (own encoding,
+// not the library's) and the licence files, which can't be verified here and so are never valid.
 using System;
 using System.Text;
 
@@ -52,21 +54,25 @@ namespace SearchManager.Common
         }
 
         /// <summary>
-        /// 保存形式を日付の文字列に戻す（null や形式違いは空）
+        /// 保存形式を日付の文字列に戻す（null や空は空、ここで保存した日付の数値でなければ "0" = 期限切れの日）
         /// </summary>
         public static string Decrypt(string text)
         {
+            if (string.IsNullOrEmpty(text))
+                return string.Empty;
             try
             {
                 byte[] data = Convert.FromBase64String(text);
                 for (int i = 0; i < data.Length; i++) data[i] ^= (byte)(0xA5 ^ i);
                 string plain = Encoding.UTF8.GetString(data);
-                return plain.StartsWith(Marker) ? plain.Substring(Marker.Length) : string.Empty;
+                double date;
+                if (plain.StartsWith(Marker) && double.TryParse(plain.Substring(Marker.Length), out date))
+                    return plain.Substring(Marker.Length);
             }
             catch (Exception)
             {
-                return string.Empty;
             }
+            return "0";
         }
     }
 }
