@@ -9,26 +9,95 @@ namespace SearchManager.Form
 	/// </summary>
 	public class AddLinkExtForm : System.Windows.Forms.Form
 	{
-		private TextBox TextBox_Ext = new TextBox();
-		private TextBox TextBox_LinkExt = new TextBox();
+		#region Components
+		private System.ComponentModel.IContainer components = null;
+		private Label label1;
+		private TextBox TextBox_Ext;
+		private Label label2;
+		private TextBox TextBox_LinkExt;
+		private Button OK_Button;
+		private Button Cancel_Button;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AddLinkExtForm));
+			this.label1 = new System.Windows.Forms.Label();
+			this.TextBox_Ext = new System.Windows.Forms.TextBox();
+			this.label2 = new System.Windows.Forms.Label();
+			this.TextBox_LinkExt = new System.Windows.Forms.TextBox();
+			this.OK_Button = new System.Windows.Forms.Button();
+			this.Cancel_Button = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			// 
+			// label1
+			// 
+			resources.ApplyResources(this.label1, "label1");
+			this.label1.Name = "label1";
+			// 
+			// TextBox_Ext
+			// 
+			resources.ApplyResources(this.TextBox_Ext, "TextBox_Ext");
+			this.TextBox_Ext.Name = "TextBox_Ext";
+			// 
+			// label2
+			// 
+			resources.ApplyResources(this.label2, "label2");
+			this.label2.Name = "label2";
+			// 
+			// TextBox_LinkExt
+			// 
+			resources.ApplyResources(this.TextBox_LinkExt, "TextBox_LinkExt");
+			this.TextBox_LinkExt.Name = "TextBox_LinkExt";
+			// 
+			// OK_Button
+			// 
+			resources.ApplyResources(this.OK_Button, "OK_Button");
+			this.OK_Button.Name = "OK_Button";
+			this.OK_Button.UseVisualStyleBackColor = true;
+			this.OK_Button.Click += new System.EventHandler(this.OK_Button_Click);
+			// 
+			// Cancel_Button
+			// 
+			resources.ApplyResources(this.Cancel_Button, "Cancel_Button");
+			this.Cancel_Button.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.Cancel_Button.Name = "Cancel_Button";
+			this.Cancel_Button.UseVisualStyleBackColor = true;
+			// 
+			// AddLinkExtForm
+			// 
+			this.AcceptButton = this.OK_Button;
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.CancelButton = this.Cancel_Button;
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.TextBox_Ext);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.TextBox_LinkExt);
+			this.Controls.Add(this.OK_Button);
+			this.Controls.Add(this.Cancel_Button);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "AddLinkExtForm";
+			this.ShowIcon = false;
+			this.ShowInTaskbar = false;
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+		#endregion
 
 		public AddLinkExtForm()
 		{
-			Button ok = new Button() { Text = "OK", Location = new Point(156, 76), Size = new Size(75, 23) };
-			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(237, 76), Size = new Size(75, 23) };
-			ok.Click += new EventHandler(this.OK_Button_Click);
-			this.TextBox_Ext.SetBounds(124, 12, 188, 20);
-			this.TextBox_LinkExt.SetBounds(124, 42, 188, 20);
-			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-				new Label() { Text = "Extension:", Location = new Point(12, 15), AutoSize = true }, this.TextBox_Ext,
-				new Label() { Text = "Linked extension:", Location = new Point(12, 45), AutoSize = true }, this.TextBox_LinkExt, ok, cancel });
-			this.Text = "Linked Extension";
-			this.ClientSize = new Size(324, 111);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = this.MinimizeBox = this.ShowIcon = this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.AcceptButton = ok;
-			this.CancelButton = cancel;
+			InitializeComponent();
 		}
 
 		/// <summary>

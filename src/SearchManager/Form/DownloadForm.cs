@@ -6,7 +6,7 @@ namespace SearchManager.Form
     /// </summary>
     public class DownloadForm : CheckoutForm
     {
-        public DownloadForm() : base(Properties.Resources.FORMTITLE_DOWNLOAD, "Make the work copies writable", false) { }
+        public DownloadForm() : base(Properties.Resources.FORMTITLE_DOWNLOAD, Properties.Resources.TEXT_WRITABLE_WORKFILE, false) { }
 
         public bool WriteFile { get { return Copy; } set { Copy = value; } }
     }

@@ -10,25 +10,71 @@ namespace SearchManager.Form
 	/// </summary>
 	public class SelectFolderListForm : System.Windows.Forms.Form
 	{
-		private TreeView TreeView_Folder = new TreeView();
+		#region Components
+		private System.ComponentModel.IContainer components = null;
+		private TreeView TreeView_Folder;
+		private Button OK_Button;
+		private Button Cancel_Button;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SelectFolderListForm));
+			this.TreeView_Folder = new System.Windows.Forms.TreeView();
+			this.OK_Button = new System.Windows.Forms.Button();
+			this.Cancel_Button = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			// 
+			// TreeView_Folder
+			// 
+			resources.ApplyResources(this.TreeView_Folder, "TreeView_Folder");
+			this.TreeView_Folder.HideSelection = false;
+			this.TreeView_Folder.Name = "TreeView_Folder";
+			this.TreeView_Folder.BeforeExpand += new System.Windows.Forms.TreeViewCancelEventHandler(this.TreeView_Folder_BeforeExpand);
+			this.TreeView_Folder.NodeMouseDoubleClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.TreeView_Folder_NodeMouseDoubleClick);
+			// 
+			// OK_Button
+			// 
+			resources.ApplyResources(this.OK_Button, "OK_Button");
+			this.OK_Button.Name = "OK_Button";
+			this.OK_Button.UseVisualStyleBackColor = true;
+			this.OK_Button.Click += new System.EventHandler(this.OK_Button_Click);
+			// 
+			// Cancel_Button
+			// 
+			resources.ApplyResources(this.Cancel_Button, "Cancel_Button");
+			this.Cancel_Button.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.Cancel_Button.Name = "Cancel_Button";
+			this.Cancel_Button.UseVisualStyleBackColor = true;
+			// 
+			// SelectFolderListForm
+			// 
+			this.AcceptButton = this.OK_Button;
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.CancelButton = this.Cancel_Button;
+			this.Controls.Add(this.TreeView_Folder);
+			this.Controls.Add(this.OK_Button);
+			this.Controls.Add(this.Cancel_Button);
+			this.MinimizeBox = false;
+			this.Name = "SelectFolderListForm";
+			this.ShowIcon = false;
+			this.ShowInTaskbar = false;
+			this.ResumeLayout(false);
+		}
+		#endregion
 
 		public SelectFolderListForm()
 		{
-			Button ok = new Button() { Text = "OK", Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(216, 326), Size = new Size(75, 23) };
-			Button cancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel, Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(297, 326), Size = new Size(75, 23) };
-			ok.Click += new EventHandler(this.OK_Button_Click);
-			this.TreeView_Folder.SetBounds(12, 12, 360, 306);
-			this.TreeView_Folder.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.TreeView_Folder.HideSelection = false;
-			this.TreeView_Folder.BeforeExpand += new TreeViewCancelEventHandler(this.TreeView_Folder_BeforeExpand);
-			this.TreeView_Folder.NodeMouseDoubleClick += delegate { ok.PerformClick(); };
-			this.Controls.AddRange(new System.Windows.Forms.Control[] { this.TreeView_Folder, ok, cancel });
-			this.Text = "Select Search Folder";
-			this.ClientSize = new Size(384, 361);
-			this.MinimizeBox = this.ShowIcon = this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
-			this.AcceptButton = ok;
-			this.CancelButton = cancel;
+			InitializeComponent();
 			// One root per registered pair, named as in the main tree and holding its source folder.
 			foreach (ManageData.FOLDERPAIR pair in MainForm.SystemSetting.SearchManagerList)
 			{
@@ -73,6 +119,11 @@ namespace SearchManager.Form
 			{
 				System.Diagnostics.Trace.WriteLine(ex.ToString());
 			}
+		}
+
+		private void TreeView_Folder_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+		{
+			this.OK_Button.PerformClick();
 		}
 
 		private void OK_Button_Click(object sender, EventArgs e)

@@ -9,18 +9,50 @@ namespace SearchManager.Form
 	/// </summary>
 	public class SplashForm : System.Windows.Forms.Form
 	{
+		#region Components
+		private System.ComponentModel.IContainer components = null;
+		private Label label_Version;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SplashForm));
+			this.label_Version = new System.Windows.Forms.Label();
+			this.SuspendLayout();
+			// 
+			// label_Version
+			// 
+			resources.ApplyResources(this.label_Version, "label_Version");
+			this.label_Version.Name = "label_Version";
+			// 
+			// SplashForm
+			// 
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.BackColor = System.Drawing.Color.White;
+			this.ControlBox = false;
+			this.Controls.Add(this.label_Version);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+			this.Name = "SplashForm";
+			this.ShowInTaskbar = false;
+			this.ResumeLayout(false);
+		}
+		#endregion
+
 		private static SplashForm splash = null;
 
 		public SplashForm()
 		{
-			FormBorderStyle = FormBorderStyle.FixedSingle;
-			ControlBox = false;
-			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterScreen;
-			ClientSize = new Size(360, 120);
-			BackColor = Color.White;
-			Controls.Add(new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font.FontFamily, 14f),
-				Text = Application.ProductName + Environment.NewLine + "Version " + Application.ProductVersion });
+			InitializeComponent();
+			label_Version.Text = string.Format(Properties.Resources.TEXT_VERSION, Application.ProductName, Application.ProductVersion);
 		}
 
 		/// <summary>
