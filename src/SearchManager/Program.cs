@@ -15,6 +15,14 @@ namespace SearchManager
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+			// An exception a handler leaves shows the standard dialog and the program goes on, as on .NET
+			// Framework; Mono would end the process.
+			Application.ThreadException += (sender, e) =>
+			{
+				using (ThreadExceptionDialog dialog = new ThreadExceptionDialog(e.Exception))
+					if (dialog.ShowDialog() == DialogResult.Abort)
+						Application.Exit();
+			};
 			SplashForm.ShowSplash();
 			Application.Run(new MainForm());
 		}

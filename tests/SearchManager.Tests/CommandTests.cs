@@ -61,22 +61,30 @@ namespace SearchManager.Tests
         /// </summary>
         private static void show(BaseTaskDialog dialog)
         {
-            List<string> boxes = new List<string>();
             using (dialog)
+                Assert.Empty(boxes(() => dialog.Show(MainForm.Instance)));
+        }
+
+        /// <summary>
+        /// Runs code; each message box that comes up is closed. Returns their texts.
+        /// </summary>
+        private static List<string> boxes(Action code)
+        {
+            List<string> texts = new List<string>();
             using (Timer timer = new Timer() { Interval = 100 })
             {
                 timer.Tick += delegate
                 {
                     foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm").ToList())
                     {
-                        boxes.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
+                        texts.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string ?? f.Text);
                         f.Close();
                     }
                 };
                 timer.Start();
-                dialog.Show(MainForm.Instance);
+                code();
             }
-            Assert.Empty(boxes);
+            return texts;
         }
 
         private static void manage(ManageTaskDialog dialog, params string[] files)
@@ -217,6 +225,20 @@ namespace SearchManager.Tests
             show(move);
             Assert.True(System.IO.File.Exists(Path.Combine(dest, "a.txt")) && !System.IO.File.Exists(a));
             Assert.True(System.IO.File.Exists(Path.Combine(dest, "sub", "b.txt")) && !Directory.Exists(Path.Combine(src, "sub")));
+        }
+
+        [Fact]
+        public void OpenAndOpenFolder_WithNoApplicationHere_ShowTheReason()
+        {
+            ManageData.File file = (ManageData.File)MainForm.ManageData.GetDataEx(write("a.txt", "x"));
+            List<string> texts = boxes(() =>
+            {
+                Assert.False(file.Open(true));
+                Assert.False(file.OpenFolder(true));
+            });
+            Assert.Equal(eResultStatus.eError, file.Result.Status);
+            Assert.Equal(2, texts.Count);
+            Assert.All(texts, t => Assert.Equal(file.Result.Text, t));
         }
 
         [Fact]

@@ -260,6 +260,50 @@ namespace SearchManager.Tests
 		}
 
 		[Fact]
+		public void AFailingMenuCommandShowsTheErrorAndTheProgramGoesOn()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				FirstStart();
+				string error = null;
+				bool ignored = false;
+				using (Timer answer = new Timer() { Interval = 100 })
+				using (Timer click = new Timer() { Interval = 300 })
+				{
+					answer.Tick += delegate
+					{
+						ThreadExceptionDialog dialog = Application.OpenForms.OfType<ThreadExceptionDialog>().FirstOrDefault(f => f.Visible);
+						if (dialog != null && !ignored)
+						{
+							// The standard dialog names the failure; Ignore goes on with the program.
+							ignored = true;
+							error = string.Join(" ", dialog.Controls.Cast<System.Windows.Forms.Control>().Select(c => c.Text));
+							dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Ignore").PerformClick();
+						}
+						else if (ignored && dialog == null && MainForm.Instance.Visible)
+							MainForm.Instance.Close();
+					};
+					click.Tick += delegate
+					{
+						if (MainForm.Instance == null || !MainForm.Instance.Visible) return;
+						click.Stop();
+						// Options > Indexing options starts the Windows control panel, which this machine lacks;
+						// the exception goes to Application.ThreadException, as the message loop hands it on.
+						try { ((ToolStripMenuItem)Member(MainForm.Instance, "mainMenuItem_IndexOption")).PerformClick(); }
+						catch (Exception ex) { Application.OnThreadException(ex); }
+					};
+					answer.Start();
+					click.Start();
+					typeof(MainForm).Assembly.EntryPoint.Invoke(null, new object[0]);
+				}
+				typeof(MainForm).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+				Assert.True(ignored);
+				Assert.Contains("System.ComponentModel.Win32Exception", error);
+			});
+		}
+
+		[Fact]
 		public void ChangingTheViewTypeSetsTheListAndTheViewButton()
 		{
 			Keep(() =>
@@ -378,6 +422,17 @@ namespace SearchManager.Tests
 				Assert.Equal(size, saved.ListViews.Single().Second.SortFileColumn);
 				ColumnInfo second = saved.ColumnSets.Single().ColumnList[1];
 				Assert.Equal(Res.GetString("FILEPROP_FILENAME") + " 250", second.Name + " " + second.Width);
+
+				// The next start (a new process: no file read yet) shows the folder sorted by the sizes it reads.
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "a.txt"), "a");
+				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "b.txt"), new string('b', 3000));
+				MainForm.ManageData = new DataManager();
+				MainForm next = Start(false);
+				ShowFirstPair(next);
+				next.FileListViewManager.WaitAsync();
+				Application.DoEvents();
+				Assert.Equal(new[] { "a.txt", "b.txt" }, Shown(next));
+				Stop(next);
 			});
 		}
 

@@ -153,8 +153,11 @@ namespace SearchManager.Tests
                         if (f is MainForm || !f.Visible || !seen.Add(f)) continue;
                         InputNameForm input = f as InputNameForm;
                         if (input != null) { input.InputName = name; input.AcceptButton.PerformClick(); continue; }
-                        // A message box draws its text itself; Mono keeps it in msgbox_text.
-                        messages.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string);
+                        // A message box draws its text itself; Mono keeps it in msgbox_text. The search's wait
+                        // dialog, which has none, closes by itself.
+                        string text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string;
+                        if (text == null) continue;
+                        messages.Add(text);
                         (f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes")
                             ?? f.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "OK")).PerformClick();
                     }
@@ -344,6 +347,25 @@ namespace SearchManager.Tests
                 Click(form.SMTreeView, nodes[2].Nodes[0]);
                 Assert.Equal(1, form.MainListView.VirtualListSize);
             }, texts, byType);
+        }
+
+        [Fact]
+        public void QuickSearchAfterAGroupValueNodeReplacesTheSearchNode()
+        {
+            Write("alpha.txt");
+            Write("beta.csv");
+            WithMainForm(form =>
+            {
+                // A detail search with a grouping runs through the search node, as the Search button does.
+                form.SMTreeView.CreateSearchTreeNode(Search(Row(true, "System.FileExtension", "TEXT_CONDITION_CREATETREE", null)));
+                form.SMTreeView.Focus();
+                Click(form.SMTreeView, form.SMTreeView.Nodes["SearchTreeNode"].Nodes[0]);
+
+                Field<ToolStripTextBox>(form, "toolStripTextBox_Quick").Text = "alpha";
+                Assert.Empty(Answer(form.toolStripButton_Search.PerformClick));
+                Assert.Equal(1, form.MainListView.VirtualListSize);
+                Assert.False(form.SMTreeView.Nodes.ContainsKey("SearchTreeNode"));
+            });
         }
 
         [Fact]

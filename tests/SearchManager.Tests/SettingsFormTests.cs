@@ -165,6 +165,18 @@ namespace SearchManager.Tests
 		}
 
 		[Fact]
+		public void AddManageFolderForm_BrowsedSourceFolder_NamesThePair()
+		{
+			using (AddManageFolderForm form = new AddManageFolderForm())
+			{
+				form.SrcPath = Folder("Drawings");
+				// The folder browser opens on the folder typed in, and OK takes it.
+				Answer<AddManageFolderForm>(null, () => Call(form, "NetworkRefButton_Click"));
+				Assert.Equal("Drawings", form.RootName);
+			}
+		}
+
+		[Fact]
 		public void AddLinkExtForm_EmptyLinkedExtension_IsRefused()
 		{
 			using (AddLinkExtForm form = new AddLinkExtForm())

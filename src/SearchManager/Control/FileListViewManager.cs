@@ -1116,6 +1116,8 @@ namespace SearchManager.Control
 			}
 			finally
 			{
+				// The saved sort compares the properties read here, so the list is sorted again once they are.
+				MainForm.Instance.BeginInvoke((Action)(() => { if (cts != null && !cts.IsCancellationRequested) this.fileList.Sort(this.lvwColumnSorter); }));
 				Refresh();
 				if(showProgressBar)
 				{

@@ -232,6 +232,9 @@ namespace SearchManager.Control
             int index = Nodes.IndexOfKey("SearchTreeNode");
             if (index >= 0)
             {
+                // Mono keeps a removed node selected; the selection is moved off it, as Windows does.
+                for (TreeNode node = SelectedNode; node != null; node = node.Parent)
+                    if (node == Nodes[index]) { SelectedNode = null; break; }
                 Nodes.RemoveAt(index);
             }
         }

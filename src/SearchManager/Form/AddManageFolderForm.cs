@@ -116,7 +116,7 @@ namespace SearchManager.Form
             {
                 // The trailing separator is trimmed first so that GetName takes the last folder
                 // name and not the empty text after the final separator.
-                this.PairFolderName.Text = Utility.GetName(this.SrcFolderPath.Text.TrimEnd('\\'));
+                this.PairFolderName.Text = Utility.GetName(this.SrcFolderPath.Text.TrimEnd('\\', System.IO.Path.DirectorySeparatorChar));
             }
             //Add end
         }

@@ -466,6 +466,8 @@ namespace SearchManager.ManageData
         /// <param name="src">真：管理フォルダにあるファイルを、偽：作業ファイルを開く</param>
         public override bool Open(bool src)
         {
+            InitResult();
+
             if (IsInvalid)
             {
                 Dialog.MessageTaskDialog.ShowErrorMessage(MainForm.Instance, string.Format(Properties.Resources.MESSAGE_ERROR_EXECMGRDATA, ""));
@@ -499,6 +501,7 @@ namespace SearchManager.ManageData
                 {
                     result.Status = eResultStatus.eError;
                     result.Text = e.Message;
+                    Dialog.MessageTaskDialog.ShowErrorMessage(MainForm.Instance, e.Message);
                     return false;
                 }
             }
@@ -512,6 +515,8 @@ namespace SearchManager.ManageData
         /// <param name="src">真：管理フォルダにあるファイルを、偽：作業ファイルを開く</param>
         public override bool OpenFolder(bool src)
         {
+            InitResult();
+
             if (IsInvalid)
             {
                 Dialog.MessageTaskDialog.ShowErrorMessage(MainForm.Instance, string.Format(Properties.Resources.MESSAGE_ERROR_EXECMGRDATA, ""));
