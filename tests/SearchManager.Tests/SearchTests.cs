@@ -137,7 +137,8 @@ namespace SearchManager.Tests
         }
 
         /// <summary>
-        /// Runs code; an InputNameForm it opens is given name, every message box is answered Yes (or OK).
+        /// Runs code; an InputNameForm it opens is given name, the folder picker picks the subfolder name of the
+        /// first pair, every message box is answered Yes (or OK).
         /// Returns the message texts.
         /// </summary>
         private static List<string> Answer(Action code, string name = null)
@@ -153,6 +154,14 @@ namespace SearchManager.Tests
                         if (f is MainForm || !f.Visible || !seen.Add(f)) continue;
                         InputNameForm input = f as InputNameForm;
                         if (input != null) { input.InputName = name; input.AcceptButton.PerformClick(); continue; }
+                        if (f is SelectFolderListForm)
+                        {
+                            TreeView tree = f.Controls.OfType<TreeView>().Single();
+                            tree.Nodes[0].Expand();
+                            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == name);
+                            f.AcceptButton.PerformClick();
+                            continue;
+                        }
                         // A message box draws its text itself; Mono keeps it in msgbox_text. The search's wait
                         // dialog, which has none, closes by itself.
                         string text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string;
@@ -202,6 +211,20 @@ namespace SearchManager.Tests
             Assert.Equal(new[] { "alpha_two.txt" }, Names(Run(Search(quick, folder))));
 
             Assert.True(Utility.Checksqlword("!!%"));
+        }
+
+        [Fact]
+        public void TheFolderPickedForASearchFolderRowLimitsTheSearch()
+        {
+            Write("alpha_one.txt");
+            string sub = Path.Combine(src, "sub");
+            Write(Path.Combine("sub", "alpha_two.txt"));
+
+            SearchDetailPanel panel = new SearchDetailPanel();
+            panel.Initialize(2, true);
+            Answer(() => panel.ComboBox_Property.SelectedIndex = panel.GetIndexPropertyCombox(":"), "sub");
+            Assert.Equal(sub, panel.TextBox_Value.Text);
+            Assert.Equal(new[] { "alpha_two.txt" }, Names(Run(Search(SearchDetailPanel.CreateSearchCondition(null, null, null, "alpha"), panel.CreateSearchCondition()))));
         }
 
         [Fact]

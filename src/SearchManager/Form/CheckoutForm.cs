@@ -155,6 +155,9 @@ namespace SearchManager.Form
                 this.TextBox_Comment.Visible = false;
                 this.ClientSize = new System.Drawing.Size(this.ClientSize.Width, this.ClientSize.Height - (this.TextBox_Comment.Bottom - this.CheckBox_Copy.Bottom));
             }
+            // The form widens to show the whole folder paths. Set once the controls are laid out: under Mono a form
+            // that sizes itself lays out its controls only when its size changes.
+            this.AutoSize = true;
         }
 
         public string SrcFolder { set { Label_SrcFolder.Text = Properties.Resources.TEXT_SRCFOLDER + ": " + value; } }

@@ -15,6 +15,7 @@ namespace SearchManager.Form
 		private TreeView TreeView_Folder;
 		private Button OK_Button;
 		private Button Cancel_Button;
+		private string selectFolderPath = string.Empty;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -87,7 +88,7 @@ namespace SearchManager.Form
 		/// </summary>
 		public string SelectFolderPath
 		{
-			get { return this.TreeView_Folder.SelectedNode == null ? string.Empty : (string)this.TreeView_Folder.SelectedNode.Tag; }
+			get { return this.selectFolderPath; }
 		}
 
 		private TreeNode CreateNode(string text, string path)
@@ -128,9 +129,10 @@ namespace SearchManager.Form
 
 		private void OK_Button_Click(object sender, EventArgs e)
 		{
-			// Without a chosen folder the dialog stays open.
+			// Without a chosen folder the dialog stays open. The path is kept, as the tree is gone once the dialog is closed.
 			if (this.TreeView_Folder.SelectedNode != null)
 			{
+				this.selectFolderPath = (string)this.TreeView_Folder.SelectedNode.Tag;
 				this.DialogResult = DialogResult.OK;
 			}
 		}
