@@ -375,7 +375,10 @@ namespace SearchManager.Common
       try
       {
         if (System.IO.File.Exists(destpath))
-          return true;
+        {
+          errormsg = Resources.MESSAGE_FAILED_RENAME;
+          return false;
+        }
 
         if(!System.IO.File.Exists(srcpath))
           return true;
