@@ -104,6 +104,14 @@ namespace SearchManager.Tests
 			// A custom property named in the settings is read from a CAD document too.
 			MainForm.SystemSetting.OfficePropList.Add("Material");
 			Assert.Equal("Steel", load(write("bolt.sldprt", "prop:Material=Steel")).GetProperty("Material"));
+
+			// An exclusion pattern leaves out whole names only: "*.tmp" drops old.tmp, not old.tmp.txt.
+			write("old.tmp");
+			write("old.tmp.txt");
+			MainForm.SystemSetting.FileExcList.Add("*.tmp");
+			names = folder.SubFiles.ConvertAll(Path.GetFileName);
+			Assert.DoesNotContain("old.tmp", names);
+			Assert.Contains("old.tmp.txt", names);
 		}
 
 		[Fact]

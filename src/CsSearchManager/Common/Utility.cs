@@ -159,6 +159,9 @@ namespace CsSearchManager.Common
 			// Walks up from the child one level at a time, comparing each level to the parent
 			// without regard to case. The child itself counts when it equals the parent. The loop
 			// ends once GetParentPath gives null or "" above the root.
+			if (parent != null) {
+				parent = parent.TrimEnd('\\');
+			}
 			while(!string.IsNullOrEmpty(child)) {
 				child = child.TrimEnd('\\');
 				if (String.Compare(child, parent, true) == 0) {
@@ -588,13 +591,13 @@ namespace CsSearchManager.Common
 			
 			// Regex "." visits every character except a newline and the evaluator rewrites each
 			// one: "?" becomes ".", "*" becomes ".*", and everything else is escaped as a literal.
-			// The result is not anchored, so it can match anywhere in the text. For example, "a*c"
-			// becomes "a.*c", which matches "xabcx".
+			// The result is anchored, so it must match the whole text. For example, "a*c"
+			// becomes "a.*c", which matches "abc" but not "xabcx".
 			string reg_pattern = Regex.Replace(pattern, ".", new MatchEvaluator(Utility.MatchEvaluator_WildCard));
 			if (string.IsNullOrEmpty(reg_pattern)) {
 				return false;
 			}
-			return Regex.IsMatch(text, reg_pattern);
+			return Regex.IsMatch(text, "^" + reg_pattern + "$");
 		}
 		/// <summary>
 		/// カーソルをセットする
