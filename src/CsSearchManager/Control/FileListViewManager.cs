@@ -273,7 +273,7 @@ namespace CsSearchManager.Control
                 }
 
                 // 対応外ファイルの確認
-                if ((MainForm.SystemSetting.IsSupported(addPath) == Common.eExtensionType.Unsupport) &&
+                if ((MainForm.SystemSetting.IsSupported(addPath) != Common.eExtensionType.Unsupport) &&
                     (!isFind))
                 {
                     this.fileList.Add(addPath);
@@ -771,8 +771,8 @@ namespace CsSearchManager.Control
             }
 
             // All three icon variants are added together. The check is done on the main list only,
-            // and the images are written to both lists, so the sub list must not be null when this
-            // runs.
+            // and the images are written to both lists, or to the main list alone when there is no
+            // sub list.
             if (this.mainListView.ImageIndexOfKey(this.mainListView.GetImageKey(img, false, false)) < 0)
             {
                 // The lock on the image keeps one FileImage from being rendered by two threads at
@@ -783,15 +783,15 @@ namespace CsSearchManager.Control
 
                     sIconKey = this.mainListView.GetSmallImageKey(img, false, false);
                     this.mainListView.SetImage(sIconKey, img.GetImage(), "");
-                    this.subListView.SetImage(sIconKey, img.GetImage(), "");
+                    if (this.subListView != null) this.subListView.SetImage(sIconKey, img.GetImage(), "");
 
                     sIconKey = this.mainListView.GetSmallImageKey(img, true, false);
                     this.mainListView.SetImage(sIconKey, img.GetCheckoutImage(), "");
-                    this.subListView.SetImage(sIconKey, img.GetCheckoutImage(), "");
+                    if (this.subListView != null) this.subListView.SetImage(sIconKey, img.GetCheckoutImage(), "");
 
                     sIconKey = this.mainListView.GetSmallImageKey(img, false, true);
                     this.mainListView.SetImage(sIconKey, img.GetReadOnlyImage(), "");
-                    this.subListView.SetImage(sIconKey, img.GetReadOnlyImage(), "");
+                    if (this.subListView != null) this.subListView.SetImage(sIconKey, img.GetReadOnlyImage(), "");
                 }
             }
         }
@@ -1298,14 +1298,14 @@ namespace CsSearchManager.Control
                             {
                                 cts.Token.ThrowIfCancellationRequested();
 
-                                // The stage stops at the first file with no extension or with an
-                                // extension that is already registered. Later files in the list
-                                // are not looked at.
+                                // Files with no extension or with an extension that is already
+                                // registered are skipped. Later files in the list are still
+                                // looked at.
                                 string ext = Utility.GetExtension(filepath).ToLower();
-                                if (String.IsNullOrEmpty(ext)) return;
+                                if (String.IsNullOrEmpty(ext)) continue;
 
                                 // 既に登録されているなら除外
-                                if (MainForm.ExtPropSetting.IsExist(ext)) return;
+                                if (MainForm.ExtPropSetting.IsExist(ext)) continue;
 
                                 // 拡張子毎にファイルプロパティの取得
                                 FileIO.GetSystemProperties(filepath, false);
