@@ -392,7 +392,7 @@ namespace CsSearchManager.Control
 			// The new row is initialized before it is added, with the count of existing rows as
 			// its position.
 			sdp.Initialize(flp.Controls.Count,true);
-			if(sdp.ComboBox_Property.MaxDropDownItems > 0)
+			if(sdp.ComboBox_Property.SelectedIndex < 0)
 			{
 				sdp.ComboBox_Property.SelectedIndex = 0;
 				sdp.ComboBox_Condition.SelectedIndex = 0;
