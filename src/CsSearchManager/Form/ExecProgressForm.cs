@@ -325,7 +325,7 @@ namespace CsSearchManager.Form
 						{
 							// チェックアウト対象がすべてチェックアウト自身なら、最新化コマンドの問い合わせを行わない
 							bool allCheckoutMySelf = true;
-							foreach (string RealPath in this.OpenList)
+							foreach (string RealPath in this.OpenList.ToArray())
 							{
 								ManageData.Data md = MainForm.ManageData.GetDataEx(RealPath);
 								if ((md != null) && (md.IsCheckoutMySelf == true) && (FileIO.IsExists(md.WorkPath) == true))
@@ -335,6 +335,8 @@ namespace CsSearchManager.Form
 									// of being checked out again.
 									md.Open(false);
 									md.Result = new ManageData.DataResult(ManageData.eResultStatus.eWarning, Properties.Resources.MESSAGE_INFO_SKIP_CHECKOUT);
+									this.OpenList.Remove(RealPath);
+									this.FileList.Remove(RealPath);
 									continue;
 								}
 								allCheckoutMySelf = false;
@@ -779,7 +781,7 @@ namespace CsSearchManager.Form
 		/// <param name="e">イベント引数</param>
 		private void BGWorker_ExecProgress_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (e.Cancelled == false)
+			if ((e.Cancelled == false) && (e.Error == null))
 			{
 				this.DialogResult = System.Windows.Forms.DialogResult.OK;
 				// The bar is filled on success even if fewer steps were reported.
@@ -812,6 +814,10 @@ namespace CsSearchManager.Form
 			{
 				// 中断ボタンを押した処理とする
 				this.Cancel_Button.PerformClick();
+				if (this.Cancel_Button.Enabled == true)
+				{
+					e.Cancel = true;
+				}
 			}
 		}
 	}
