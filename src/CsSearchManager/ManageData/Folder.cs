@@ -308,7 +308,7 @@ namespace CsSearchManager.ManageData
 				result.Text+=Properties.Resources.MESSAGE_SUCCESS_DELETE;
 				return true;
 			}
-			result.Status=eResultStatus.eSuccess;
+			result.Status=eResultStatus.eError;
 			result.Text+=Properties.Resources.MESSAGE_FAILED_DELETE;
 			return false;
 		}
