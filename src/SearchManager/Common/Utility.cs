@@ -206,10 +206,9 @@ namespace SearchManager.Common
 			while (!string.IsNullOrEmpty(child))
 			{
 				child = child.TrimEnd('\\');
-				// The parent is compared as given, without trimming, so a parent with a trailing
-				// backslash never matches; the child is walked up one level at a time until
-				// GetParentPath returns empty at the root.
-				if (string.Compare(child, parent, true) == 0)
+				// Both sides are compared without trailing backslashes; the child is walked up one
+				// level at a time until GetParentPath returns empty at the root.
+				if (string.Compare(child, parent.TrimEnd('\\'), true) == 0)
 					return true;
 
 				//‚Á‚«‚é
@@ -659,9 +658,9 @@ namespace SearchManager.Common
 			string patstr = Regex.Replace(pattern, ".", new MatchEvaluator(MatchEvaluator_WildCard));
 			if (string.IsNullOrEmpty(patstr)) return false;
 
-			// The pattern is not anchored, so it matches anywhere in the name: ".*\.tmp" also
-			// matches "a.tmp.bak". Both sides were lowered first, so matching ignores case.
-			return Regex.IsMatch(text, patstr);
+			// The pattern is anchored, so it must match the whole name: ".*\.tmp" does not
+			// match "a.tmp.bak". Both sides were lowered first, so matching ignores case.
+			return Regex.IsMatch(text, "^" + patstr + "$");
 		}
 		#endregion
 
