@@ -740,7 +740,7 @@ namespace SearchManager.Control
 
             if (PropListView.SelectedItems.Count == 1)
             {
-                PropListView.SelectedItems[0].SubItems[1].Text = DateTimePicker_Value.Text;
+                PropListView.SelectedItems[0].SubItems[1].Text = DateTimePicker_Value.Value.ToString();
             }
         }
 
