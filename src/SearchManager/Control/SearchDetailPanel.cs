@@ -590,7 +590,7 @@ namespace SearchManager.Control
 			// DefaultCanonicalname1 and the second (count 1) takes DefaultCanonicalname2. Later
 			// rows start at "all properties".
 			detailpanel.Initialize(frm.Controls.Count, true);
-			if (detailpanel.ComboBox_Property.MaxDropDownItems > 0)
+			if (detailpanel.ComboBox_Property.SelectedIndex < 0)
 			{
 				detailpanel.ComboBox_Property.SelectedIndex = 0;
 				detailpanel.ComboBox_Condition.SelectedIndex = 0;
