@@ -132,6 +132,31 @@ namespace SearchManager.Tests
             Assert.Equal("fixing", value(mgr, "SEARCHMGR_COMMENT"));
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void Checkout_KeepsAnEditedWorkFileWhenTheUserSkipsIt(bool newer)
+        {
+            string a = write("a.txt", "hello");
+            string w = Path.Combine(work, "a.txt");
+            System.IO.File.WriteAllText(w, "edited");
+            System.IO.File.SetLastWriteTime(w, DateTime.Now.AddMinutes(newer ? 1 : -1));
+            using (Timer timer = new Timer() { Interval = 100 })
+            {
+                // The overwrite question (newer or writable work file) is answered with its Skip link.
+                timer.Tick += delegate
+                {
+                    foreach (System.Windows.Forms.Form f in Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                        foreach (Button skip in f.Controls.Find("Skip", true))
+                            skip.PerformClick();
+                };
+                timer.Start();
+                manage(new CheckoutTaskDialog(), a);
+            }
+            Assert.Equal("edited", System.IO.File.ReadAllText(w));
+            Assert.True(lockOf(a).IsCheckout);
+        }
+
         [Fact]
         public void Checkout_OfAFileCheckedOutByAnotherUser_OnlyDownloads()
         {

@@ -794,13 +794,13 @@ namespace SearchManager.ManageData
                                 TempSetting.LaterDate.ApplyAllItem = ret.ApplyAllItem;
                             }
 
-                            // Unlike Download, not-overwrite leaves copy true here. The equal-time
-                            // test below then decides whether the newer working file gets
-                            // replaced.
+                            // As in Download, not-overwrite clears copy here, so the newer
+                            // working file is kept.
                             switch (TempSetting.LaterDate.Option)
                             {
                                 case OverwriteResult.eOverwriteOption.eNotOverwrite:
                                     result.Text = Properties.Resources.MESSAGE_INFO_SKIP_NEWFILE;
+                                    copy = false;
                                     break;
 
                                 case OverwriteResult.eOverwriteOption.eOverwrite:
@@ -832,6 +832,7 @@ namespace SearchManager.ManageData
                             {
                                 case OverwriteResult.eOverwriteOption.eNotOverwrite:
                                     result.Text = Properties.Resources.MESSAGE_INFO_SKIP_WRITABLE;
+                                    copy = false;
                                     break;
 
                                 case OverwriteResult.eOverwriteOption.eOverwrite:
