@@ -90,9 +90,9 @@ namespace SearchManager.ManageData
                 FileIO.GetLastWriteTime(io_path, out lastwritetime);
                 return true;
             }
-            // A failed read also returns true, leaving the property map empty; the error text is
+            // A failed read returns false, leaving the property map empty; the error text is
             // dropped.
-            return true;
+            return false;
         }
         // Save
         public override bool Save(string path, out string errormsg)
