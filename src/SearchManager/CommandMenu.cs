@@ -247,11 +247,11 @@ namespace SearchManager
                 List<string> files = new List<string>();
                 foreach (string file in filelist)
                 {
-                    string wssPath, folderPath;
-                    if (!MainForm.SystemSetting.GetFolderPath(file, out wssPath, out folderPath))
-                        folderPath = file;
+                    string srcPath, workPath;
+                    if (!MainForm.SystemSetting.GetFolderPath(file, out srcPath, out workPath))
+                        workPath = file;
 
-                    files.Add(folderPath);
+                    files.Add(workPath);
                 }
 
                 MainForm.Instance.InitResultList();
@@ -585,16 +585,16 @@ namespace SearchManager
 
                     MainForm.Instance.InitResultList();
 
-                    bool force_flag = false;
+                    bool withUsedFile = false;
                     // For an item referenced elsewhere, the where-used tab is shown first. The
-                    // answer to the question is passed to Rename as the force flag.
+                    // answer to the question is passed to Rename as withUsedFile.
                     if (data.IsExistsUsed)
                     {
                         MainForm.Instance.ShowWhereUsedTabPage();
-                        force_flag = MessageTaskDialog.ShowQuestionMessage(MainForm.Instance, Resources.MESSAGE_RENAMEFILE_WITHUSED);
+                        withUsedFile = MessageTaskDialog.ShowQuestionMessage(MainForm.Instance, Resources.MESSAGE_RENAMEFILE_WITHUSED);
                     }
 
-                    if (!data.Rename(newname, force_flag))
+                    if (!data.Rename(newname, withUsedFile))
                     {
                         MessageTaskDialog.ShowErrorMessage(MainForm.Instance, Resources.MESSAGE_FAILED_RENAME);
                         return false;

@@ -51,9 +51,9 @@ namespace SearchManager.Common
         return false;
 
       // 管理情報ファイルがない
-      string UpdateDate = "";
-      string FileExtension = "";
-      if (!MainForm.SystemSetting.GetFolderPath(path, out UpdateDate, out FileExtension))
+      string src = "";
+      string work = "";
+      if (!MainForm.SystemSetting.GetFolderPath(path, out src, out work))
         return false;
 
       return true;

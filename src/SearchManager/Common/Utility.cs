@@ -767,10 +767,10 @@ namespace SearchManager.Common
 		/// <returns></returns>
 		public static bool ShowFolderBrowserDialog(IWin32Window owner, string title, ref string rFolderPath)
 		{
-			string errorpath;
+			string errormsg;
 			//‚ ‚é‚©‚ç‚í‚©‚ç‚Ê‚àQƒtƒ@ƒCƒ‹‚Î
-			if (!FolderIO.CreateFolder(rFolderPath, out errorpath))
-				MessageTaskDialog.ShowErrorMessage(owner, errorpath);
+			if (!FolderIO.CreateFolder(rFolderPath, out errormsg))
+				MessageTaskDialog.ShowErrorMessage(owner, errormsg);
 
 			try { return SearchManagerDll.Utility.ShowFolderBrowserDialog(owner.Handle, title, ref rFolderPath); }
 			catch (Exception ex)
@@ -967,14 +967,14 @@ namespace SearchManager.Common
             for (int num = unitStr.Length - 1; num >= 0; num--)
             {
                 //‚½‚ÆÆìUÊ’ÅŒÀŽ
-                string mod = unitStr[num] + "B";
+                string suffix = unitStr[num] + "B";
                 string sizecheck = sizevalue.Trim();
                 //Vìw’è‚Æ“¯‚¶ƒi‚çÅŒš
-                if (!sizecheck.EndsWith(mod))
+                if (!sizecheck.EndsWith(suffix))
                     continue;
 
                 //€’uˆÊ’u‚ÆÅŒš‚ÆÅŒš•”•ª‚ÌÁ‚·
-                string numstr = sizecheck.Substring(0, sizecheck.Length - mod.Length).Trim();
+                string numstr = sizecheck.Substring(0, sizecheck.Length - suffix.Length).Trim();
 
                 if (string.IsNullOrEmpty(numstr))
                     continue;

@@ -137,17 +137,17 @@ namespace SearchManager.Control
 			return false;
 		}
 		
-		public bool IsOnMouseColumnHeader(FileListView lisztview)
+		public bool IsOnMouseColumnHeader(FileListView listView)
 		{
-			if (lisztview == null)
+			if (listView == null)
 			{
 				return false;
 			}
 			
 			Point p;
-			if (lisztview.ViewType == eFileListViewType.eDetail)
+			if (listView.ViewType == eFileListViewType.eDetail)
 			{
-				p = lisztview.PointToClient(System.Windows.Forms.Control.MousePosition);
+				p = listView.PointToClient(System.Windows.Forms.Control.MousePosition);
 			}
 			else
 			{

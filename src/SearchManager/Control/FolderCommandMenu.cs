@@ -523,18 +523,18 @@ namespace SearchManager.Control
                     return false;
                 }
                 MainForm.Instance.InitResultList();
-                bool ret = false;
-                // ret stays false unless the data is in use and the user agrees. It is passed to
+                bool withUsedFile = false;
+                // withUsedFile stays false unless the data is in use and the user agrees. It is passed to
                 // Rename as a flag, so declining still renames with that flag off.
                 if (data.IsExistsUsed)
                 {
-                    ret = MessageTaskDialog.ShowQuestionMessage(MainForm.Instance,
+                    withUsedFile = MessageTaskDialog.ShowQuestionMessage(MainForm.Instance,
                         Resources.MESSAGE_RENAMEFOLDER_WITHUSED);
                 }
                 // The old FullPath is captured before Text changes, because FullPath is built from
                 // node texts and the sort-setting key has to move from the old key to the new one.
                 string oldtreenodepath = treenode.FullPath;
-                if (!data.Rename(newname, ret))
+                if (!data.Rename(newname, withUsedFile))
                 {
                     MessageTaskDialog.ShowErrorMessage(
                         MainForm.Instance,

@@ -54,15 +54,15 @@ namespace SearchManager.Control
             }
 
             // MultiSelect is false, so at most one item can be selected.
-            ListViewItem cmbWork = listView.SelectedItems[0];
+            ListViewItem item = listView.SelectedItems[0];
 
-            if (cmbWork == null)
+            if (item == null)
             {
                 return;
             }
 
             // ラベルの編集開始
-            cmbWork.BeginEdit();
+            item.BeginEdit();
         }
 
         private void listView_AfterLabelEdit(object sender, LabelEditEventArgs e)

@@ -77,7 +77,7 @@ namespace SearchManager.Control
         /// リサイズ有効、無効の変わり目で、カーソルを変えるメソッドです。
         /// </summary>
         /// <param name="e"></param>
-        private void MoveToolStripSeparator_MouseEnter(object sender, EventArgs e)
+        private void ResizeToolStripTextBox_MouseEnter(object sender, EventArgs e)
         {
             if (IsEnableResize())
             {
@@ -90,7 +90,7 @@ namespace SearchManager.Control
         }
 
        
-        private void MoveToolStripSeparator_MouseLeave(object sender, EventArgs e)
+        private void ResizeToolStripTextBox_MouseLeave(object sender, EventArgs e)
         {
             Control.Cursor = System.Windows.Forms.Cursors.IBeam;
             Utility.SetCursor(System.Windows.Forms.Cursors.Default);
@@ -101,7 +101,7 @@ namespace SearchManager.Control
         /// マウスボタンダウンのタイミングで、リサイズの開始メソッドです。
         /// </summary>
         /// <param name="e"></param>
-        private void MoveToolStripSeparator_MouseDown(object sender, MouseEventArgs e)
+        private void ResizeToolStripTextBox_MouseDown(object sender, MouseEventArgs e)
         {
             if (IsEnableResize())
             {
@@ -120,7 +120,7 @@ namespace SearchManager.Control
         /// マウスの移動に合わせて、Sizeを変えていきます。
         /// </summary>
         /// <param name="e"></param>		
-        private void MoveToolStripSeparator_MouseMove(object sender, MouseEventArgs e)
+        private void ResizeToolStripTextBox_MouseMove(object sender, MouseEventArgs e)
         {
             if (IsEnableResize())
             {
@@ -166,7 +166,7 @@ namespace SearchManager.Control
         /// マウスボタンを上げたら、リサイズを止める。
         /// </summary>
         /// <param name="e"></param>
-        private void MoveToolStripSeparator_MouseUp(object sender, MouseEventArgs e)
+        private void ResizeToolStripTextBox_MouseUp(object sender, MouseEventArgs e)
         {
             // The resize always ends on release, wherever the cursor is.
             resizeMouseDown = false;
@@ -186,14 +186,14 @@ namespace SearchManager.Control
         private void InitializeComponent()
         {
             // 
-            // MoveToolStripSeparator
+            // ResizeToolStripTextBox
             // 
-            this.MouseEnter += new System.EventHandler(this.MoveToolStripSeparator_MouseEnter);
-            this.MouseLeave += new System.EventHandler(this.MoveToolStripSeparator_MouseLeave);
+            this.MouseEnter += new System.EventHandler(this.ResizeToolStripTextBox_MouseEnter);
+            this.MouseLeave += new System.EventHandler(this.ResizeToolStripTextBox_MouseLeave);
            
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MoveToolStripSeparator_MouseDown);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.MoveToolStripSeparator_MouseMove);
-            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MoveToolStripSeparator_MouseUp);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.ResizeToolStripTextBox_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.ResizeToolStripTextBox_MouseMove);
+            this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ResizeToolStripTextBox_MouseUp);
            
         }
 

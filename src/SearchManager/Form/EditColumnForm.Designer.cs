@@ -644,10 +644,10 @@ namespace SearchManager.Form
         private void Button_Column_Delete_Click(object sender, EventArgs e)
         {
             if (this.ListView_Column_Used.SelectedItems.Count == 0) return;
-            var isv = this.ListView_Column_Used.SelectedItems[0];
-            if (isv == null) return;
-            int index = isv.Index;
-            isv.Remove();
+            var selectedItem = this.ListView_Column_Used.SelectedItems[0];
+            if (selectedItem == null) return;
+            int index = selectedItem.Index;
+            selectedItem.Remove();
             if (0 <= index && index < this.ListView_Column_Used.Items.Count)
             {
                 this.ListView_Column_Used.Items[index].Selected = true;

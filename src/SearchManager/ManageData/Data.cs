@@ -443,22 +443,22 @@ namespace SearchManager.ManageData
                 String root = Path.GetPathRoot(realpath);
 
                 /// 一旦上位から配列に入れる
-                List<string> soeji = new List<string>();
+                List<string> paths = new List<string>();
                 
                 while (!string.IsNullOrEmpty(realpath)
                     && (string.Compare(root,realpath,true) != 0))
                 {
                     // For "C:\a\b" this collects ["C:\a\b", "C:\a"]. After Reverse it becomes
                     // ["C:\a", "C:\a\b"], so segments are rebuilt from the top down.
-                    soeji.Add(realpath);
+                    paths.Add(realpath);
                     realpath = Common.Utility.GetParentPath(realpath);
                 }
-                soeji.Reverse();
+                paths.Reverse();
 
                 /// 取得したパスを表示名に変換する
                 Hashtable ht = new Hashtable();
 
-                foreach (String i in soeji)
+                foreach (String i in paths)
                 {
                     // The requested key is reset on every pass, so a value from the previous
                     // segment is never carried over.

@@ -83,8 +83,8 @@ namespace SearchManager.ManageData
 
                 //路線検索表示中では設計書パスが取得できないため、元データのパスを設計書パスに強制的に変換
                 string convpath = "";
-                string message = string.Empty;
-                if (!MainForm.SystemSetting.GetFolderPath(path, out convpath, out message))
+                string workpath = string.Empty;
+                if (!MainForm.SystemSetting.GetFolderPath(path, out convpath, out workpath))
                 {
                     convpath = path;
                 }

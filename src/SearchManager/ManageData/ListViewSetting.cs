@@ -242,10 +242,10 @@ namespace SearchManager.ManageData
             errormsg = String.Empty;
             lstviewsetting.Initialize();
 
-            string dir = Utility.GetDefaultListViewSettingPath();
+            string filepath = Utility.GetDefaultListViewSettingPath();
             for(int i = 0; i<5; i++)
             {
-                if (FileIO.Load_ListViewSetting(dir, ref lstviewsetting, out errormsg))
+                if (FileIO.Load_ListViewSetting(filepath, ref lstviewsetting, out errormsg))
                 {
                     foreach (Pair<string, ListViewInfo> info in lstviewsetting.ListViews)
                     {
@@ -262,7 +262,7 @@ namespace SearchManager.ManageData
         public static bool Save(ListViewSetting lstviewsetting, out string errormsg)
         {
             errormsg = String.Empty;
-            string dir = Utility.GetDefaultListViewSettingPath();
+            string filepath = Utility.GetDefaultListViewSettingPath();
             lstviewsetting.Version = Application.ProductVersion;
             for (int i = 0; i < 5; i++)
             {
@@ -278,7 +278,7 @@ namespace SearchManager.ManageData
                 lstviewsetting.ColumnSets.Sort(delegate(ColumnSetInfo x, ColumnSetInfo y) 
                     { return String.Compare(x.Name, y.Name); }
                 );
-                if (FileIO.Save_ListViewSetting(dir, lstviewsetting, out errormsg))
+                if (FileIO.Save_ListViewSetting(filepath, lstviewsetting, out errormsg))
                 {
                     return true;
                 }

@@ -363,7 +363,7 @@ namespace SearchManager.ManageData
 
         public byte[] ToStream()
         {
-            byte[] src;
+            byte[] png;
             using (MemoryStream ms = new MemoryStream())
             {
                 lock (this)
@@ -372,9 +372,9 @@ namespace SearchManager.ManageData
                 }
                 // GetBuffer returns the whole internal buffer, which can be longer than the PNG
                 // data written.
-                src = ms.GetBuffer();
+                png = ms.GetBuffer();
             }
-            return src;
+            return png;
         }
         public void FromStream(byte[] binary)
         {
