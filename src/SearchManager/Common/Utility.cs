@@ -40,7 +40,7 @@ namespace SearchManager.Common
 		/// <returns></returns>
 		public static ushort HiWord(uint Number)
 		{
-			return ((ushort)(((uint)(Number) >> 16) & 0xffff));
+			return ((ushort)((Number >> 16) & 0xffff));
 		}
 
 		/// ‰ºˆÊ16ÔØ‚èo‚µUInt16’l‚É‚·‚é
@@ -51,7 +51,7 @@ namespace SearchManager.Common
 		/// <returns></returns>
 		public static ushort LoWord(uint Number)
 		{
-			return ((ushort)((uint)(Number) & 0xffff));
+			return ((ushort)(Number & 0xffff));
 		}
 
 		/// <summary>
@@ -64,7 +64,7 @@ namespace SearchManager.Common
 		{
             // The high word is shifted into the top 16 bits; Lo 0x0001 and Hi 0x0002 give
             // 0x00020001.
-            return (uint)(LoWord + ((UInt32)HiWord << 16));
+            return LoWord + ((UInt32)HiWord << 16);
 		}
 		#endregion
 
@@ -377,8 +377,7 @@ namespace SearchManager.Common
 				if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(newext))
 					return string.Empty;
 
-				string dir = Path.ChangeExtension(path, newext);
-				return dir;
+				return Path.ChangeExtension(path, newext);
 			}
 			catch (Exception ex)
 			{

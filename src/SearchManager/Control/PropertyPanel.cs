@@ -480,10 +480,10 @@ namespace SearchManager.Control
                             continue;
                         }
 
-                        int propType = (int)Utility.PropertyObjectToType(propObj);
+                        ePropertyValueType propType = Utility.PropertyObjectToType(propObj);
                         string propVal = Utility.PropertyObjectToText(propObj);
 
-                        string[] listData = new string[] { key, propVal, Utility.PropertyTypeToText((ePropertyValueType)propType) };
+                        string[] listData = new string[] { key, propVal, Utility.PropertyTypeToText(propType) };
                         ListViewItem listItem = new ListViewItem(listData);
                         listItem.Name = key;
                         PropListView.Items.Add(listItem);

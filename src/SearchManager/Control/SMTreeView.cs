@@ -393,7 +393,7 @@ namespace SearchManager.Control
 
             MainForm.Instance.ChangeSearchCondition();
 
-            this.ContextMenuStrip = (ContextMenuStrip)MainForm.Instance.GetSelecedNodeCommandMenu();
+            this.ContextMenuStrip = MainForm.Instance.GetSelecedNodeCommandMenu();
         }
 
         /// <summary>

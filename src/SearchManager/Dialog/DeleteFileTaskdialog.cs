@@ -102,7 +102,7 @@ namespace SearchManager.Dialog
                 {
                     // 処理中
                     case ProgressStatus.eStatus.eProgress:
-                        _dialog.Text = (e.UserState as ProgressStatus).Value;
+                        _dialog.Text = state.Value;
                         _dialog.ProgressBar.Value = e.ProgressPercentage;
                         _dialog.ProgressBar.State = TaskDialogProgressBarState.Normal;
                         break;

@@ -64,8 +64,7 @@ namespace SearchManager.Form
                 if (canonicalname.Length == 0)
                     continue;
 
-                bool result = SystemProperty.IsEnableDisplayProperty(canonicalname); // 表示可能なプロパティ？
-                if (!result)
+                if (!SystemProperty.IsEnableDisplayProperty(canonicalname)) // 表示可能なプロパティ？
                     continue;
 
                 // プロパティリストName列の名称を取得

@@ -59,8 +59,7 @@ namespace SearchManager.ManageData
             {
                 // Lists direct subfolders only. This is read fresh from disk on each access, so
                 // callers that loop over it should keep the result.
-                var sublist = FolderIO.GetFolders(SrcPath, false);
-                return sublist;
+                return FolderIO.GetFolders(SrcPath, false);
             }
         }
 

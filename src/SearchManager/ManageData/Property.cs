@@ -420,8 +420,7 @@ namespace SearchManager.ManageData
                 // then returns false.
                 if (!(string.IsNullOrEmpty(Path)))
                 {
-                    bool ioresult_lastw = FileIO.GetLastWriteTime(Path, out lastwritetime);
-                    if (!ioresult_lastw)
+                    if (!FileIO.GetLastWriteTime(Path, out lastwritetime))
                     {
                         return false;
                     }
