@@ -275,7 +275,7 @@ namespace SearchManager.Tests
             ResultPanel panel = new ResultPanel();
             panel.ShowPanel(new string[] { a, b });
             ListView list = (ListView)panel.Controls.Find("ListView_CmdResult", true)[0];
-            Assert.Equal(new[] { "a.txt:2", "b.txt:3" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + ":" + i.ImageIndex).OrderBy(s => s));
+            Assert.Equal(new[] { "a.txt:" + (int)eResultStatus.eSuccess, "b.txt:" + (int)eResultStatus.eInfomation }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + ":" + i.ImageIndex).OrderBy(s => s));
         }
     }
 }

@@ -19,9 +19,9 @@ namespace SearchManager.Control
         {
             get
             {
-                // Uses its own view type only when the main list's type value is above 2;
+                // Uses its own view type only when the main list's type is after eMedium;
                 // otherwise it always shows details.
-                return ((int)MainForm.UserSetting.MainListViewType > 2) ? MainForm.UserSetting.SubListViewType : eFileListViewType.eDetail;
+                return (MainForm.UserSetting.MainListViewType > eFileListViewType.eMedium) ? MainForm.UserSetting.SubListViewType : eFileListViewType.eDetail;
             }
         }
 

@@ -150,7 +150,7 @@ namespace SearchManager.Control
                 string strY = dataY.GetProperty(propertyName);
 
                 // for file size
-                if( FileIO.SystemProperty.GetPropertyType(propertyName) == 1)
+                if( (ePropertyValueType)FileIO.SystemProperty.GetPropertyType(propertyName) == ePropertyValueType.ePDDT_NUMBER)
                 {
                     strX = Utility.ConvertFileSizeStrToNum(strX);
                     strY = Utility.ConvertFileSizeStrToNum(strY);

@@ -262,13 +262,13 @@ namespace SearchManager.Form {
             // rejected.
             switch (SearchManager.Common.Utility.GetPropertyType(canonicalname)) {
                 case SearchManager.ManageData.ePropertyType.eFile:
-                    switch (SearchManager.Common.FileIO.SystemProperty.GetPropertyType(canonicalname)) {
-                        case 3: // bool
+                    switch ((SearchManager.ManageData.ePropertyValueType)SearchManager.Common.FileIO.SystemProperty.GetPropertyType(canonicalname)) {
+                        case SearchManager.ManageData.ePropertyValueType.ePDDT_DATETIME:
                             return true;
-                        case 1: // stream
+                        case SearchManager.ManageData.ePropertyValueType.ePDDT_NUMBER:
                             return false;
-                        case 2: // string array
-                        // String arrays and unlisted types are accepted, except the folder and
+                        case SearchManager.ManageData.ePropertyValueType.ePDDT_BOOLEAN:
+                        // Booleans, strings and unlisted types are accepted, except the folder and
                         // folder path properties.
                         default:
                             if (canonicalname == SearchManager.Properties.Resources.FILEPROP_FOLDER ||

@@ -133,7 +133,11 @@ namespace SearchManager.ManageData
                 //数値で取得できるか
                 if (int.TryParse(prop, out value))
                 {
-                    return ((value & 0x0001) != 0);
+                    // Each numeric file attribute property is tested by one bit: 0x0001 for
+                    // read-only, 0x0002 for hidden and 0x0004 for system. A value of 33 (0x21)
+                    // therefore counts as read-only, and a value of 38 (0x26) as hidden and system
+                    // but not read-only.
+                    return ((value & (int)FileAttributes.ReadOnly) != 0);
                 }
                 else
                 {
@@ -165,9 +169,9 @@ namespace SearchManager.ManageData
                 //数値で取得できるか
                 if (int.TryParse(prop, out value))
                 {
-                    // Bit 0x0002 is the hidden flag. The fallback for a missing property and the
-                    // letter 'H' follow the same rules as IsReadOnly.
-                    return ((value & 0x0002) != 0);
+                    // The fallback for a missing property and the letter 'H' follow the same rules as
+                    // IsReadOnly.
+                    return ((value & (int)FileAttributes.Hidden) != 0);
                 }
                 else
                 {
@@ -199,9 +203,9 @@ namespace SearchManager.ManageData
                 //数値で取得できるか
                 if (int.TryParse(prop, out value))
                 {
-                    // Bit 0x0004 is the system flag. The fallback for a missing property and the
-                    // letter 'S' follow the same rules as IsReadOnly.
-                    return ((value & 0x0004) != 0);
+                    // The fallback for a missing property and the letter 'S' follow the same rules as
+                    // IsReadOnly.
+                    return ((value & (int)FileAttributes.System) != 0);
                 }
                 else
                 {
@@ -1202,10 +1206,6 @@ namespace SearchManager.ManageData
                 if (!IsCheckoutMySelf)
                 {
                     result.Status = eResultStatus.eWarning;
-                    // Each numeric file attribute property is tested by one bit here: 0x0001 for
-                    // read-only, 0x0002 for hidden and 0x0004 for system. A value of 33 (0x21)
-                    // therefore counts as read-only, and a value of 38 (0x26) as hidden and system
-                    // but not read-only.
                     result.Text = Properties.Resources.MESSAGE_INFO_SKIP_CHECKOUTOTHER;
                     return true;
                 }
