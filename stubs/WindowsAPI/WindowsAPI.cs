@@ -19,7 +19,7 @@ namespace SearchManager.Common
         static Control locked;
 
         /// <summary>
-        /// WM_SETREDRAW holds (0) or resumes (non-zero) the control's layout and drawing;
+        /// WM_SETREDRAW suspends (0) or resumes (non-zero, with a repaint) the control's layout;
         /// LVM_GETEDITCONTROL gives the list view's label-edit box; EM_SETSEL selects text in it.
         /// Other messages are not handled and give zero.
         /// </summary>
@@ -74,7 +74,7 @@ namespace SearchManager.Common
             return true;
         }
 
-        /// <summary>Holds the layout and drawing of one window until UnlockWindowUpdate.</summary>
+        /// <summary>Suspends the layout of one window until UnlockWindowUpdate, which repaints it.</summary>
         public static bool LockWindowUpdate(IntPtr hWndLock)
         {
             UnlockWindowUpdate();

@@ -17,7 +17,7 @@ using static SearchManager.Tests.Helpers;
 namespace SearchManager.Tests
 {
 	/// <summary>
-	/// The main window's start, view and layout jobs and the licence check at start. Settings files and
+	/// The main window's start, view and layout, and the licence check at start. Settings files and
 	/// registry values at fixed places are put back afterwards.
 	/// </summary>
 	[Collection("WinForms")]
@@ -399,15 +399,15 @@ namespace SearchManager.Tests
 				System.IO.File.WriteAllText(Path.Combine(dir, "Pair", "src", "b.txt"), "b");
 				MainForm form = Start(true);
 				ShowFirstPair(form);
-				int size = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == Res.GetString("FILEPROP_SIZE"));
+				int sizeColumn = MainForm.ListViewSetting.CurrentColumnSetInfo.ColumnList.FindIndex(c => c.Name == Res.GetString("FILEPROP_SIZE"));
 				// The list and its sizes come from loading in the background.
-				for (int i = 0; i < 100 && (form.MainListView.VirtualListSize < 2 || Enumerable.Range(0, 2).Any(n => form.MainListView.Items[n].SubItems[size].Text == "")); i++)
+				for (int i = 0; i < 100 && (form.MainListView.VirtualListSize < 2 || Enumerable.Range(0, 2).Any(n => form.MainListView.Items[n].SubItems[sizeColumn].Text == "")); i++)
 				{
 					Application.DoEvents();
 					System.Threading.Thread.Sleep(100);
 				}
 
-				Call(form.MainListView, "OnColumnClick", new ColumnClickEventArgs(size));
+				Call(form.MainListView, "OnColumnClick", new ColumnClickEventArgs(sizeColumn));
 				Assert.Equal(new[] { "b.txt", "a.txt" }, Shown(form));
 				// The name column is dragged to the second place, then widened.
 				ColumnHeader name = form.MainListView.Columns[0];
@@ -419,7 +419,7 @@ namespace SearchManager.Tests
 				ListViewSetting saved = new ListViewSetting();
 				string error;
 				Assert.True(ListViewSetting.Load(ref saved, out error), error);
-				Assert.Equal(size, saved.ListViews.Single().Second.SortFileColumn);
+				Assert.Equal(sizeColumn, saved.ListViews.Single().Second.SortFileColumn);
 				ColumnInfo second = saved.ColumnSets.Single().ColumnList[1];
 				Assert.Equal(Res.GetString("FILEPROP_FILENAME") + " 250", second.Name + " " + second.Width);
 

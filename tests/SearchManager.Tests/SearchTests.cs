@@ -108,7 +108,7 @@ namespace SearchManager.Tests
         /// <summary>
         /// Shows the main window with the test folder and the given filters in its tree and runs body; the settings
         /// files it writes are put back afterwards. The start's loading of the settings and its licence check are
-        /// left out (other jobs, tested with the start).
+        /// left out (ScreensTests tests them with the start).
         /// </summary>
         private void WithMainForm(Action<MainForm> body, params WindowsSearch[] filters)
         {

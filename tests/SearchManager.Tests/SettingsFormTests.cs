@@ -12,7 +12,7 @@ using Xunit;
 namespace SearchManager.Tests
 {
 	/// <summary>
-	/// The setting jobs driven through the forms' own handlers; each dialog the code opens is
+	/// The settings dialogs, driven through the forms' own handlers; each dialog the code opens is
 	/// answered by a timer, as a user would.
 	/// </summary>
 	[Collection("WinForms")]

@@ -12,7 +12,7 @@ namespace SearchManager.Tests
 {
     /// <summary>
     /// Settings files, folder pairs, file operations and the licence/trial state.
-    /// Files at fixed places (user and list-view settings, registry values) are put back afterwards.
+    /// Registry values at fixed places (the system settings path, the trial dates) are put back afterwards.
     /// </summary>
     public class SettingsTests : IDisposable
     {

@@ -482,7 +482,7 @@ namespace SearchManager.Control
             List<string> items;
             string canceledPath = string.Empty;
 
-            // The third argument is true when building group nodes and false when listing files.
+            // The second argument is true when building group nodes and false when listing files.
             if (!ws.ExecuteWithProgress(out items, true, out canceledPath))
             {
                 // エラーが返却された場合は、符号を戻す。

@@ -190,7 +190,7 @@ namespace SearchManager.Control
     }
 
     /// <summary>
-    /// Like FileListViewSort, except that column 0 sorts by file type icon.
+    /// Like FileListViewSort, except that column 0 sorts by the result status icon.
     /// </summary>
     public class ResultListViewSort : FileListViewSort
     {
@@ -207,7 +207,7 @@ namespace SearchManager.Control
                 // ファイルの種類
                 if (ColumnToSort == 0)
                 {
-                    // Rows are ordered by icon index, so items sharing a file type icon stay
+                    // Rows are ordered by icon index, so items sharing a status icon stay
                     // together; the subtraction cannot overflow for image list indices.
                     int compareResult = (x as ListViewItem).ImageIndex - (y as ListViewItem).ImageIndex;
 

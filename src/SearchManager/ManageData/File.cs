@@ -877,8 +877,8 @@ namespace SearchManager.ManageData
                 }
                 else
                 {
-                    // With no copy, an info status without text is set, so the success text below
-                    // is appended to an empty message.
+                    // With no copy, an info status is set, so the success text below is appended
+                    // to any skip message already set.
                     result.Status = eResultStatus.eInfomation;
                 }
 
@@ -1137,8 +1137,8 @@ namespace SearchManager.ManageData
                     {
                         result.Status = eResultStatus.eSuccess;
                     }
-                    // When the newer managed file was kept, only its skip message is shown and no
-                    // success text is added.
+                    // After the not-overwrite choice, only its skip message is shown and no success
+                    // text is added.
                     if (result.Text != Properties.Resources.MESSAGE_INFO_SKIP_NEWFILE)
                     {
                         result.Text += Properties.Resources.MESSAGE_SUCCESS_CHECKIN;

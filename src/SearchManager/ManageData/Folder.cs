@@ -93,7 +93,7 @@ namespace SearchManager.ManageData
             get
             {
                 // Searches recursively, so a used file anywhere below this folder marks the folder
-                // as used. Paths that ManageData does not track return null and are skipped.
+                // as used. GetData adds paths it does not track yet; a null (on an error) is skipped.
                 var filelist = FolderIO.GetFiles(SrcPath, true);
                 filelist.RemoveAll(path => Utility.IsSupported(path) != eExcludeType.eInclude);
                 foreach (var file in filelist)

@@ -85,8 +85,8 @@ namespace SearchManager.ManageData
                 // load
                 foreach (PROPERTYDATA property in properties)
                     setProperty(new SearchManagerProperty(property.Name, property.Value));
-                // The timestamp is recorded only after a successful read, so an earlier failure
-                // leaves it as set by Clear.
+                // The timestamp is recorded only after a successful read; a failed read keeps the
+                // previous one, since Clear does not reset it.
                 FileIO.GetLastWriteTime(io_path, out lastwritetime);
                 return true;
             }

@@ -32,7 +32,8 @@ namespace SearchManager.ManageData
     public class TempSetting
     {
         /// <summary>
-        /// Writable holds the choice for read-only files and LaterDate the choice for newer files.
+        /// Writable holds the choice for writable working files (and for newer managed files on
+        /// check-in), LaterDate the choice for newer working files.
         /// </summary>
         public static OverwriteResult Writable = new OverwriteResult();
         public static OverwriteResult LaterDate = new OverwriteResult();
