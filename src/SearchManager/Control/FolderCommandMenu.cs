@@ -524,8 +524,8 @@ namespace SearchManager.Control
                 }
                 MainForm.Instance.InitResultList();
                 bool withUsedFile = false;
-                // withUsedFile stays false unless the data is in use and the user agrees. It is passed to
-                // Rename as a flag, so declining still renames with that flag off.
+                // withUsedFile stays false unless the data is in use and the user agrees. Declining
+                // still renames, with that flag off.
                 if (data.IsExistsUsed)
                 {
                     withUsedFile = MessageTaskDialog.ShowQuestionMessage(MainForm.Instance,
