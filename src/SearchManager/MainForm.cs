@@ -2690,11 +2690,14 @@ namespace SearchManager
 			try
 			{
 				// Cut, copy and paste stay disabled during the label edit that RenameBefore
-				// starts; the AfterLabelEdit handlers enable them again.
+				// starts; the AfterLabelEdit handlers enable them again. When no edit began,
+				// LabelEdit is still off and they are enabled here.
 				ChangeEnableShortcutCommand(false);
 
 				if (menu.CreateNewFolder())
 					contextMenu_Folder.RenameBefore();
+				if (!SMTreeView.LabelEdit)
+					ChangeEnableShortcutCommand(true);
 			}
 			catch (Exception ex)
 			{
@@ -3471,9 +3474,12 @@ namespace SearchManager
 
 			try
 			{
+				// As for a new folder: enabled again here when RenameBefore began no label edit.
 				ChangeEnableShortcutCommand(false);
 
 				menu.RenameBefore();
+				if (!SMTreeView.LabelEdit && !MainListView.LabelEdit && !SubListView.LabelEdit)
+					ChangeEnableShortcutCommand(true);
 			}
 			catch (Exception ex)
 			{

@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -523,6 +525,40 @@ namespace SearchManager.Tests
 				((Button)Member(panel, "Button_Apply")).PerformClick();
 
 				Assert.Contains("prop:Material=Brass", System.IO.File.ReadAllLines(asm));
+				Stop(form);
+			});
+		}
+
+		[Fact]
+		public void ApplyOnThePropertyTabKeepsTheTimeOfADateProperty()
+		{
+			Keep(() =>
+			{
+				RegisterPairs("Pair");
+				string doc = Path.Combine(dir, "Pair", "src", "plan.docx");
+				using (ZipArchive zip = new ZipArchive(System.IO.File.Create(doc), ZipArchiveMode.Create))
+				using (StreamWriter types = new StreamWriter(zip.CreateEntry("[Content_Types].xml").Open()))
+					types.Write("<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"/>");
+				DateTime due = new DateTime(2024, 5, 6, 14, 30, 0);
+				Assert.True(FileIO.CustomProperty.SetAllPropertys(doc, new Hashtable { { "Due", due }, { "Owner", "Ann" } }));
+				MainForm form = Start(true);
+				ShowFirstPair(form);
+				form.MainListView.Items[0].Selected = true;
+				form.ShowPropertyTabPage();
+				PropertyPanel panel = (PropertyPanel)Member(form, "PropertyPanel");
+				ListView list = (ListView)Member(panel, "PropListView");
+
+				((ToolStripButton)Member(panel, "ToolButton_CustomProperty")).PerformClick();
+				ListViewItem owner = list.Items["Owner"];
+				owner.Selected = true;
+				Rectangle cell = owner.SubItems[1].Bounds;
+				Call(panel, "PropListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 2, 0));
+				((TextBox)Member(panel, "TextBox_Value")).Text = "Bob";
+				((Button)Member(panel, "Button_Apply")).PerformClick();
+
+				Hashtable written = FileIO.CustomProperty.GetAllPropertys(doc);
+				Assert.Equal("Bob", written["Owner"]);
+				Assert.Equal(due, written["Due"]);
 				Stop(form);
 			});
 		}

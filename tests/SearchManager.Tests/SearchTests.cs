@@ -211,6 +211,10 @@ namespace SearchManager.Tests
             Assert.Equal(new[] { "alpha_two.txt" }, Names(Run(Search(quick, folder))));
 
             Assert.True(Utility.Checksqlword("!!%"));
+
+            // A "*" in one word leaves the other words matched in part: "bolt" finds "anchorbolts".
+            System.IO.File.WriteAllText(Write("plan.txt"), "anchorbolts drawing");
+            Assert.Equal(new[] { "plan.txt" }, Names(Run(Search(SearchDetailPanel.CreateSearchCondition(null, null, null, "draw* bolt")))));
         }
 
         [Fact]

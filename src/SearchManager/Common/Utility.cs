@@ -430,9 +430,8 @@ namespace SearchManager.Common
 				case ePropertyValueType.ePDDT_BOOLEAN:
 					return ((bool)propobj) == false ? Resources.TEXT_NO : Resources.TEXT_YES;
 				case ePropertyValueType.ePDDT_DATETIME:
-					// Dates show the day only, unlike DATETIME_FORMAT, which also carries the
-					// time.
-					return ((DateTime)propobj).ToString("yyyy/MM/dd");
+					// Dates keep their time, so text written back from the row keeps it too.
+					return ((DateTime)propobj).ToString(DATETIME_FORMAT);
 				case ePropertyValueType.ePDDT_STRING:
 				default:
 					break;

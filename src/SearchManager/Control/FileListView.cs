@@ -428,13 +428,13 @@ namespace SearchManager.Control
                 // メインのリストビュー
                 MainForm.Instance.ChangeEnableMenuControl();
                 string path = string.Empty;
-                if (e.Item != null && e.Item.Tag != null)
+                if (SelectedIndices.Count == 1 && Items[SelectedIndices[0]].Tag != null)
                 {
-                    path = e.Item.Tag.ToString();
+                    path = Items[SelectedIndices[0]].Tag.ToString();
                 }
-                // The path is shown only for exactly one selection. Zero or several selections
-                // clear the panel path.
-                MainForm.Instance.SetPanelPath(SelectedIndices.Count == 1 ? path : "");
+                // The path is shown only for exactly one selection, and it is the selected item's
+                // path, also when e.Item was just deselected. Zero or several selections clear it.
+                MainForm.Instance.SetPanelPath(path);
             }
 
             // Keeps the focused item on the item whose selection changed.

@@ -704,7 +704,7 @@ namespace SearchManager.Control
 
             if (PropListView.SelectedItems.Count == 1)
             {
-                PropListView.SelectedItems[0].SubItems[1].Text = NumericUpDown_Value.Text;
+                PropListView.SelectedItems[0].SubItems[1].Text = NumericUpDown_Value.Value.ToString();
             }
         }
 

@@ -76,10 +76,9 @@ namespace SearchManager.ManageData
 								}
 								else
 								{
-									// This checks the raw Value rather than the word. If the user
-									// typed no "*", the word is wrapped as "*word*" for a partial
-									// match; otherwise it is used as typed.
-									if (Value.IndexOf('*') < 0)
+									// If the user typed no "*" in this word, it is wrapped as
+									// "*word*" for a partial match; otherwise it is used as typed.
+									if (word.IndexOf('*') < 0)
 									{
 										newquery += string.Format(" CONTAINS({0}, '*{1}*')",
 											string.IsNullOrEmpty(Property) ? "*" : Property,
