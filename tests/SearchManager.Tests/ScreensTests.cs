@@ -500,6 +500,20 @@ namespace SearchManager.Tests
 			});
 		}
 
+		/// <summary>On the Custom tab of the property panel, types the text into the named row's value and presses Apply.</summary>
+		private static void ApplyCustomProperty(MainForm form, string name, string text)
+		{
+			PropertyPanel panel = (PropertyPanel)Member(form, "PropertyPanel");
+			ListView list = (ListView)Member(panel, "PropListView");
+			((ToolStripButton)Member(panel, "ToolButton_CustomProperty")).PerformClick();
+			ListViewItem row = list.Items[name];
+			row.Selected = true;
+			Rectangle cell = row.SubItems[1].Bounds;
+			Call(panel, "PropListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 2, 0));
+			((TextBox)Member(panel, "TextBox_Value")).Text = text;
+			((Button)Member(panel, "Button_Apply")).PerformClick();
+		}
+
 		[Fact]
 		public void PropertyTabShowsTheFileAndApplyWritesACustomProperty()
 		{
@@ -516,13 +530,7 @@ namespace SearchManager.Tests
 				ListView list = (ListView)Member(panel, "PropListView");
 				Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "top.sldasm");
 
-				((ToolStripButton)Member(panel, "ToolButton_CustomProperty")).PerformClick();
-				ListViewItem material = list.Items["Material"];
-				material.Selected = true;
-				Rectangle cell = material.SubItems[1].Bounds;
-				Call(panel, "PropListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 2, 0));
-				((TextBox)Member(panel, "TextBox_Value")).Text = "Brass";
-				((Button)Member(panel, "Button_Apply")).PerformClick();
+				ApplyCustomProperty(form, "Material", "Brass");
 
 				Assert.Contains("prop:Material=Brass", System.IO.File.ReadAllLines(asm));
 				Stop(form);
@@ -545,16 +553,7 @@ namespace SearchManager.Tests
 				ShowFirstPair(form);
 				form.MainListView.Items[0].Selected = true;
 				form.ShowPropertyTabPage();
-				PropertyPanel panel = (PropertyPanel)Member(form, "PropertyPanel");
-				ListView list = (ListView)Member(panel, "PropListView");
-
-				((ToolStripButton)Member(panel, "ToolButton_CustomProperty")).PerformClick();
-				ListViewItem owner = list.Items["Owner"];
-				owner.Selected = true;
-				Rectangle cell = owner.SubItems[1].Bounds;
-				Call(panel, "PropListView_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 2, 0));
-				((TextBox)Member(panel, "TextBox_Value")).Text = "Bob";
-				((Button)Member(panel, "Button_Apply")).PerformClick();
+				ApplyCustomProperty(form, "Owner", "Bob");
 
 				Hashtable written = FileIO.CustomProperty.GetAllPropertys(doc);
 				Assert.Equal("Bob", written["Owner"]);
