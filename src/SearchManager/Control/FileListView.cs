@@ -428,9 +428,10 @@ namespace SearchManager.Control
                 // メインのリストビュー
                 MainForm.Instance.ChangeEnableMenuControl();
                 string path = string.Empty;
-                if (SelectedIndices.Count == 1 && Items[SelectedIndices[0]].Tag != null)
+                ListViewItem selected = SelectedIndices.Count == 1 ? Items[SelectedIndices[0]] : null;
+                if (selected != null && selected.Tag != null)
                 {
-                    path = Items[SelectedIndices[0]].Tag.ToString();
+                    path = selected.Tag.ToString();
                 }
                 // The path is shown only for exactly one selection, and it is the selected item's
                 // path, also when e.Item was just deselected. Zero or several selections clear it.
