@@ -1887,14 +1887,11 @@ namespace SearchManager
                 SMTreeNode node = SMTreeView.SelectedNode as SMTreeNode;
                 bool nodeFolder = (node != null && node.NodeType == SMTreeNode.eNodeType.eFolder);
 
-                if (nodeFolder)
-                {
-                    // When a folder is selected, any earlier current-folder panel is removed so
-                    // that at most one exists and it matches the folder now selected.
-                    int cur = flowLayoutPanel_SearchDetail.Controls.IndexOfKey("CurrentFolderSearchCondition");
-                    if (cur >= 0)
-                        flowLayoutPanel_SearchDetail.Controls.RemoveAt(cur);
-                }
+                // Any earlier current-folder panel is removed, so that at most one exists and it
+                // matches the folder now selected; with no folder selected none is left.
+                int cur = flowLayoutPanel_SearchDetail.Controls.IndexOfKey("CurrentFolderSearchCondition");
+                if (cur >= 0)
+                    flowLayoutPanel_SearchDetail.Controls.RemoveAt(cur);
 
                 // An empty editor is seeded with one blank condition, or with two when
                 // AddCondition is set.

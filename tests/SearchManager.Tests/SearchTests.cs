@@ -209,6 +209,19 @@ namespace SearchManager.Tests
             // "In folder" adds the selected folder as a row of its own.
             SearchCondition folder = InFolder(sub, true);
             Assert.Equal(new[] { "alpha_two.txt" }, Names(Run(Search(quick, folder))));
+            // In the window the row follows the tree: it goes once no folder is selected.
+            WithMainForm(form =>
+            {
+                MainForm.UserSetting.SearchInFolder = true;
+                form.SMTreeView.Nodes[0].Expand();
+                form.SMTreeView.SelectedNode = form.SMTreeView.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "sub");
+                Field<ToolStripTextBox>(form, "toolStripTextBox_Quick").Text = "alpha";
+                Assert.Empty(Answer(form.toolStripButton_Search.PerformClick));
+                Assert.Equal(1, form.MainListView.VirtualListSize);
+                form.SMTreeView.SelectedNode = null;
+                Assert.Empty(Answer(form.toolStripButton_Search.PerformClick));
+                Assert.Equal(3, form.MainListView.VirtualListSize);
+            });
 
             Assert.True(Utility.Checksqlword("!!%"));
 
