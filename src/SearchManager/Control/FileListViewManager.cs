@@ -1021,24 +1021,29 @@ namespace SearchManager.Control
 									FileImage imgExe = MainForm.ManageData.GetIcon(filepath);
 									if(imgExe != null)
 									{
-										if(loadForce)
+										// Files of one type share this icon. One loads it while the others wait, so a second
+										// load does not dispose the images that the first has already given to the list.
+										lock(imgExe)
 										{
-											if(imgExe.Load())
+											if(loadForce)
 											{
-												//dbにキャッシュ書き込み
-												imgExe.Save();
+												if(imgExe.Load())
+												{
+													//dbにキャッシュ書き込み
+													imgExe.Save();
+												}
 											}
-										}
-										else if(!imgExe.IsLoaded)
-										{
-											//Iconのキャッシュロード
-											imgExe.LastWriteTime = lastwritetime;
-											imgExe.Load(ImageCache);
-											
-											if(!imgExe.IsLoaded && imgExe.Load())
+											else if(!imgExe.IsLoaded)
 											{
-												//dbにキャッシュ書き込み
-												imgExe.Save();
+												//Iconのキャッシュロード
+												imgExe.LastWriteTime = lastwritetime;
+												imgExe.Load(ImageCache);
+											
+												if(!imgExe.IsLoaded && imgExe.Load())
+												{
+													//dbにキャッシュ書き込み
+													imgExe.Save();
+												}
 											}
 										}
 										AddIconImage(filepath);
